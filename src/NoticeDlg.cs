@@ -1,0 +1,11 @@
+using Common.Enums;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Adds nothing to BaseDlg. Show and hide come entirely from the base class.
+/// </summary>
+public class NoticeDlg : BaseDlg
+{
+  
+}

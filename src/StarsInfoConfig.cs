@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Constants;
+using UnityEngine;
+
+public class StarsInfoConfig : BaseConfig
+{
+    public List<StartsInfo> infos;
+
+    /// <summary>
+    /// Columns 1 to 3 are ';' lists of ints. int.Parse makes an empty piece throw, so a trailing
+    /// ';' as in "1;2;" fails the whole load.
+    /// </summary>
+    internal override void ReSet(List<string> headContents, List<List<string>> data)
+    {
+        if (infos == null)
+        {
+            infos = new List<StartsInfo>();
+        }
+        infos.Clear();
+        foreach (var item in data)
+        {
+            StartsInfo info = new StartsInfo();
+            info.id = int.Parse(item[0]);
+
+            string[] starNum1 = item[1].Split(';');
+            for (int i = 0; i < starNum1.Length; i++)
+            {
+                info.starNum_CheckPoint.Add(int.Parse(starNum1[i]));
+            }
+        
+            string[] starNum2 = item[2].Split(';');
+            for (int i = 0; i < starNum2.Length; i++)
+            {
+                info.starNum_Goal.Add(int.Parse(starNum2[i]));
+            }
+        
+            string[] starNum3 = item[3].Split(';');
+            for (int i = 0; i < starNum3.Length; i++)
+            {
+                info.starNum_Jump.Add(int.Parse(starNum3[i]));
+            }
+        
+            infos.Add(info);
+        }
+    }
+
+    /// <summary>
+    /// Null when no row has this id.
+    /// </summary>
+    public StartsInfo GetStarNumInfo(int id)
+    {
+        StartsInfo info =  infos.Find((item) => item.id == id );
+        return info;
+    }
+}
