@@ -152,7 +152,7 @@ public class BoxItem : Pooled_BehaviorUnit
         }
         if (ObsType == ObsType.Chilun)
         {
-            if (GameInfo.Instance._gameMode == GameMode.SinglePlayer)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 transform.Rotate(-Vector3.up * 100 * Time.deltaTime);
             }
@@ -273,7 +273,7 @@ public class BoxItem : Pooled_BehaviorUnit
             MoveFeiDie();
             // suction is set every frame for all collectible types.
             suction = true;
-            if (GameInfo.Instance._gameMode == GameMode.SinglePlayer)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 if (transform.position.z - PlayerTrigger._instance.transform.position.z <= 5 && _isChange == false)
                 {
@@ -622,7 +622,7 @@ public class BoxItem : Pooled_BehaviorUnit
             shakeTimer = 0;
             shakeNum = 0;
             son_chilun.gameObject.SetActive(true);
-            if (GameInfo.Instance._gameMode == GameMode.SinglePlayer)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 son_chilun.GetComponent<BoxCollider>().enabled = true;
             }

@@ -687,7 +687,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
             {
                 num = Mathf.Pow(3.1f, id - 2) * 1600 * Mathf.Pow(AppData.Instance.growth2, AppData.Instance.coinRatesDic[id]);
             }
-            MonoSingleton<UIMgr>.Instance.CollectCoin(target.transform, MonoSingleton<UIMgr>.Instance.coinEnd, 10, num);
+            MonoSingleton<UIMgr>.Instance.CollectCoin(target.transform, MonoSingleton<UIMgr>.Instance.coinEnd, 10, num, 0);
             MergeLayer._instance.PayBtn.enabled = true;
             cg.blocksRaycasts = true;
             MergeLayer._instance.ShowballParks();

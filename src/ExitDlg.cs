@@ -1,4 +1,3 @@
-using Common.Enums;
 using UnityEngine;
 using UnityEngine.UI;
 

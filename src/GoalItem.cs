@@ -8,7 +8,7 @@ using Enums;
 public class GoalItem : Pooled_BehaviorUnit
 {
     //选择的球
-    public GoalItemType _itemType = GoalItemType.GoalItem_Normal;
+    public GoalItemType _itemType = GoalItemType.GoalItem_Ball;
 
     [Header("不同的球")]
     public List<GameObject> balls;
@@ -209,7 +209,7 @@ public class GoalItem : Pooled_BehaviorUnit
 
         // Only normal balls carry several skins; exactly one, at _index, is made visible. An
         // out-of-range _index hides them all.
-        if (balls.Count != 0 && _itemType == GoalItemType.GoalItem_Normal)
+        if (balls.Count != 0 && _itemType == GoalItemType.GoalItem_Ball)
         {
             for (int i = 0; i < balls.Count; i++)
             {
@@ -257,7 +257,7 @@ public class GoalItem : Pooled_BehaviorUnit
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Goal)
         {
             //tag==LoseCube的标签对象触发此事件说明：球打板失败..输了...
-            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_Normal && GoalControl._instance.isGame == true && isIn == false)
+            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_Ball && GoalControl._instance.isGame == true && isIn == false)
             {
                 GoalRunLayer._instance._perfectEffect.SetActive(false);
 

@@ -81,7 +81,7 @@ public class GoalPool : BaseBehavior
         //设置属性
         goalItem._itemType = goalItemType;
         // Only normal balls take a skin index; other types keep their previous _index.
-        if(goalItem._itemType == GoalItemType.GoalItem_Normal)
+        if(goalItem._itemType == GoalItemType.GoalItem_Ball)
         {
             goalItem._index = _index;
         }

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;using JalveTia.MMVC;
+using UnityEngine;
 
 /// <summary>
 /// 跳跃模式的板子触发器

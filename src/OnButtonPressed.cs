@@ -12,7 +12,7 @@ public class OnButtonPressed : MonoBehaviour, IPointerDownHandler
     
     private void OnEnable()
     {
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.ObstacleRace)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             // CurrentPoint of -1 marks the tutorial run; the button takes no taps until the intro
             // clip ends.
@@ -41,7 +41,7 @@ public class OnButtonPressed : MonoBehaviour, IPointerDownHandler
     }
     public void OnPointerDown(PointerEventData eventData)
     {
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.ObstacleRace)//闯关模式
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)//闯关模式
         {
             MonoSingleton<SoundManager>.Instance.RecoveryBG();
             if (AppData.Instance.CurrentPoint == -1)

@@ -138,7 +138,7 @@ public class PlayerControl : MonoBehaviour
         // In level mode the magnets are unparented so ControlObj scaling doesn't shrink or grow
         // them. In battle mode they ride ControlObj and grow with the player's level. FixedUpdate
         // snaps them onto the ball every step either way.
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.ClearMode)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             Cili.transform.SetParent(null);
             Cili_Exp.transform.SetParent(null);
@@ -160,7 +160,7 @@ public class PlayerControl : MonoBehaviour
         zoomAnima.Stop();
 
         //普通模式
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.ClearMode)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             // Point 0 uses a fixed, much larger magnet (3x) instead of the curTank formula.
             if (AppData.Instance.CurrentPoint == 0)
@@ -221,7 +221,7 @@ public class PlayerControl : MonoBehaviour
         t = 0;
         isMoveBox = false;
 
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.ClearMode)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             PlayerTrigger._instance.startNum1 = 0;
             PlayerTrigger._instance.startNum = 0;
@@ -269,7 +269,7 @@ public class PlayerControl : MonoBehaviour
         // Magnet choice: curTank 1 outside point 0 shows no magnet, point 0 shows the experience
         // magnet, anything else shows the normal one. The same three-way rule is repeated after
         // each landing in MovePointMode and must stay in step with it.
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.ClearMode)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             if (AppData.Instance.curTank == 1 && AppData.Instance.CurrentPoint != 0)
             {
@@ -333,7 +333,7 @@ public class PlayerControl : MonoBehaviour
         t = 0;
         isMoveBox = false;
         downSpeed = 0;
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.ClearMode)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             Vector3 v3 = Vector3.zero;
             // Picks the last relive point whose start z is at or behind the player. This relies on
@@ -492,7 +492,7 @@ public class PlayerControl : MonoBehaviour
         {
             return;
         }
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.ClearMode)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             MovePointMode();
 
@@ -682,7 +682,7 @@ public class PlayerControl : MonoBehaviour
 
                 Xian.SetActive(false);
 
-                EffectPool._instance.CreateOne(TriggerObj.transform.position);
+                EffectPool._instance.CreateOne(TriggerObj.transform.position, 0);
                 MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.DownGround);
                 CameraMove._instance.Init();
                 CameraMove._instance.SetShake();
@@ -748,7 +748,7 @@ public class PlayerControl : MonoBehaviour
 
                 Xian.SetActive(false);
 
-                EffectPool._instance.CreateOne(TriggerObj.transform.position);
+                EffectPool._instance.CreateOne(TriggerObj.transform.position, 0);
                 MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.DownGround);
                 if (AppData.Instance.isShock)
                 {
@@ -817,7 +817,7 @@ public class PlayerControl : MonoBehaviour
                 Xian.SetActive(false);
 
 
-                EffectPool._instance.CreateOne(TriggerObj.transform.position);
+                EffectPool._instance.CreateOne(TriggerObj.transform.position, 0);
                 MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.DownGround);
                 if (AppData.Instance.isShock)
                 {
@@ -1126,7 +1126,7 @@ public class PlayerControl : MonoBehaviour
     }
 
 }
-public enum PlayerType
+public enum PlayerColor
 {
     red,
     black,

@@ -180,7 +180,7 @@ public class PlayerTrigger : MonoBehaviour
         _index = 0;
         // Level 0 of normal mode always shows the last ball in players. Every other case shows the
         // selected ball, where curTank is 1-based: curTank 1 maps to players[0].
-        if (GameInfo.Instance._gameMode == GameMode.Normal && AppData.Instance.CurrentPoint == 0)
+        if (GameInfo.Instance._gameMode == GameMode.Checkpoint && AppData.Instance.CurrentPoint == 0)
         {
             for (int i = 0; i < players.Count; i++)
             {
@@ -294,7 +294,7 @@ public class PlayerTrigger : MonoBehaviour
             RunLayer._instance.ReadyAnima.gameObject.SetActive(false);
             // Normal mode turns the tail back on and resumes play. Any other mode only shows the
             // hidden carried boxes again and re-enables the collider.
-            if (GameInfo.Instance._gameMode == GameMode.Normal)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 // Only one of Cili and Cili_Exp is shown. Level 0 gets Cili_Exp, ball 1 on other
                 // levels gets neither, and every other case gets Cili.
@@ -385,7 +385,7 @@ public class PlayerTrigger : MonoBehaviour
             return;
         }
 
-        if(GameInfo.Instance._gameMode==GameMode.Normal)
+        if(GameInfo.Instance._gameMode==GameMode.Checkpoint)
         {
             if (!PlayerControl._instance.isPass)
             {
@@ -453,7 +453,7 @@ public class PlayerTrigger : MonoBehaviour
         {
 
             //转弯
-            if (GameInfo.Instance._gameMode == GameMode.Normal)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 // A normal-mode fall first slides sideways at 0.02 per step until |x| reaches 0.5,
                 // which takes 25 steps from the centre, and only then drops at 0.1 per step. In
@@ -497,7 +497,7 @@ public class PlayerTrigger : MonoBehaviour
             PlayerControl._instance.isPass = false;
             isDownDead = false;
             PlayerControl._instance.moveZ = false;
-            if (GameInfo.Instance._gameMode == GameMode.Normal)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 if (AppData.Instance.isShock)
                 {
@@ -540,7 +540,7 @@ public class PlayerTrigger : MonoBehaviour
         StartCoroutine(GameInfo.Instance.AnimListener(RunLayer._instance.ReadyAnima, "readyAnima", () =>
         {
             GetComponent<SphereCollider>().enabled = true;
-            if (GameInfo.Instance._gameMode == GameMode.Normal)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 PlayerControl._instance.Jiantou.SetActive(false);
                 Debug.LogError("??????????");
@@ -887,7 +887,7 @@ public class PlayerTrigger : MonoBehaviour
         //触手掉死亡线
         if (other.tag.Equals("Dead"))
         {
-            if (GameInfo.Instance._gameMode == GameMode.Normal)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 if (AppData.Instance.isShock)
                 {
@@ -917,7 +917,7 @@ public class PlayerTrigger : MonoBehaviour
 
         if (other.tag.Equals("xuanwoDown"))
         {
-            if (GameInfo.Instance._gameMode == GameMode.Normal)
+            if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
                 if (AppData.Instance.isShock)
                 {
@@ -1688,7 +1688,7 @@ public class PlayerTrigger : MonoBehaviour
     private IEnumerator LoadEnd()
     {
         yield return null;
-        if (GameInfo.Instance._gameMode == GameMode.Normal)
+        if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
         {
             yield return new WaitForSeconds(1f);
             if (AppData.Instance.CurrentPoint == -1)//教程

@@ -74,7 +74,7 @@ public class PointInfo : MonoBehaviour
     public void Go()
     {
         //根据游戏模式做出不同选择
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.CheckPoint)//普通模式
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)//普通模式
         {
             Go_CheckPoint();
         }

@@ -48,7 +48,7 @@ public class PointLayer : BaseLayer
         // Each mode builds or refreshes the shared entries with its own rules and passes its own
         // target to SetOffset. Check passes MaxPoint directly, while Goal and JumpGame pass their
         // max ID minus one.
-        if (MonoSingleton<GameInfo>.Instance._gameMode ==GameMode.Check)
+        if (MonoSingleton<GameInfo>.Instance._gameMode ==GameMode.Checkpoint)
         {
             // Check mode sets this teach entry's index to -1, while the other modes set it to 0
             // and hide the entry.
@@ -1218,7 +1218,7 @@ public class PointLayer : BaseLayer
             case "ReturnBtn":
                 // Return leads to MergeLayer from Check mode and to CheckLayer from every other
                 // mode.
-                if(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Check)
+                if(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
                 {
                     MonoSingleton<UIMgr>.Instance.ShowLayer<MergeLayer>();
                 }

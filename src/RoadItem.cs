@@ -262,7 +262,7 @@ public class RoadItem : JalveTia.Pool.Pooled_BehaviorUnit
         {
             Mubiao.SetActive(false);
         }
-        if (MonoSingleton<GameInfo>.Instance != null && MonoSingleton<GameInfo>.Instance._gameMode == GameMode.PVE_0)
+        if (MonoSingleton<GameInfo>.Instance != null && MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             // In PVE_0 mode, places one random scenery piece from the current scene at this
             // segment. Random.Range with int arguments excludes the upper bound, so any index in

@@ -186,7 +186,7 @@ public class RunLayer : BaseLayer
         _timer = 60;
         warTime.text = _timer + "S";
         _t = 0;
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.LevelGame)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             
             // Shows one key slot per key already held, e.g. 2 keys show slots 0 and 1.
@@ -325,7 +325,7 @@ public class RunLayer : BaseLayer
         {
             return;
         }
-        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.LevelGame)
+        if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             // Progress is the player's z over the road end's z, e.g. 50 / 200 gives a
             // quarter-filled bar.

@@ -123,7 +123,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
         }
         
 
-        if (item.type == Enums.SoundType.BackGroundMusic && AppData.Instance.isMusicOn) {
+        if (item.type == Enums.SoundType.SoundMusic && AppData.Instance.isMusicOn) {
 			// Restarts only when the clip differs, so asking again for the current track does not
 			// rewind it.
 			if (musicAudio.clip == null || (musicAudio.clip != null && musicAudio.clip.name != item.clip.name))

@@ -66,13 +66,6 @@ public enum GoalItemType {
     GoalItem_BSK,
 }
 
-public interface IConfig {
-    /// <summary>
-    /// Gets the header row and then every data row as lists of string cells.
-    /// </summary>
-    void ReSetData(List<string> headContents, List<List<string>> data);
-}
-
 public enum PlayerType {
     Player,
     AIPlayer,
