@@ -74,7 +74,7 @@ namespace UnityEngine
     public sealed partial class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
-        internal bool _activeSelf = true, _keep, _asset;
+        internal bool _activeSelf = true, _keep, _asset, _placedAsPrefab;
         internal Transform _transform;
         string _tag = "Untagged";
 
@@ -673,11 +673,36 @@ namespace UnityEngine.StandIn
             Application.RaiseLog(s, type);
         }
 
+        /// <summary>
+        /// Builds a scene as Unity loads one: the objects that build() creates are made first (as assets, so no
+        /// message reaches them while they are wired), then placed in the scene root by root, each getting Awake and OnEnable.
+        /// </summary>
+        public static void BuildScene(Action build)
+        {
+            int first = objects.Count;
+            bool was = creatingAsset;
+            creatingAsset = true;
+            try { build(); } finally { creatingAsset = was; }
+            var made = objects.Skip(first).Where(g => g._asset && !g._destroyed && !g._placedAsPrefab).ToList();
+            foreach (var g in made) if (!g._transform.root.gameObject._placedAsPrefab) g._asset = false;
+            foreach (var g in made)
+                if (g._transform._parent == null && !g._asset && g.live) ActivationChanged(g, true);
+        }
+
+        /// <summary>A prefab made while a scene is built: it stays an asset when the scene is placed.</summary>
+        public static GameObject NewPrefab(string name)
+        {
+            var g = NewAsset(name);
+            g._placedAsPrefab = true;
+            return g;
+        }
+
         /// <summary>A GameObject that is an asset (a prefab): not in the scene, so no message reaches it.</summary>
         public static GameObject NewAsset(string name)
         {
+            bool was = creatingAsset;
             creatingAsset = true;
-            try { return new GameObject(name); } finally { creatingAsset = false; }
+            try { return new GameObject(name); } finally { creatingAsset = was; }
         }
 
         // ---------- messages ----------
@@ -885,17 +910,29 @@ namespace UnityEngine.StandIn
         {
             for (var t = type; t != null && !IsEngineType(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(HideInInspector)))
+                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(HideInInspector)))
                         yield return f;
         }
 
-        /// <summary>Gives each null serialized field of an engine type a blank placeholder, as a scene would.</summary>
+        /// <summary>
+        /// As a scene would: each null serialized field of an engine type gets a blank placeholder, and, as
+        /// Unity's serializer does, a null serialized list, array, string or [Serializable] class an empty one.
+        /// </summary>
         internal static void FillPlaceholders(Component c)
         {
             if (IsEngineType(c.GetType())) return;
             foreach (var f in SerializedFields(c.GetType()))
             {
                 var ft = f.FieldType;
+                if (!typeof(Object).IsAssignableFrom(ft))
+                {
+                    if (f.GetValue(c) != null || ft.IsValueType || ft.IsAbstract || ft.IsInterface) continue;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if ((ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) || (ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null))
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                    continue;
+                }
                 if (!typeof(Object).IsAssignableFrom(ft) || !IsEngineType(ft) || ft.IsAbstract) continue;
                 if (f.GetValue(c) is Object cur && cur != null) continue;
                 Object value;
@@ -957,6 +994,9 @@ namespace UnityEngine.StandIn
             if (st is RectTransform) go._transform = go._transform.BecomeRect();
             map[st] = go._transform;
             go._transform.localPosition = st.localPosition; go._transform.localRotation = st.localRotation; go._transform.localScale = st.localScale;
+            if (st is RectTransform)
+                foreach (var f in typeof(RectTransform).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                    f.SetValue(go._transform, f.GetValue(st));
             foreach (var c in src._components)
             {
                 if (c is Transform) continue;
@@ -978,7 +1018,15 @@ namespace UnityEngine.StandIn
             bool engine = IsEngineType(src.GetType());
             var fields = engine ? AllFields(src.GetType()).Where(f => f.DeclaringType != typeof(Component) && f.DeclaringType != typeof(MonoBehaviour))
                                 : SerializedFields(src.GetType()).Concat(AllFields(src.GetType()).Where(f => IsEngineType(f.DeclaringType) && f.DeclaringType != typeof(Component) && f.DeclaringType != typeof(MonoBehaviour) && f.DeclaringType != typeof(Object)));
-            foreach (var f in fields.Distinct()) f.SetValue(dst, Remap(f.GetValue(src), map));
+            foreach (var f in fields.Distinct())
+            {
+                var v = f.GetValue(src);
+                // A runtime listener list (UnityEvent) stays the clone's own, as Unity keeps runtime listeners per object.
+                if (engine && v != null && !(v is string) && !(v is Object) && !(v is IList) && !v.GetType().IsValueType) continue;
+                if (!engine && v != null && v.GetType().IsSerializable && !(v is string) && !(v is IList) && !v.GetType().IsValueType && !(v is Delegate))
+                    v = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+                f.SetValue(dst, Remap(v, map));
+            }
         }
 
         static object Remap(object v, Dictionary<Object, Object> map)

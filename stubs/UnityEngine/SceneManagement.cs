@@ -53,14 +53,9 @@ namespace UnityEngine.SceneManagement
 
         static void Load(string sceneName)
         {
-            UnloadSceneObjects();
+            StandIn.Engine.UnloadScene();
             activeScene = sceneName;
             SceneBuilders[sceneName]();
-        }
-
-        static void UnloadSceneObjects()
-        {
-            // TODO: Core helper
         }
     }
 }

@@ -13,6 +13,8 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         protected virtual void OnEnable() { }
         protected virtual void OnDisable() { }
+        // A graphic lives on a RectTransform, also when the game's own subclass is added.
+        internal override void OnEngineCreated() { if (!(gameObject._transform is RectTransform)) gameObject._transform = gameObject._transform.BecomeRect(); }
     }
 
     public class Text : Graphic
@@ -37,8 +39,9 @@ namespace UnityEngine.UI
     public class Button : MonoBehaviour, IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
-        ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        // Runtime listeners are not carried over by Instantiate (readonly fields are not copied): a clone starts empty.
+        readonly ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick => m_OnClick;
         // A click reaches the listeners only while the button is active and enabled.
         public virtual void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled) m_OnClick.Invoke(); }
     }
@@ -47,8 +50,8 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
-        ToggleEvent m_OnValueChanged = new ToggleEvent();
-        public ToggleEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        readonly ToggleEvent m_OnValueChanged = new ToggleEvent();
+        public ToggleEvent onValueChanged => m_OnValueChanged;
         // Changing the value raises onValueChanged, as the scene's toggle wiring expects.
         public bool isOn { get => m_IsOn; set { if (m_IsOn == value) return; m_IsOn = value; m_OnValueChanged.Invoke(value); } }
         public virtual void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled) isOn = !isOn; }
