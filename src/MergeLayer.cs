@@ -198,4 +198,43 @@ public class MergeLayer : BaseLayer
     public void RefreshAchieveNum()
     {
     }
+
+    /// <summary>
+    /// 合成界面是通往其他界面的入口
+    /// </summary>
+    public void OnBtnListener(GameObject btn)
+    {
+        MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Btn, false);
+        switch (btn.name)
+        {
+            case "MoreBtn"://更多玩法
+                MonoSingleton<UIMgr>.Instance.ShowLayer<CheckLayer>();
+                break;
+            case "PointBtn"://关卡列表
+                MonoSingleton<GameInfo>.Instance._gameMode = GameMode.Checkpoint;
+                MonoSingleton<UIMgr>.Instance.ShowLayer<PointLayer>();
+                break;
+            case "WarBtn"://对战，与结算界面的再来一局相同
+                GameInfo.Instance._gameMode = GameMode.WarMode;
+                PlayerControl._instance.Init();
+                GameInfo.Instance.isPlaying = false;
+                BoxPool._instance.DesObjAll();
+                RoadPool._instance.DesObjAll();
+                RoadPool._instance.CreateOne(RoadPool._instance.transform, RoadPool._instance.warID % 3);
+                RoadPool._instance.warID++;
+                GameInfo.Instance.ShowPoint();
+                GameInfo.Instance.ShowAI();
+                UIMgr.Instance.ShowLayer<MatchLayer>();
+                break;
+            case "RewardBtn"://签到
+                MonoSingleton<UIMgr>.Instance.ShowDlg<RewardDlg>();
+                break;
+            case "SetBtn"://设置
+                MonoSingleton<UIMgr>.Instance.ShowDlg<SetDlg>();
+                break;
+            case "RankBtn"://排行
+                MonoSingleton<UIMgr>.Instance.RankingPageShowHide(true);
+                break;
+        }
+    }
 }

@@ -26,7 +26,7 @@ public static class Commands
             _out.WriteLine("> " + line.Trim());
             if (a[0] == "quit") break;
             try { Do(a); }
-            catch (Exception ex) { _out.WriteLine("error: " + (ex.InnerException ?? ex).Message); }
+            catch (Exception ex) { ex = ex.InnerException ?? ex; _out.WriteLine("error: " + ex.Message + "\n" + ex.StackTrace); }
         }
         Engine.Quit();
     }

@@ -23,6 +23,7 @@ public static class Program
         System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Scenes.Register();
         UnityEngine.StandIn.SdkController.Register();
+        UnityEngine.StandIn.GameServers.Start();
         foreach (var m in typeof(UIMgr).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
             if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))) m.Invoke(null, null);
     }

@@ -76,11 +76,10 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// How many entries a list of the scene holds, where the code indexes it ("Type.field"); others hold
-    /// DefaultCount.
+    /// How many blank entries a list of engine objects holds in the scene, where the code indexes it
+    /// ("Type.field"); the others start empty, as the code fills them.
     /// </summary>
     public static readonly Dictionary<string, int> ListCounts = new Dictionary<string, int>();
-    const int DefaultCount = 10;
 
     /// <summary>
     /// Wires what the scene files would: each null game-typed reference to the one object of that class in
@@ -110,13 +109,31 @@ public static partial class Scenes
                     }
                     f.SetValue(c, found);
                 }
-                else if (v is IList list && list.Count == 0 && ft.IsGenericType)
-                {
-                    var et = ft.GetGenericArguments()[0];
-                    if (!typeof(UnityEngine.Object).IsAssignableFrom(et) || IsGame(et) || et.IsAbstract) continue;
-                    if (!ListCounts.TryGetValue(c.GetType().Name + "." + f.Name, out int n)) n = DefaultCount;
-                    for (int k = 0; k < n; k++) list.Add(Placeholder(et, c, f.Name + "_" + k));
-                }
+                else Fill(c, c.GetType().Name, f, v);
+            }
+        }
+    }
+
+    /// <summary>An empty list of engine objects gets its blank entries; a [Serializable] value its engine fields.</summary>
+    static void Fill(Component c, string owner, FieldInfo f, object v)
+    {
+        if (v is IList list && list.Count == 0 && f.FieldType.IsGenericType)
+        {
+            var et = f.FieldType.GetGenericArguments()[0];
+            if (!typeof(UnityEngine.Object).IsAssignableFrom(et) || IsGame(et) || et.IsAbstract) return;
+            ListCounts.TryGetValue(owner + "." + f.Name, out int n);
+            for (int k = 0; k < n; k++) list.Add(Placeholder(et, c, f.Name + "_" + k));
+        }
+        else if (v != null && IsGame(v.GetType()) && v.GetType().IsSerializable && !(v is Component))
+        {
+            foreach (var g in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                var gv = g.GetValue(v);
+                if (gv == null && typeof(UnityEngine.Object).IsAssignableFrom(g.FieldType) && !IsGame(g.FieldType) && !g.FieldType.IsAbstract)
+                    g.SetValue(v, Placeholder(g.FieldType, c, g.Name));
+                else if (gv == null && g.FieldType.IsGenericType && g.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                    g.SetValue(v, gv = Activator.CreateInstance(g.FieldType));
+                if (gv != null) Fill(c, v.GetType().Name, g, gv);
             }
         }
     }
@@ -147,6 +164,19 @@ public static partial class Scenes
         }
         return null;
     }
+
+    /// <summary>n prefabs carrying T, named stem_i, added to list.</summary>
+    public static void Prefabs<T>(IList list, int n, string stem, params Type[] parts) where T : Component
+    {
+        for (int i = 0; i < n; i++)
+        {
+            var p = Prefab<T>(stem + "_" + i);
+            foreach (var t in parts) p.AddComponent(t);
+            list.Add(p);
+        }
+    }
+
+    static Color Grey(int i) { return new Color(0.1f * i, 0.1f * i, 0.1f * i, 1f); }
 
     static void Finish()
     {
