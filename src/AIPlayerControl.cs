@@ -393,10 +393,10 @@ public class AIPlayerControl : MonoBehaviour
                 dis1 = Vector3.Distance(transform.position, EnemyList[i].position);
             }
         }
-        // Sets the enemy position as Euler angles, not a direction, which the slerp in
-        // ModelMoveWar then follows.
-        Vector3 dir = new Vector3(EnemyList[index].position.x, 0, EnemyList[index].position.z);
-        Dir = dir;
+        // Sets the heading to the enemy as Euler angles, which the slerp in ModelMoveWar then
+        // follows.
+        Vector3 dir = new Vector3(EnemyList[index].position.x - transform.position.x, 0, EnemyList[index].position.z - transform.position.z);
+        Dir = Quaternion.LookRotation(dir).eulerAngles;
         isTurnDir = true;
     }
     private float t04 = 0f;

@@ -51,7 +51,6 @@ public class AppData : Singleton<AppData>
     public int MaxPoint = 0;
     public int _passPoint = 0;
     public int AllStarNum = 0;
-    public int skillNum = 3;
     public List<int> isLock = Enumerable.Repeat(0, 52).ToList();
     public List<int> pointStarList = Enumerable.Repeat(0, 51).ToList();
     public bool isOpenWar = false;
@@ -192,7 +191,6 @@ public class AppData : Singleton<AppData>
         Int(save, "MaxPoint", ref MaxPoint);
         Int(save, "_passPoint", ref _passPoint);
         Int(save, "AllStarNum", ref AllStarNum);
-        Int(save, "skillNum", ref skillNum);
         IntList(save, "isLock", ref isLock);
         IntList(save, "pointStarList", ref pointStarList);
         Bool(save, "isOpenWar", ref isOpenWar);

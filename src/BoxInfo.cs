@@ -76,7 +76,8 @@ public class BoxInfo : MonoBehaviour
             openEffect.SetActive(true);
             //随机数随机
             //打开宝箱
-            for (int i = 0; i < BoxUI._instance.haveDic2.Count; i++)
+            allNum = 0;
+            for (int i = 0; i < BoxUI._instance.haveDic1.Count; i++)
             {
                 //每个的概率总和
                 if (BoxUI._instance.haveDic2.ContainsKey(i))
@@ -98,7 +99,7 @@ public class BoxInfo : MonoBehaviour
             // Each test below covers the running total of weights up to one entry. With weights
             // 30, 20 and 50 for indices 0, 1 and 2, a roll of 10 picks 0, 40 picks 1 and 70 picks
             // 2.
-            if (randomNum < BoxUI._instance.haveDic2[_list[0]])
+            if (randomNum <= BoxUI._instance.haveDic2[_list[0]])
             {
                 _index = _list[0];
             }
@@ -172,6 +173,7 @@ public class BoxInfo : MonoBehaviour
                 else
                 {
                     UserData._instance._endTimer += 50;
+                    UserData._instance.isDoubleSpeed = true;
                 }
                 str = "双倍加速50s";
                 // AddAnima is turned off before the badges are switched and turned on again

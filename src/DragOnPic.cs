@@ -258,8 +258,6 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
                 if (target.GetComponent<Park>().ballParent.childCount == 0 && target.tag == "park")
                 {
 
-                    // Here the park's own index is used directly as the ballLv position, while the
-                    // merge and swap paths below look up the position by matching parks[i].index.
                     AppData.Instance.ballLv[target.GetComponent<Park>().index] = id;
                     AppData.Instance.ballLv[index] = 0;
                     transform.SetParent(target.GetComponent<Park>().ballParent);
@@ -443,25 +441,13 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
                                                     MergeLayer._instance.GashaponSlider.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
                                                     MergeLayer._instance.BoxSlider.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
                                                 }
-                                                // The ballLv position is found by matching
-                                                // park.index instead of using it directly. The
-                                                // source slot is cleared before the target is set,
-                                                // so if both match the same park, the merged id
-                                                // wins.
-                                                for (int i = 0; i < LayoutPark._instance.parks.Count; i++)
-                                                {
-                                                    if (LayoutPark._instance.parks[i].index == this.index)
-                                                    {
-                                                        AppData.Instance.ballLv[i] = 0;
-                                                    }
-                                                    // target is read here after it has been reparented
-                                                    // nowhere and is still alive, because
-                                                    // Destroy(target) runs last in this callback.
-                                                    if (LayoutPark._instance.parks[i].index == target.transform.parent.parent.gameObject.GetComponent<Park>().index)
-                                                    {
-                                                        AppData.Instance.ballLv[i] = id;
-                                                    }
-                                                }
+                                                // The source slot is cleared before the target is set,
+                                                // so if both are the same park, the merged id wins.
+                                                AppData.Instance.ballLv[index] = 0;
+                                                // target is read here after it has been reparented
+                                                // nowhere and is still alive, because
+                                                // Destroy(target) runs last in this callback.
+                                                AppData.Instance.ballLv[target.transform.parent.parent.gameObject.GetComponent<Park>().index] = id;
                                                 MergeLayer._instance.CloseMergeBtn.gameObject.SetActive(true);
                                                 MergeLayer._instance.ShowballParks();
                                                 MergeLayer._instance.CreateGift();
@@ -599,23 +585,22 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
                                                     MergeLayer._instance.GashaponSlider.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
                                                     MergeLayer._instance.BoxSlider.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
                                                 }
-                                                for (int i = 0; i < LayoutPark._instance.parks.Count; i++)
-                                                {
-                                                    if (LayoutPark._instance.parks[i].index == this.index)
-                                                    {
-                                                        AppData.Instance.ballLv[i] = 0;
-                                                    }
-                                                    if (LayoutPark._instance.parks[i].index == target.transform.parent.parent.gameObject.GetComponent<Park>().index)
-                                                    {
-                                                        AppData.Instance.ballLv[i] = id;
-                                                    }
-                                                }
+                                                AppData.Instance.ballLv[index] = 0;
+                                                AppData.Instance.ballLv[target.transform.parent.parent.gameObject.GetComponent<Park>().index] = id;
                                                 MergeLayer._instance.ShowballParks();
                                                 MergeLayer._instance.CreateGift();
                                                 MergeLayer._instance.ShowballParks();
                                                 MergeLayer._instance.RefreshGetSpeed();
                                                 MergeLayer._instance.CreateOrRefresh();
                                                 MergeLayer._instance.PayBtn.enabled = true;
+                                                // The first merge of the day below the top level (FirstAD_Merge is reset daily) opens
+                                                // AdvancedDlg, which offers a ball of this level or, after a video, of the top level.
+                                                if (AppData.Instance.FirstAD_Merge == 0 && id < AppData.Instance.MaxBallLv)
+                                                {
+                                                    AppData.Instance.FirstAD_Merge = 1;
+                                                    MonoSingleton<UIMgr>.Instance.nowId = id;
+                                                    MonoSingleton<UIMgr>.Instance.advancedDlg.SetActive(true);
+                                                }
                                                 Destroy(target);
                                             });
                                         });
@@ -641,17 +626,8 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
                 {
                     // Swap: each slot's stored level is set to the other ball's id, then the two
                     // balls trade parents.
-                    for (int i = 0; i < LayoutPark._instance.parks.Count; i++)
-                    {
-                        if (LayoutPark._instance.parks[i].index == this.index)
-                        {
-                            AppData.Instance.ballLv[i] = target.GetComponent<DragOnPic>().id;
-                        }
-                        if (LayoutPark._instance.parks[i].index == target.transform.parent.parent.gameObject.GetComponent<Park>().index)
-                        {
-                            AppData.Instance.ballLv[i] = id;
-                        }
-                    }
+                    AppData.Instance.ballLv[index] = target.GetComponent<DragOnPic>().id;
+                    AppData.Instance.ballLv[target.transform.parent.parent.gameObject.GetComponent<Park>().index] = id;
                     transform.SetParent(target.transform.parent);
                     transform.localPosition = Vector3.zero;
                     target.transform.SetParent(myParent);
@@ -663,13 +639,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         else if (target.tag == "des")
         {
             //3.抛售金币
-            for (int i = 0; i < LayoutPark._instance.parks.Count; i++)
-            {
-                if (LayoutPark._instance.parks[i].index == this.index)
-                {
-                    AppData.Instance.ballLv[i] = 0;
-                }
-            }
+            AppData.Instance.ballLv[index] = 0;
             // A sold ball is parked under the sell area and hidden. Destroy(this) removes only
             // this component, not the GameObject.
             transform.SetParent(target.transform);
@@ -747,13 +717,10 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         AppData.Instance.SaveData();
     }
 
-    /// <summary>
-    /// Assumes pointerEnter is not null when the pointer leaves.
-    /// </summary>
     public void OnPointerExit(PointerEventData eventData)
     {
         GameObject curt = eventData.pointerEnter;
-        if (curt.tag == "ball")
+        if (curt != null && curt.tag == "ball")
         {
             curt.transform.GetComponent<Image>().color = new Color(1, 1, 1, 1);
         }

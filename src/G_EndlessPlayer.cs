@@ -187,10 +187,12 @@ public class G_EndlessPlayer : MonoBehaviour
     public void StartGame()
     {
         UserData._instance.endlessNewRecord = false;
+        UserData._instance.getCoinNumOnce = 0;
         // Allows exactly one revive per run. ShowDie decrements this and shows the result screen
         // once it reaches 0.
         UserData._instance.ReviveTime = 1;
         death = false;
+        MonoSingleton<GameInfo>.Instance.isPlaying = true;
     }
 
     //初始化 方法
@@ -1379,7 +1381,7 @@ public class G_EndlessPlayer : MonoBehaviour
     /// </summary>
     public void Death()
     {
-        UserData._instance.isPlaying = false;
+        MonoSingleton<GameInfo>.Instance.isPlaying = false;
         R_Effect.SetActive(false);
         this.PropCollision.SetActive(false);
         R_suduxian.SetActive(false);
@@ -1421,6 +1423,7 @@ public class G_EndlessPlayer : MonoBehaviour
         Ball.SetActive(true);
         SiWang.SetActive(false);
         death = false;
+        MonoSingleton<GameInfo>.Instance.isPlaying = true;
         Time.timeScale = 1;
     }
 

@@ -58,14 +58,14 @@ public class GiftBox : MonoBehaviour
                 isScale = true;
                 Sequence s = DOTween.Sequence();
                 s.Append(b.transform.DOScale(1.5f, .2f));
-                // Pop to 1.5x and back over 0.4 seconds; only then is the box hidden and this
-                // component removed.
+                // Pop to 1.5x and back over 0.4 seconds; only then is the box hidden and
+                // removed from the slot.
                 s.Append(b.transform.DOScale(1, .2f)).AppendCallback(() =>
                 {
                     isScale = false;
                     getTimer = 0;
                     gameObject.SetActive(false);
-                    Destroy(this);
+                    Destroy(gameObject);
                 });
 
             }
@@ -98,7 +98,7 @@ public class GiftBox : MonoBehaviour
                 isScale = false;
                 getTimer = 0;
                 gameObject.SetActive(false);
-                Destroy(this);
+                Destroy(gameObject);
             });
 
         }

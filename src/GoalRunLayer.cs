@@ -34,9 +34,47 @@ public class GoalRunLayer : BaseLayer
     [Header("大招教学动画")]
     public Animation R_teachAnima;
 
+    [Header("开始按钮")]
+    public GameObject StartBtn;
+
+    [Header("开始动画")]
+    public Animation ReadyAnima;
+
+    [Header("提示语动画")]
+    public Animation TipAnima;
+
+    [Header("提示语显示")]
+    public Image TipImage;
+
+    [Header("提示语显示列表")]
+    public List<Sprite> tipSprites;
+
     private void Awake()
     {
         _instance = this;
+    }
+
+    /// <summary>
+    /// The layer is reused between runs: the tap button comes back (Shoot mode starts without a
+    /// tap), and the progress, miss markers and effects of the last run are cleared.
+    /// </summary>
+    public override void OnShow(object obj)
+    {
+        base.OnShow(obj);
+        StartBtn.SetActive(MonoSingleton<GameInfo>.Instance._gameMode != GameMode.Shoot);
+        T_slider.fillAmount = 0;
+        _perfectEffect.SetActive(false);
+        for (int i = 0; i < _loseList.Count; i++)
+        {
+            _loseList[i].SetActive(false);
+        }
+        ReadyAnima.gameObject.SetActive(false);
+        TipAnima.gameObject.SetActive(false);
+        // Jump mode counts the landings up to the level's jumps, from 1 for the start platform.
+        jumpInfo2.jumpInfoObj.SetActive(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.JumpGame);
+        jumpInfo2.jumpNum = 1;
+        jumpInfo2.jumpNumT.text = jumpInfo2.jumpNum.ToString();
+        jumpInfo2.jumpAllNumT.text = UserData._instance.jumpNum.ToString();
     }
 
     /// <summary>
@@ -71,6 +109,24 @@ public class GoalRunLayer : BaseLayer
     /// </summary>
     public void PlayReadyAnim()
     {
+        ReadyAnima.gameObject.SetActive(true);
+        ReadyAnima.Play("readyAnima");
+        StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(ReadyAnima, "readyAnima", () =>
+        {
+            ReadyAnima.gameObject.SetActive(false);
+            if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Goal)
+            {
+                StartGoal();
+            }
+            else if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.EndlessGame)
+            {
+                G_EndlessPlayer.Instance.InSituRevive();
+            }
+            else if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.JumpGame)
+            {
+                StartJump();
+            }
+        }));
     }
 
     /// <summary>
@@ -78,6 +134,17 @@ public class GoalRunLayer : BaseLayer
     /// </summary>
     public void ShowPraise()
     {
+        // A praise still showing is left to finish.
+        if (!TipAnima.gameObject.activeInHierarchy)
+        {
+            TipImage.sprite = tipSprites[Random.Range(0, tipSprites.Count)];
+            TipAnima.gameObject.SetActive(true);
+            TipAnima.Play("TipAnima");
+            StartCoroutine(MonoSingleton<GameInfo>.Instance.AnimListener(TipAnima, "TipAnima", () =>
+            {
+                TipAnima.gameObject.SetActive(false);
+            }));
+        }
     }
 
     /// <summary>
@@ -85,5 +152,42 @@ public class GoalRunLayer : BaseLayer
     /// </summary>
     public void ShowShootPraise()
     {
+        ShowPraise();
+    }
+
+    /// <summary>
+    /// r_Btn, the big move, is shown by the endless tutorial stop: there the press is free and
+    /// passes the tutorial; later presses spend a big move prop. G_EndlessPlayer.LateUpdate ends
+    /// the big move after 7 s.
+    /// </summary>
+    public void OnBtnListener(GameObject btn)
+    {
+        MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Btn, false);
+        switch (btn.name)
+        {
+            case "r_Btn":
+                {
+                    if (AppData.Instance.isPassEndlessTeach)
+                    {
+                        if (AppData.Instance.R_propNum < 1)
+                        {
+                            break;
+                        }
+                        AppData.Instance.R_propNum--;
+                    }
+                    AppData.Instance.isPassEndlessTeach = true;
+                    R_teachUI.SetActive(false);
+                    R_teachAnima.gameObject.SetActive(false);
+                    Mengban.gameObject.SetActive(true);
+                    G_EndlessPlayer player = G_EndlessPlayer.Instance;
+                    player._isR = true;
+                    player.R_Effect.SetActive(true);
+                    player.PropCollision.SetActive(true);
+                    player.R_suduxian.SetActive(true);
+                    player.R_camera.gameObject.SetActive(true);
+                    player.SwitchMove = true;
+                    break;
+                }
+        }
     }
 }

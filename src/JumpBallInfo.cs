@@ -407,6 +407,7 @@ public class JumpBallInfo : MonoBehaviour
 
         moveDowm = false;
         step = 0;
+        die = false;
 
         moveUpDown = true;
 

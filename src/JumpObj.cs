@@ -220,6 +220,7 @@ public class JumpObj : Pooled_BehaviorUnit
         tiaoBanObj.transform.localPosition = startPoint;
 
         data = MonoSingleton<ConfigManager>.Instance.jumpConfig;
+        checkpointId = AppData.Instance.jumpCheckpointId;
 
         // Sway limits widen as size shrinks: size 0.6 gives limits of ±2.8.
         startPoint2 = new Vector3(2.4f + (1 - size), 0, 0);

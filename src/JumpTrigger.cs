@@ -151,6 +151,7 @@ public class JumpTrigger : MonoBehaviour
 
 
             GoalRunLayer._instance.jumpInfo2.jumpNum++;
+            GoalRunLayer._instance.jumpInfo2.jumpNumT.text = GoalRunLayer._instance.jumpInfo2.jumpNum.ToString();
             GoalRunLayer._instance.jumpInfo2.jumpNumT.GetComponent<Animation>().Play("numChange");
 
 

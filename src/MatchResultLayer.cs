@@ -338,8 +338,7 @@ public class MatchResultLayer : BaseLayer
         UpScore();
     }
     /// <summary>
-    /// Reuses the rows made by Create and applies the same rank rules. Unlike Create, it does not
-    /// touch warWinTimes, war_Rank or the podium ball models.
+    /// Reuses the rows made by Create and applies the same rank rules.
     /// </summary>
     private void Refresh()
     {
@@ -355,6 +354,8 @@ public class MatchResultLayer : BaseLayer
                 result.RankT.color = c1;
                 result.BoxnumT.color = c1;
                 result.KillnumT.color = c1;
+                for (int j = 0; j < First.Count; j++) First[j].SetActive(j == info._index);
+                RankNameList[i].text = info._name;
             }
             else if (i == 1)
             {
@@ -362,6 +363,8 @@ public class MatchResultLayer : BaseLayer
                 result.RankT.color = c2;
                 result.BoxnumT.color = c2;
                 result.KillnumT.color = c2;
+                for (int j = 0; j < Second.Count; j++) Second[j].SetActive(j == info._index);
+                RankNameList[i].text = info._name;
             }
             else if (i == 2)
             {
@@ -369,6 +372,8 @@ public class MatchResultLayer : BaseLayer
                 result.RankT.color = c3;
                 result.BoxnumT.color = c3;
                 result.KillnumT.color = c3;
+                for (int j = 0; j < Third.Count; j++) Third[j].SetActive(j == info._index);
+                RankNameList[i].text = info._name;
             }
             else
             {
@@ -396,6 +401,8 @@ public class MatchResultLayer : BaseLayer
                     SDKTool._instan.UMStatistics(130,"竞技模式玩家第一名界面展示");
                     rankDia = 5;
                     rankReward.text = "+5";
+                    AppData.Instance.warWinTimes++;
+                    AppData.Instance.war_Rank = 1;
                     if (info._killNum > AppData.Instance.MaxKill)
                     {
                         Debug.LogError("我打破新纪录...");

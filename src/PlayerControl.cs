@@ -848,12 +848,13 @@ public class PlayerControl : MonoBehaviour
             transform.Translate(_speed * Time.deltaTime);
             transform.Translate(Gravity * Time.deltaTime);
             // Falling 15 units below the height recorded at takeoff (_Y) counts as missing the
-            // landing. Movement stops and the death flag is raised. Pause and skill buttons are
-            // disabled so no input arrives while dying.
+            // landing. Movement stops, the death flag is raised and the ball drops straight down.
+            // Pause and skill buttons are disabled so no input arrives while dying.
             if ((_Y - transform.position.y) >= 15)
             {
                 moveZ = false;
                 TriggerObj.isDownDead = true;
+                TriggerObj.isTrueDown = true;
                 RunLayer._instance.PauseBtn.enabled = false;
                 RunLayer._instance.SkillBtn.enabled = false;
                 Cili.SetActive(false);

@@ -1277,9 +1277,10 @@ public class PlayerTrigger : MonoBehaviour
             double s = Math.Floor(value);
             currenMeshPro.SetText(s + "");
             // On the fail path each tween update releases exactly one box from the front of the
-            // list.
+            // list, while any are left.
             if (time3 == 0)
             {
+                if (myBoxes.Count == 0) return;
                 myBoxes[0].transform.SetParent(null);
                 myBoxes[0].transform.GetComponent<BoxCollider>().enabled = true;
                 myBoxes[0].transform.GetComponent<BoxCollider>().isTrigger = false;
@@ -1324,6 +1325,7 @@ public class PlayerTrigger : MonoBehaviour
             currenMeshPro.SetText(s + "");
             if (time3 == 0)
             {
+                if (myBoxes.Count == 0) return;
                 myBoxes[0].transform.SetParent(null);
                 myBoxes[0].transform.GetComponent<BoxCollider>().enabled = true;
                 myBoxes[0].transform.GetComponent<BoxCollider>().isTrigger = false;

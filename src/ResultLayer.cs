@@ -198,12 +198,15 @@ public class ResultLayer : BaseLayer
             }
             // Endless mode has no star reveal, so the claim buttons appear right away. Init
             // returns early for this mode.
+            GetBtn.enabled = true;
+            DoubleGetBtn.enabled = true;
             BtnList.SetActive(true);
             Coin_Success.SetActive(false);
             endlessUi.SetActive(true);
             Normal_Success.SetActive(false);
             Failed.SetActive(false);
             Success.SetActive(true);
+            UserData._instance.endlessNewRecord = G_EndlessPlayer.Instance.score > AppData.Instance.endlessMax;
             if (UserData._instance.endlessNewRecord)
             {
                 //展示无尽模式的记录，无尽模式是米数，完美通关是星星数
@@ -1034,7 +1037,7 @@ public class ResultLayer : BaseLayer
                         //金币结算
                         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint || MonoSingleton<GameInfo>.Instance._gameMode == GameMode.EndlessGame)
                         {
-                            if (Coin_Success.activeInHierarchy)
+                            if (Coin_Success.activeInHierarchy || MonoSingleton<GameInfo>.Instance._gameMode == GameMode.EndlessGame)
                             {
                                 MonoSingleton<UIMgr>.Instance.CollectCoin(_coin, coinPos, 10,
                                     coinNum*2, 0, () =>

@@ -193,9 +193,9 @@ public class RewardDlg : BaseDlg {
         notyet[currentNum].SetActive(false);
 
         List<int> _list = new List<int>();
-        // Keyed on the raw logInNum, not the cycle slot. Diamond amounts by day are 10, 20, 30,
-        // 30, 40, 50, 50.
-        switch (_logInNum) {
+        // Keyed on the day of the seven-day cycle, the slot painted above. Diamond amounts by day
+        // are 10, 20, 30, 30, 40, 50, 50.
+        switch (currentNum + 1) {
             case 1:
                 // ShowDlg must come first, because the fields below are set on the OpenBoxDlg
                 // instance it shows.
@@ -409,7 +409,7 @@ public class RewardDlg : BaseDlg {
             notyet[currentNum].SetActive(false);
             List<int> _list = new List<int>();
             // Same day-to-amount table as GetReward. Change both together.
-            switch (_logInNum) {
+            switch (currentNum + 1) {
                 case 1:
                     MonoSingleton<UIMgr>.Instance.ShowDlg<OpenBoxDlg>();
                     OpenBoxDlg._instance.isReward = true;

@@ -306,8 +306,8 @@ public class RunLayer : BaseLayer
             }
         }
         yield return new WaitForSeconds(1.5f);
-        StopCoroutine(GameInfo.Instance.CreateChilunLeft());
-        StopCoroutine(GameInfo.Instance.CreateChilunRight());
+        PlayerTrigger._instance.StopAllCoroutines();
+        for (int i = 0; i < GameInfo.Instance.AIPlayers.Count; i++) GameInfo.Instance.AIPlayers[i].AITriggerObj.StopAllCoroutines();
         MonoSingleton<UIMgr>.Instance.ShowLayer<MatchResultLayer>();
     }
     /// <summary>

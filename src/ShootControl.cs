@@ -59,6 +59,7 @@ public class ShootControl : MonoBehaviour
         moveIndex = 0;
         isMove = true;
         //篮筐移动路径
+        v3List.Clear();
         foreach (Transform item in moveList)
         {
             v3List.Add(item.position);

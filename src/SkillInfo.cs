@@ -92,9 +92,9 @@ public class SkillInfo : MonoBehaviour
     /// </summary>
     void Refresh()
     {
-        if (AppData.Instance.skillNum > 0)
+        if (AppData.Instance.R_propNum > 0)
         {
-            skillNum.text = AppData.Instance.skillNum.ToString();
+            skillNum.text = AppData.Instance.R_propNum.ToString();
         }
         else
         {
@@ -121,10 +121,10 @@ public class SkillInfo : MonoBehaviour
             return;
         }
 
-        if (AppData.Instance.skillNum > 0)
+        if (AppData.Instance.R_propNum > 0)
         {
             SDKTool._instan.UMStatistics(66, "闯关模式大招使用次数");
-            AppData.Instance.skillNum--;
+            AppData.Instance.R_propNum--;
             Refresh();
             AdSkillBack();
         }
@@ -141,7 +141,7 @@ public class SkillInfo : MonoBehaviour
     {
         // The count is still zero here only when the skill was paid for with an ad, so only ad
         // uses are counted.
-        if (AppData.Instance.skillNum <= 0)
+        if (AppData.Instance.R_propNum <= 0)
         {
             SDKTool._instan.UMStatistics(67, "闯关模式广告获取大招使用次数");
         }

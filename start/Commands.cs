@@ -40,6 +40,7 @@ public static class Commands
             case "frames": Engine.RunFrames(int.Parse(a[1])); break;
             case "click": Click(a[1], a[2], a.Length > 3 ? a[3] : null); break;
             case "drag": Drag(Named(a[1]), Named(a[2])); break;
+            case "press": Press(a[1], a[2], a.Length > 3 ? int.Parse(a[3]) : 0); break;
             case "touch": Touch(F(a[1]), F(a[2])); break;
             case "swipe": Swipe(F(a[1]), F(a[2])); break;
             case "key":
@@ -75,6 +76,14 @@ public static class Commands
         return (Component)m.Invoke(null, null) ?? throw new ArgumentException("no active " + t.Name);
     }
 
+    /// <summary>The active TYPE with an active object called NAME, or a text reading NAME, under it.</summary>
+    static Component Holding(Type t, string name)
+    {
+        foreach (Component c in UnityEngine.Object.FindObjectsOfType(t))
+            if (c.GetComponentsInChildren<Transform>().Any(x => x.name == name) || c.GetComponentsInChildren<Text>().Any(x => x.text == name)) return c;
+        throw new ArgumentException("no active " + t.Name + " holding " + name);
+    }
+
     static GameObject Under(Transform t, string name)
     {
         foreach (Transform c in t)
@@ -93,7 +102,9 @@ public static class Commands
         var c = Active(t);
         var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
             .FirstOrDefault(x => x.Name == method) ?? throw new ArgumentException("no method " + method);
+        if (m.IsGenericMethodDefinition) { m = m.MakeGenericMethod(GameType(arg)); arg = null; } // e.g. click UIMgr ShowLayer MatchResultLayer
         var ps = m.GetParameters();
+        if (ps.Length == 0 && arg != null) c = Holding(t, arg); // e.g. click PointInfo Go 第1关: the entry that reads it
         object[] args = new object[ps.Length];
         for (int i = 0; i < ps.Length; i++)
         {
@@ -109,6 +120,25 @@ public static class Commands
             else args[i] = Convert.ChangeType(arg, pt, CultureInfo.InvariantCulture);
         }
         m.Invoke(c, args);
+    }
+
+    /// <summary>A finger's tap on a UI object: the Nth (from 0) active object called NAME under the active TYPE gets the click (a Button's onClick, a Toggle's switch).</summary>
+    static void Press(string type, string name, int n)
+    {
+        var hits = new List<GameObject>();
+        Visible(Active(GameType(type)).transform, name, hits);
+        if (n >= hits.Count) throw new ArgumentException("no active " + name + " number " + n);
+        foreach (var h in hits[n].GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData { pointerEnter = hits[n] });
+    }
+
+    static void Visible(Transform t, string name, List<GameObject> hits)
+    {
+        foreach (Transform c in t)
+        {
+            if (!c.gameObject.activeInHierarchy) continue;
+            if (c.name == name) hits.Add(c.gameObject);
+            Visible(c, name, hits);
+        }
     }
 
     static void Drag(GameObject from, GameObject to)
@@ -168,6 +198,7 @@ public static class Commands
         if (ui != null)
             foreach (var d in (List<BaseDlg>)typeof(UIMgr).GetField("_showDlgs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui))
                 if (d.gameObject.activeSelf) { _out.WriteLine("dialog: " + d.GetType().Name); Texts(d); }
+        if (ui != null && ui.rankingPage != null && ui.rankingPage.activeSelf) { _out.WriteLine("panel: ranking"); Texts(ui.rankingPage.transform); }
         var u = UserData._instance;
         var app = AppData.Instance;
         _out.WriteLine(string.Format(CultureInfo.InvariantCulture, "figures: coins={0} diamonds={1} hearts={2} keys={3} level={4} ball={5}",

@@ -42,6 +42,12 @@ public static partial class Scenes
         Add<Net.HTTP>();
         Add<SDKTool>();
         Add<UserData>();
+        WireRanking(rank, ui);
+        BuildWarLayers(ui);
+        BuildGoalUI(ui);
+        BuildDialogs(ui);
+        BuildLevelUI(ui);
+        BuildMergeUI(ui);
         Finish();
     }
 
@@ -94,6 +100,12 @@ public static partial class Scenes
         info.g_EndlessPlayer.SetActive(false);
         info.g_EndlessRoad.SetActive(false);
         info.s_Player.SetActive(false);
+        BuildWar(info, player, boxes, roads);
+        BuildEndless(info);
+        BuildGoal(info);
+        WireTrailNames();
+        BuildLevel(info);
+        BuildMerge();
         Finish();
     }
 }

@@ -29,7 +29,8 @@ namespace UnityEngine.StandIn
         public static string Address { get; private set; }
         public static string PlayersFile => Path.Combine(Settings.DataPath, "server-players.json");
         public static string SwitchFile => Path.Combine(Settings.DataPath, "server-switch.json");
-        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        static readonly JsonSerializerOptions Indented = new JsonSerializerOptions(Json) { WriteIndented = true };
         static readonly object s_Lock = new object();
         static HttpListener s_Listener;
 
@@ -99,7 +100,7 @@ namespace UnityEngine.StandIn
         static void Save(List<Player> players)
         {
             Directory.CreateDirectory(Settings.DataPath);
-            File.WriteAllText(PlayersFile, JsonSerializer.Serialize(players, Json));
+            File.WriteAllText(PlayersFile, JsonSerializer.Serialize(players, Indented));
         }
 
         /// <summary>Best first: most wins, then most kills, then fewest games; a tie keeps the order of arrival.</summary>

@@ -48,7 +48,7 @@ namespace UnityEngine.StandIn
             send = () =>
             {
                 Engine.Tick -= send;
-                var target = Engine.objects.FirstOrDefault(g => g.live && g._components.Any(c => c.GetType().Name == "SDKTool"));
+                var target = Engine.LiveObjects().FirstOrDefault(g => g._components.Any(c => c.GetType().Name == "SDKTool"));
                 if (target != null) target.SendMessage(message, arg);
             };
             Engine.Tick += send;

@@ -126,7 +126,8 @@ namespace UnityEngine
         public float length { get; set; }
     }
 
-    // Plays its clip in real (unscaled) time: a looping source plays on, another stops at the clip's end.
+    // Plays its clip in real (unscaled) time: a looping source plays on, another stops at the clip's end. Its plays,
+    // pauses, resumes and stops are logged ("AudioSource.play CLIP").
     public class AudioSource : Behaviour
     {
         [SerializeField] AudioClip m_Clip;
@@ -145,11 +146,14 @@ namespace UnityEngine
             m_Paused = false;
             m_Time = 0f;
             m_Playing = m_Clip != null;
+            if (m_Playing) Heard("play");
         }
 
-        public void Stop() { m_Playing = m_Paused = false; m_Time = 0f; }
-        public void Pause() { if (m_Playing) { m_Playing = false; m_Paused = true; } }
-        public void UnPause() { if (m_Paused) { m_Paused = false; m_Playing = true; } }
+        public void Stop() { if (m_Playing || m_Paused) Heard("stop"); m_Playing = m_Paused = false; m_Time = 0f; }
+        public void Pause() { if (m_Playing) { m_Playing = false; m_Paused = true; Heard("pause"); } }
+        public void UnPause() { if (m_Paused) { m_Paused = false; m_Playing = true; Heard("resume"); } }
+        // What a player would hear, logged as the native audio stand-in logs its plays.
+        void Heard(string what) { Debug.Log("AudioSource." + what + " " + m_Clip.name); }
 
         internal override void EngineTick()
         {

@@ -63,11 +63,18 @@ namespace UnityEngine
         }
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (var go in Engine.objects)
-                if (!go._destroyed && go.activeInHierarchy && go.inScene)
+            foreach (var go in Engine.LiveObjects())
                     foreach (var c in go._components)
                         if (c is T t && (!(c is Behaviour b) || b.enabled)) return t;
             return null;
+        }
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (var go in Engine.LiveObjects())
+                    foreach (var c in go._components)
+                        if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+            return found.ToArray();
         }
     }
 
@@ -85,7 +92,8 @@ namespace UnityEngine
             _asset = Engine.creatingAsset;
             _transform = new Transform();
             Attach(_transform);
-            Engine.objects.Add(this);
+            Engine.roots.Add(this);
+            Engine.building?.Add(this);
         }
         public GameObject(string name, params Type[] components) : this(name)
         {
@@ -171,9 +179,8 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (var go in Engine.objects.ToList())
+            foreach (var go in Engine.LiveObjects())
             {
-                if (!go.live) continue;
                 if (name.Contains("/"))
                 {
                     var path = name.TrimStart('/');
@@ -191,7 +198,7 @@ namespace UnityEngine
         }
         public static GameObject FindWithTag(string tag)
         {
-            return Engine.objects.FirstOrDefault(g => g.live && g._tag == tag);
+            return Engine.LiveObjects().FirstOrDefault(g => g._tag == tag);
         }
     }
 
@@ -306,9 +313,9 @@ namespace UnityEngine
             if (p == (object)_parent) return;
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
             bool was = _go.live;
-            if (_parent != null) _parent._children.Remove(this);
+            if (_parent != null) _parent._children.Remove(this); else Engine.Unroot(_go);
             _parent = p;
-            if (p != null) p._children.Add(this);
+            if (p != null) p._children.Add(this); else Engine.roots.Add(_go);
             if (worldPositionStays)
             {
                 position = wp; rotation = wr;
@@ -342,7 +349,7 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return _children.ToList().GetEnumerator(); }
 
         public Vector3 localPosition { get { return _lp; } set { _lp = value; } }
-        public Quaternion localRotation { get { return _lr; } set { _lr = value; } }
+        public Quaternion localRotation { get { return _lr; } set { _lr = Unit(value); } }
         public Vector3 localScale { get { return _ls; } set { _ls = value; } }
         public Vector3 lossyScale
         {
@@ -356,7 +363,13 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return _parent == null ? _lr : QMul(_parent.rotation, _lr); }
-            set { _lr = _parent == null ? value : QMul(QInv(_parent.rotation), value); }
+            set { _lr = _parent == null ? Unit(value) : QMul(QInv(_parent.rotation), Unit(value)); }
+        }
+        // As Unity does, a rotation set is normalised, and a zero quaternion becomes the identity.
+        static Quaternion Unit(Quaternion q)
+        {
+            float m = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return m < 1e-5f ? Quaternion.identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return _lr.eulerAngles; } set { _lr = Quaternion.Euler(value); } }
@@ -657,7 +670,10 @@ namespace UnityEngine.StandIn
     {
         public static event Action Tick;
         public static int Frame { get; private set; }
-        internal static readonly List<GameObject> objects = new List<GameObject>();
+        /// <summary>The objects with no parent, scene and assets; and, while a scene is built, what it makes.</summary>
+        internal static readonly List<GameObject> roots = new List<GameObject>();
+        internal static List<GameObject> building;
+        internal static void Unroot(GameObject g) { int i = roots.LastIndexOf(g); if (i >= 0) roots.RemoveAt(i); }
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Timer> timers = new List<Timer>();
         internal static readonly List<Object> toDestroy = new List<Object>();
@@ -679,11 +695,11 @@ namespace UnityEngine.StandIn
         /// </summary>
         public static void BuildScene(Action build)
         {
-            int first = objects.Count;
+            var made = building = new List<GameObject>();
             bool was = creatingAsset;
             creatingAsset = true;
-            try { build(); } finally { creatingAsset = was; }
-            var made = objects.Skip(first).Where(g => g._asset && !g._destroyed && !g._placedAsPrefab).ToList();
+            try { build(); } finally { creatingAsset = was; building = null; }
+            made.RemoveAll(g => !g._asset || g._destroyed || g._placedAsPrefab);
             foreach (var g in made) if (!g._transform.root.gameObject._placedAsPrefab) g._asset = false;
             foreach (var g in made)
                 if (g._transform._parent == null && !g._asset && g.live) ActivationChanged(g, true);
@@ -768,11 +784,25 @@ namespace UnityEngine.StandIn
                 if (ch.gameObject._activeSelf && ch.gameObject.live == nowActive) ActivationChanged(ch.gameObject, nowActive);
         }
 
+        /// <summary>The objects active in the scene, found from the roots down (inactive branches are skipped).</summary>
+        internal static List<GameObject> LiveObjects()
+        {
+            var list = new List<GameObject>();
+            foreach (var r in roots.ToArray())
+                if (!r._asset && !r._destroyed && r._activeSelf) Walk(r, list);
+            return list;
+        }
+        static void Walk(GameObject g, List<GameObject> list)
+        {
+            list.Add(g);
+            foreach (var ch in g._transform._children)
+                if (ch._go._activeSelf && !ch._go._destroyed) Walk(ch._go, list);
+        }
+
         static List<MonoBehaviour> LiveBehaviours()
         {
             var list = new List<MonoBehaviour>();
-            foreach (var go in objects.ToList())
-                if (go.live)
+            foreach (var go in LiveObjects())
                     foreach (var c in go._components)
                         if (c is MonoBehaviour mb && mb.enabled && mb._awoken && !mb._destroyed) list.Add(mb);
             return list;
@@ -800,8 +830,7 @@ namespace UnityEngine.StandIn
             RunCoroutines(false);
             try { Tick?.Invoke(); } catch (Exception ex) { Report(ex); }
             foreach (var mb in LiveBehaviours()) if (mb.isActiveAndEnabled && mb._started) Call(mb, "LateUpdate");
-            foreach (var go in objects.ToList())
-                if (go.live)
+            foreach (var go in LiveObjects())
                     foreach (var c in go._components.ToList())
                         if (!(c is MonoBehaviour) && (!(c is Behaviour b) || b.enabled))
                             try { c.EngineTick(); } catch (Exception ex) { Report(ex); }
@@ -894,13 +923,13 @@ namespace UnityEngine.StandIn
                 if (c is MonoBehaviour mb && mb._awoken) Call(mb, "OnDestroy");
             foreach (var c in go._components) c._destroyed = true;
             go._destroyed = true;
-            objects.Remove(go);
+            if (go._transform._parent == null) Unroot(go);
         }
 
         /// <summary>Destroys every root object that DontDestroyOnLoad does not keep (a scene change).</summary>
         internal static void UnloadScene()
         {
-            foreach (var go in objects.ToList())
+            foreach (var go in roots.ToList())
                 if (go._transform._parent == null && !go._keep && !go._asset && !go._destroyed) DestroyNow(go);
         }
 
@@ -966,6 +995,7 @@ namespace UnityEngine.StandIn
                 {
                     root._transform._parent = parent;
                     parent._children.Add(root._transform);
+                    Unroot(root);
                     if (worldPositionStays) { root._transform.position = srcGo._transform.position; root._transform.rotation = srcGo._transform.rotation; }
                 }
                 if (root.live) ActivationChanged(root, true);
@@ -1009,6 +1039,7 @@ namespace UnityEngine.StandIn
                 var cg = CloneTree(ch.gameObject, map);
                 cg._transform._parent = go._transform;
                 go._transform._children.Add(cg._transform);
+                Unroot(cg);
             }
             return go;
         }
@@ -1024,7 +1055,11 @@ namespace UnityEngine.StandIn
                 // A runtime listener list (UnityEvent) stays the clone's own, as Unity keeps runtime listeners per object.
                 if (engine && v != null && !(v is string) && !(v is Object) && !(v is IList) && !v.GetType().IsValueType) continue;
                 if (!engine && v != null && v.GetType().IsSerializable && !(v is string) && !(v is IList) && !v.GetType().IsValueType && !(v is Delegate))
+                {
+                    // The copy's references point inside the clone too, as Unity's serializer remaps them.
                     v = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+                    foreach (var g in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) g.SetValue(v, Remap(g.GetValue(v), map));
+                }
                 f.SetValue(dst, Remap(v, map));
             }
         }

@@ -1,0 +1,45 @@
+using System.Linq;
+using Xunit;
+
+public class EndlessTests
+{
+    const string Modes = "frames 100; click MergeLayer OnBtnListener MoreBtn; frames 5; ";
+    const string Tap = "click OnButtonPressed OnPointerDown; ";
+
+    [Fact]
+    public void EndlessRunRevivesThenPaysDoubleCoinsForANewRecord()
+    {
+        var output = StartRun.Run(Modes + "click CheckLayer OnBtnListener EndlessGameBtn; frames 10; " + Tap + "frames 150; contact Ball Other_1(Clone); "
+            + "contact Ball Item_Obs; frames 100; state; click ReliveDlg OnBtnListener ReliveBtn; frames 30; contact Ball Item_Obs; frames 100; state; "
+            + "click ResultLayer OnBtnListener DoubleGetBtn; frames 100; state");
+        Assert.Contains("dialog: ReliveDlg", output);
+        Assert.Contains("text2: 新记录", output);
+        Assert.Contains("endlessCoinNum: 金币+2", output);
+        Assert.Contains("coins=4 diamonds=0 hearts=2", output);
+    }
+
+    [Fact]
+    public void JumpLevelIsClearedOnTheLastPlatformAndPaysDiamonds()
+    {
+        var landings = string.Concat(Enumerable.Repeat("contact JumpBallInfo/player TiaoBan; frames 33; ", 18));
+        var output = StartRun.Run(Modes + "click CheckLayer OnBtnListener JumpGameBtn; frames 10; click PointInfo Go; frames 60; " + Tap + "frames 33; "
+            + "contact JumpBallInfo/player jump_xin; " + landings + "state; contact JumpBallInfo/player TiaoBan; frames 300; state; "
+            + "click ResultLayer OnBtnListener GetBtn; frames 100; state");
+        Assert.Contains("jumpNumT: 19", output);
+        Assert.Contains("第1关2星通关", output);
+        Assert.Contains("text2: 完美通关", output);
+        Assert.Contains("diaNumT: 钻石+2", output);
+        Assert.Contains("coins=0 diamonds=2", output);
+    }
+
+    [Fact]
+    public void VideosUnlockBothModesForGood()
+    {
+        var data = StartRun.NewDataDir();
+        var first = StartRun.Run(Modes + "state; click CheckLayer OnBtnListener AdBtn1; frames 5; click CheckLayer OnBtnListener AdBtn2; frames 5; state", data);
+        Assert.Contains("endlessPeopleNum", first);
+        Assert.DoesNotContain("PeopleNum", first.Substring(first.LastIndexOf("layer: CheckLayer")));
+        var second = StartRun.Run(Modes + "state", data);
+        Assert.DoesNotContain("PeopleNum", second);
+    }
+}
