@@ -1,7 +1,7 @@
 // What the scene "Sample_2" holds for the Endless and Jump modes: the endless ball (its collider carrying
 // PlayerCollision), the road segments that G_EndlessRoad loads from Resources ("Prefab/Road/..."), the themes'
 // ground and wall prefabs, the coin among OtherPool's prefabs, the jump ball (JumpTrigger on its collider) and
-// the jump platform prefab with its board, centre and gold egg.
+// the jump platform prefab with its board, centre and gold egg; and where the "LoadScene" texts of these modes sit.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -63,12 +63,18 @@ public static partial class Scenes
         ListCounts["JumpObj.objList"] = 3;
         road.jumpObj = jumpObj.gameObject;
 
-        // Kept from "LoadScene": the mode select's play counts sit on the locks they are shown under, the jump HUD's
-        // counts under its node, and the landing count carries its "numChange" animation.
+        // Kept from "LoadScene": the mode select's play counts sit on the locks they are shown under, the revive
+        // dialog's level texts under its level UI, the endless coins under the endless result, the jump HUD's counts
+        // under its node, and the landing count carries its "numChange" animation.
         var layers = Field<Transform>(UIMgr.Instance, "_layerRoot");
         var check = layers.GetComponentInChildren<CheckLayer>(true);
         check.endlessPeopleNum.transform.SetParent(check.endlessSuo.transform, false);
         check.jumpPeopleNum.transform.SetParent(check.jumpSuo.transform, false);
+        var relive = Field<Transform>(UIMgr.Instance, "_dlgRoot").GetComponentInChildren<ReliveDlg>(true);
+        relive.normalFailed.transform.SetParent(relive.checkpointUI.transform, false);
+        relive.coinFailed.transform.SetParent(relive.checkpointUI.transform, false);
+        var result = layers.GetComponentInChildren<ResultLayer>(true);
+        result.endlessCoinNum.transform.SetParent(result.endlessUi.transform, false);
         var hud = layers.GetComponentInChildren<GoalRunLayer>(true).jumpInfo2;
         hud.jumpNumT.transform.SetParent(hud.jumpInfoObj.transform, false);
         hud.jumpAllNumT.transform.SetParent(hud.jumpInfoObj.transform, false);

@@ -29,10 +29,6 @@ public static partial class Scenes
 
     static void BuildGoal(GameInfo info)
     {
-        var u = _made.OfType<UserData>().First();
-        ListCounts["UserData.ballInfoSprites"] = 30;
-        if (u.ballInfoNames.Count == 0) for (int i = 0; i < 30; i++) u.ballInfoNames.Add("Ball " + (i + 1));
-
         // Goal: the basket is the player, the shaking camera is the mode's camera.
         var goal = _made.OfType<GoalControl>().First();
         Object.Destroy(info.g_Player);

@@ -19,6 +19,16 @@ public class EndlessTests
     }
 
     [Fact]
+    public void FirstRunStopsForTheBigMoveThenStreamsTheRoad()
+    {
+        var output = StartRun.Run(Modes + "click CheckLayer OnBtnListener EndlessGameBtn; frames 10; " + Tap + "frames 400; click GoalRunLayer OnBtnListener r_Btn; frames 800");
+        var press = output.IndexOf("> click GoalRunLayer");
+        Assert.DoesNotContain("下一段", output.Substring(0, press));
+        Assert.Contains("下一段", output.Substring(press));
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
     public void JumpLevelIsClearedOnTheLastPlatformAndPaysDiamonds()
     {
         var landings = string.Concat(Enumerable.Repeat("contact JumpBallInfo/player TiaoBan; frames 33; ", 18));
