@@ -51,6 +51,9 @@ public static class Commands
             case "contact":
                 if (!Contacts.Enter(Named(a[1]), Named(a[2]))) _out.WriteLine("no contact: a collider is missing");
                 break;
+            case "leave":
+                if (!Contacts.Exit(Named(a[1]), Named(a[2]))) _out.WriteLine("no contact: a collider is missing");
+                break;
             case "state": State(); break;
             default: _out.WriteLine("unknown command: " + a[0]); break;
         }

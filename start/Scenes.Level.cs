@@ -1,8 +1,8 @@
 // What the scenes hold for the level mode. "LoadScene": the level list's entry prefab and its tutorial entry (the
 // one child of the list's parent), MainLayer's tap area, RunLayer's key slots, progress sprites, praise sprites,
-// skill button and obstacle-tutorial tap, ResultLayer's stars and keys. "Sample_2": the ball's collider, body and
-// one mesh per ball, the tails, the two skill points, the saucer's own collider, the key's and the obstacles'
-// prefabs, and one road prefab per name in RoadNameConfig at "RoadPer/Road_<level>/<name>".
+// skill button and obstacle-tutorial tap, ResultLayer's stars, keys and return button. "Sample_2": the ball's
+// collider, body and one mesh per ball, the tails, the two skill points, the saucer's own collider, the key's
+// prefab, and one road prefab per name in RoadNameConfig at "RoadPer/Road_<level>/<name>".
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -35,9 +35,9 @@ public static partial class Scenes
         var run = layers.GetComponentInChildren<RunLayer>(true);
         ListCounts["RunLayer.collectPos"] = 3;
         // One progress bar per road count (1 to 4), and the praise sprites: 0-6 for a wide pass, 7 on for a close one.
-        ListCounts["RunLayer.slider_Sprites"] = 4;
-        ListCounts["RunLayer.slider_di_Sprites"] = 4;
-        ListCounts["RunLayer.tipSprites"] = 10;
+        AtLeast("RunLayer.slider_Sprites", 4);
+        AtLeast("RunLayer.slider_di_Sprites", 4);
+        AtLeast("RunLayer.tipSprites", 10);
         Object.Destroy(run.skillInfo);
         run.skillInfo = Add<SkillInfo>(run.transform, "skillInfo").gameObject;
         ListCounts["SkillInfo.teachSkillBGList"] = 2;
@@ -132,8 +132,9 @@ public static partial class Scenes
         Piece(pads, "OutJump", new Vector3(0, 0, 13));
         Piece(go.transform, "SkillStop", new Vector3(0, 0, length - 6)).AddComponent<SkillStop>();
 
-        var mark = Piece(go.transform, stop == "stop" ? "stop" + order : stop, new Vector3(0, 0, length - 4));
-        mark.tag = stop;
+        // The level's checkpoints are named in order (stop1, stop2, ...), its last one by its tag.
+        var mark = Piece(go.transform, stop, new Vector3(0, 0, length - 4));
+        if (stop == "stop") mark.name = "stop" + order;
         road.Keng.SetParent(mark.transform, false);
         road.Kuang.SetParent(mark.transform, false);
         if (stop == "CoinStop")

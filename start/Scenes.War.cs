@@ -2,7 +2,7 @@
 // AI player or per player, the podium's ball models, the result row prefab carrying ResultInfo). "Sample_2": the two
 // AI balls (AIPlayerControl, its front sensor carrying CollisionControl, the ball carrying AIPlayerTrigger under its
 // size node), the war platforms (ground "Plane", edge "Dead", "water" and "waterDown" areas), the gear's blade
-// ("Obs") and the box spawn points.
+// ("Chilun", an "Obs") and the box spawn points.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,6 +18,7 @@ public static partial class Scenes
         return c != null ? c : go.AddComponent<T>();
     }
 
+    /// <summary>A list that more than one mode indexes gets as many entries as the one that needs most.</summary>
     static void AtLeast(string list, int n)
     {
         ListCounts.TryGetValue(list, out int had);
@@ -66,12 +67,11 @@ public static partial class Scenes
         ball.tag = "Player";
         ball.gameObject.layer = 10;
 
-        var balls = new List<AIPlayerTrigger>();
         for (int i = 0; i < WarAIs; i++)
         {
             var ai = Add<AIPlayerControl>(null, "AIPlayer_" + i);
             ai.lv_Index = i;
-            ai.transform.localPosition = new Vector3(i == 0 ? -7f : 7f, 0f, 0f);
+            ai.transform.localPosition = new Vector3(i == 0 ? -7f : 7f, 0f, 0f); // at the platform's sides
             var front = Add<CollisionControl>(ai.transform, "AIFront_" + i);
             front.control = ai;
             front.index = i;
@@ -86,16 +86,16 @@ public static partial class Scenes
             aiBall.gameObject.AddComponent<SphereCollider>().isTrigger = true;
             ai.AITriggerObj = aiBall;
             info.AIPlayers.Add(ai);
-            balls.Add(aiBall);
         }
         ListCounts["AIPlayerTrigger.players"] = WarBalls;
         foreach (var ai in info.AIPlayers)
         {
             ai.EnemyList.Add(ball.transform);
-            foreach (var other in balls) if (other.AIPlayerControl != ai) ai.EnemyList.Add(other.transform);
+            foreach (var other in info.AIPlayers) if (other != ai) ai.EnemyList.Add(other.AITriggerObj.transform);
         }
 
-        // The platform is a diamond |x| + |z| <= 8 (the boxes and gears are dropped inside it).
+        // A war platform holds none of a level road's parts: its ground, edge and water only. It is the diamond
+        // |x| + |z| <= 8 that the boxes and gears are dropped in; the boxes fall about five points on it.
         foreach (var road in roads.roadList)
         {
             var item = road.GetComponent<RoadItem>();
@@ -114,6 +114,7 @@ public static partial class Scenes
             }
         }
         var blade = boxes.boxList[4].GetComponent<BoxItem>().son_chilun;
+        blade.name = "Chilun";
         blade.tag = "Obs";
         blade.gameObject.AddComponent<BoxCollider>();
         info.PointList = new List<Vector3> { new Vector3(0, 0, 0), new Vector3(0, 0, 4), new Vector3(0, 0, -4), new Vector3(4, 0, 0), new Vector3(-4, 0, 0) };
