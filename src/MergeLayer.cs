@@ -147,15 +147,23 @@ public class MergeLayer : BaseLayer
         _instance = this;
     }
 
-    public override void OnShow(object obj)
+    /// <summary>
+    /// 等级和经验条
+    /// </summary>
+    private void ShowLevel()
     {
-        base.OnShow(obj);
         myLevel.text = UserData._instance.MyLevel.ToString();
         GashaponLv.text = UserData._instance.MyLevel.ToString();
         BoxLv.text = UserData._instance.MyLevel.ToString();
         exp.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
         GashaponSlider.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
         BoxSlider.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
+    }
+
+    public override void OnShow(object obj)
+    {
+        base.OnShow(obj);
+        ShowLevel();
         ShowballParks();
         CreateOrRefresh();
         RefreshGetSpeed();
@@ -446,12 +454,7 @@ public class MergeLayer : BaseLayer
                     var overExp = UserData._instance.currentExp - UserData._instance.upExp;
                     UserData._instance.upExp = (int)(6f * Mathf.Pow(2.2f, UserData._instance.MyLevel - 1));
                     UserData._instance.currentExp = overExp;
-                    myLevel.text = UserData._instance.MyLevel.ToString();
-                    GashaponLv.text = UserData._instance.MyLevel.ToString();
-                    BoxLv.text = UserData._instance.MyLevel.ToString();
-                    exp.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
-                    GashaponSlider.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
-                    BoxSlider.fillAmount = (float)(UserData._instance.currentExp / UserData._instance.upExp);
+                    ShowLevel();
                     if (AppData.Instance.ballLv.Count < 12)
                     {
                         CreatePark();

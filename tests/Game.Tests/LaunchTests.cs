@@ -10,6 +10,7 @@ public class LaunchTests
         Assert.True(splash >= 0, output);
         Assert.Contains("layer: MergeLayer", output.Substring(splash));
         Assert.Contains("loadSliderText: 100%", output);
+        Assert.Contains("第一次登陆", output);
         Assert.DoesNotContain("Exception", output);
     }
 
