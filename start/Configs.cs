@@ -1,3 +1,4 @@
+// The config tables: each src/Config/<Class>.csv (header row first) loaded into its BaseConfig through ReSetData.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
