@@ -56,7 +56,7 @@ public class GoalRunLayer : BaseLayer
 
     /// <summary>
     /// The layer is reused between runs: the tap button comes back (Shoot mode starts without a
-    /// tap), and the progress, miss markers and effects of the last run are cleared.
+    /// tap), the big move button shows only in Endless once its tutorial is passed, and the progress, miss markers and effects of the last run are cleared.
     /// </summary>
     public override void OnShow(object obj)
     {
@@ -75,6 +75,7 @@ public class GoalRunLayer : BaseLayer
         jumpInfo2.jumpNum = 1;
         jumpInfo2.jumpNumT.text = jumpInfo2.jumpNum.ToString();
         jumpInfo2.jumpAllNumT.text = UserData._instance.jumpNum.ToString();
+        r_Btn.SetActive(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.EndlessGame && AppData.Instance.isPassEndlessTeach);
     }
 
     /// <summary>

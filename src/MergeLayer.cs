@@ -382,13 +382,14 @@ public class MergeLayer : BaseLayer
         switch (btn.name)
         {
             case "MoreBtn"://更多玩法
-                MonoSingleton<UIMgr>.Instance.ShowLayer<CheckLayer>();
+                if (AppData.Instance.isOpenMore) MonoSingleton<UIMgr>.Instance.ShowLayer<CheckLayer>();
                 break;
             case "PointBtn"://关卡列表
                 MonoSingleton<GameInfo>.Instance._gameMode = GameMode.Checkpoint;
                 MonoSingleton<UIMgr>.Instance.ShowLayer<PointLayer>();
                 break;
             case "WarBtn"://对战，与结算界面的再来一局相同
+                if (!AppData.Instance.isOpenWar) break;
                 GameInfo.Instance._gameMode = GameMode.WarMode;
                 PlayerControl._instance.Init();
                 GameInfo.Instance.isPlaying = false;

@@ -1,5 +1,5 @@
 // What the scenes hold for the Goal and Shoot modes. "LoadScene": the mode select's play counts and skin strip
-// (CheckLayer), GoalRunLayer's tap button, miss markers and praise sprites. "Sample_2": the Goal basket (with its
+// (CheckLayer), GoalRunLayer's tap button, big move button (hidden, wired to its listener), miss markers and praise sprites. "Sample_2": the Goal basket (with its
 // net "InBox" and rim "Quan") and camera, the four ball prefabs (ball, diamond, bomb, shoot ball), one Koreography
 // per Goal level, the "LoseCube" under the baskets, and the Shoot player with its hoop, the hoop's path and the
 // player's positions, and the floor ("Plane") the shot balls bounce on.
@@ -25,6 +25,8 @@ public static partial class Scenes
         ListCounts["GoalRunLayer.tipSprites"] = 3;
         run.StartBtn.AddComponent<Image>();
         run.StartBtn.AddComponent<OnButtonPressed>();
+        run.r_Btn.SetActive(false);
+        run.r_Btn.AddComponent<Button>().onClick.AddListener(() => run.OnBtnListener(run.r_Btn));
     }
 
     static void BuildGoal(GameInfo info)

@@ -55,7 +55,7 @@ public class DialogTests
         var o = StartRun.Run(Launch + "click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener TailBtn; "
             + Shop + "NextBtn; " + Shop + "PayBtn; state; " + Shop + "NextBtn; " + Shop + "PayBtn; state; "
             + Shop + "FreeDiamondBtn; frames 150; " + Shop + "LastBtn; " + Shop + "LastBtn; state; " + Shop + "ChooseBtn; state",
-            Saved("2|#|DiamondNum|#|100"));
+            StartRun.Reached(7, d => d.DiamondNum = 100));
         var states = o.Split("> state");
         Assert.Contains("tailName: 星空拖尾\n  Yixuan: 已选择", states[1]);
         Assert.Contains("diamonds=0 ", states[1]);
@@ -69,7 +69,7 @@ public class DialogTests
     public void CharacterUnlocksByVideoAndAnUnlockedOneIsChosen()
     {
         var o = StartRun.Run(Launch + "click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener PeopleBtn; "
-            + "press PeopleDlg itemBtn 2; frames 5; state; press PeopleDlg itemBtn 0; frames 1; state");
+            + "press PeopleDlg itemBtn 2; frames 5; state; press PeopleDlg itemBtn 0; frames 1; state", StartRun.Reached(7));
         const string Locked = "  adShow: 看广告解锁\n", Chosen = "  seleck: 已选择\n";
         Assert.Contains("345-------角色2广告解锁", o);
         Assert.Contains(Locked + Chosen + Locked + Locked + "figures", o);

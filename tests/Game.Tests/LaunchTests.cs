@@ -17,7 +17,7 @@ public class LaunchTests
     [Fact]
     public void ProgressIsKeptBetweenStarts()
     {
-        var data = StartRun.NewDataDir();
+        var data = StartRun.Reached(7);
         var first = StartRun.Run("frames 100; click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener XinBtn; frames 150; state", data);
         Assert.Contains("figures: coins=0 diamonds=0 hearts=5 keys=0 level=1 ball=1", first);
         var second = StartRun.Run("frames 100; state", data);

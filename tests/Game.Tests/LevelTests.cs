@@ -34,7 +34,7 @@ public class LevelTests
     {
         var output = StartRun.Run("frames 100; click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener R_propBtn; frames 10; "
             + "click OpenBoxDlg onBtnLisenter CloseBtn; frames 150; click CheckLayer OnBtnListener ReturnMergeBtn; "
-            + ToLevel + "frames 10; state; click SkillInfo SkillBtn; frames 30; state; contact Skill_0(Clone) Box_0(Clone)");
+            + ToLevel + "frames 10; state; click SkillInfo SkillBtn; frames 30; state; contact Skill_0(Clone) Box_0(Clone)", StartRun.Reached(7));
         var run = output.IndexOf("skillNum: 1");
         Assert.True(run >= 0, output);
         var used = output.Substring(run);
@@ -79,5 +79,19 @@ public class LevelTests
         Assert.Contains("星级表现：<color=#239DB8>3</color> / 3", output.Substring(paid));
         Assert.Contains("SoundsEffect/Jiesuo.wav", output.Substring(paid));
         Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void WarAndTheMoreModesOpenOnlyOnceTheirLevelsArePassed()
+    {
+        const string Gates = "click MergeLayer OnBtnListener WarBtn; click MergeLayer OnBtnListener MoreBtn; state; ";
+        var fresh = StartRun.Run("frames 100; " + Gates);
+        Assert.Contains("layer: MergeLayer", fresh.Substring(fresh.LastIndexOf("> state")));
+
+        var output = StartRun.Run("frames 100; click MergeLayer OnBtnListener PointBtn; frames 1; click PointInfo Go 第4关; frames 1; click OnButtonPressed OnPointerDown; "
+            + "frames 600; contact Ball stop1; frames 800; contact Ball EndStop; frames 800; state; click ResultLayer OnBtnListener GetBtn; frames 200; "
+            + "click MergeLayer OnBtnListener WarBtn; state", StartRun.Reached(4));
+        Assert.Contains("layer: ResultLayer", output);
+        Assert.Contains("layer: MatchLayer", output.Substring(output.LastIndexOf("> state")));
     }
 }

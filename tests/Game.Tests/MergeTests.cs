@@ -66,7 +66,7 @@ public class MergeTests
     public void DailyTaskPaysItsDiamondsOnce()
     {
         var ads = string.Concat(System.Linq.Enumerable.Repeat("click CheckLayer OnBtnListener XinBtn; frames 2; ", 5));
-        var output = StartRun.Run("frames 100; " + M + "MoreBtn; " + ads + "click CheckLayer OnBtnListener ReturnMergeBtn; " + M + "MaskBtn; press MergeLayer GetBtn; frames 100; state; press MergeLayer GetBtn");
+        var output = StartRun.Run("frames 100; " + M + "MoreBtn; " + ads + "click CheckLayer OnBtnListener ReturnMergeBtn; " + M + "MaskBtn; press MergeLayer GetBtn; frames 100; state; press MergeLayer GetBtn", StartRun.Reached(7));
         Assert.Contains("maskPercent: 5/5", output);
         Assert.Contains("diamonds=10 ", output);
         Assert.Contains("error: no active GetBtn", output);
@@ -76,7 +76,7 @@ public class MergeTests
     public void HubOpensTheOtherScreens()
     {
         var back = "click UIMgr ShowLayer MergeLayer; ";
-        var output = StartRun.Run("frames 100; " + M + "PointBtn; state; " + back + M + "WarBtn; state; " + back + M + "RewardBtn; state; key Escape; frames 2; " + M + "RankBtn; state");
+        var output = StartRun.Run("frames 100; " + M + "PointBtn; state; " + back + M + "WarBtn; state; " + back + M + "RewardBtn; state; key Escape; frames 2; " + M + "RankBtn; state", StartRun.Reached(7));
         Assert.Contains("layer: PointLayer", output);
         Assert.Contains("layer: MatchLayer", output);
         Assert.Contains("dialog: RewardDlg", output);

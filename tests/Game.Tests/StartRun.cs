@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
 
 /// <summary>Runs the start as a player would: a separate process, commands on its standard input.</summary>
 public static class StartRun
@@ -9,6 +12,39 @@ public static class StartRun
     {
         var d = Path.Combine(Path.GetTempPath(), "game-test-" + Path.GetRandomFileName());
         Directory.CreateDirectory(d);
+        return d;
+    }
+
+    /// <summary>Guards the prefs file and the game's data, which the tests share in this process.</summary>
+    public static readonly object SaveLock = new object();
+
+    /// <summary>What a new process sees: the prefs read again from their file, GameData decrypted again.</summary>
+    public static AppData Reopen()
+    {
+        typeof(PlayerPrefs).GetMethod("Reload", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        typeof(GameData).GetField("s_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        return new AppData();
+    }
+
+    /// <summary>
+    /// A new data folder holding the saved progress of a player whose furthest level is maxPoint, written
+    /// through the game's AppData, with war and the more modes open from levels 5 and 7 as the game opens them,
+    /// and what <paramref name="more"/> sets.
+    /// </summary>
+    public static string Reached(int maxPoint, Action<AppData> more = null)
+    {
+        var d = NewDataDir();
+        lock (SaveLock)
+        {
+            Settings.PrefsFile = Path.Combine(d, "playerprefs.txt");
+            var data = Reopen();
+            data.MaxPoint = maxPoint;
+            data.isOpenWar = maxPoint >= 5;
+            data.isOpenMore = maxPoint >= 7;
+            more?.Invoke(data);
+            data.SaveData();
+            PlayerPrefs.Save();
+        }
         return d;
     }
 

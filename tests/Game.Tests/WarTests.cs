@@ -11,7 +11,7 @@ public class WarTests
     public void MatchmakingRevealsTheAIPlayersThenStartsTheMatch()
     {
         var output = StartRun.Run(War + "frames 5; state; click MatchLayer onBtnLisenter ReturnBtn; frames 5; state; "
-            + "click MergeLayer OnBtnListener WarBtn; frames 600; state");
+            + "click MergeLayer OnBtnListener WarBtn; frames 600; state", StartRun.Reached(7));
         var states = output.Split("> state");
         Assert.Contains("layer: MatchLayer", states[1]);
         Assert.Contains("_name_1: ???", states[1]);
@@ -25,7 +25,7 @@ public class WarTests
     public void TheMatchCountsDownWhileBallsBumpFallAndScore()
     {
         var output = StartRun.Run(War + "frames 600; swipe 300 0; frames 10; contact AIBall_0 Ball; leave AIBall_0 Dead; "
-            + "contact AIBall_0 waterDown; frames 10; state; frames 3700; state");
+            + "contact AIBall_0 waterDown; frames 10; state; frames 3700; state", StartRun.Reached(7));
         var states = output.Split("> state");
         Assert.Matches("warTime: 5\\dS", states[1]);
         Assert.Contains("KillNumT: 击杀：1", states[1]);
@@ -37,7 +37,7 @@ public class WarTests
     [Fact]
     public void AFirstPlacePaysItsRewardsAndUploadsTheScore()
     {
-        var data = StartRun.NewDataDir();
+        var data = StartRun.Reached(7);
         var output = StartRun.Run(War + "frames 600; contact AIBall_0 Ball; contact AIBall_0 waterDown; frames 3700; "
             + "click MatchResultLayer OnBtnListener ReturnMainBtn; frames 300; state", data);
         Assert.Contains("figures: coins=22 diamonds=5", output);
@@ -48,7 +48,7 @@ public class WarTests
     [Fact]
     public void ASecondMatchShowsItsOwnPodium()
     {
-        var output = StartRun.Run(War + "frames 4300; click MatchResultLayer OnBtnListener AgainBtn; frames 4400; state");
+        var output = StartRun.Run(War + "frames 4300; click MatchResultLayer OnBtnListener AgainBtn; frames 4400; state", StartRun.Reached(7));
         var last = output.Substring(output.LastIndexOf("> state"));
         var second = Regex.Matches(last, "NameT: (.+)")[1].Groups[1].Value;
         Assert.Contains("RankNameList_1: " + second, last);
@@ -58,7 +58,7 @@ public class WarTests
     public void GearsHitLateInTheMatchAreNotRebuiltAfterIt()
     {
         var output = StartRun.Run(War + "frames 3700; contact AIBall_0 Chilun; contact AIBall_1 Chilun; frames 1200; "
-            + "state; contact Ball Chilun");
+            + "state; contact Ball Chilun", StartRun.Reached(7));
         Assert.Contains("error: no active object named Chilun", output.Substring(output.LastIndexOf("> state")));
     }
 }
