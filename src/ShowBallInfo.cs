@@ -63,8 +63,16 @@ public class ShowBallInfo : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Spins one degree per frame, so the speed depends on frame rate.
-        showPlayer.gameObject.transform.Rotate(Vector3.up * 1);
+        // Spins one degree per frame, so the speed depends on frame rate. While RotateBtn is held
+        // (ButtonPressed), the finger turns the ball instead.
+        if (rotateBool)
+        {
+            showPlayer.gameObject.transform.Rotate(Vector3.up * 1);
+        }
+        else
+        {
+            OnRotate();
+        }
     }
 
     private void OnRotate()

@@ -11,7 +11,7 @@ public class ShowCoinInfo : MonoBehaviour
 
     private void OnEnable()
     {
-        
+        StartCoroutine(OutTime());
     }
 
     IEnumerator OutTime()

@@ -1,8 +1,9 @@
 // What the scenes hold for the Goal and Shoot modes. "LoadScene": the mode select's play counts and skin strip
-// (CheckLayer), GoalRunLayer's tap button, big move button (hidden, wired to its listener), miss markers and praise sprites. "Sample_2": the Goal basket (with its
-// net "InBox" and rim "Quan") and camera, the four ball prefabs (ball, diamond, bomb, shoot ball), one Koreography
-// per Goal level, the "LoseCube" under the baskets, and the Shoot player with its hoop, the hoop's path and the
-// player's positions, and the floor ("Plane") the shot balls bounce on.
+// (CheckLayer), GoalRunLayer's tap button, ready countdown (as RunLayer's), big move button (hidden, wired to its
+// listener), miss markers and praise sprites. "Sample_2": the Goal basket (with its net "InBox" and rim "Quan") and
+// camera, the four ball prefabs (ball, diamond, bomb, shoot ball), one Koreography per Goal level, the "LoseCube" under
+// the baskets, and the Shoot player with its hoop, the hoop's path and the player's positions, and the floor ("Plane")
+// the shot balls bounce on.
 using System.Collections.Generic;
 using System.Linq;
 using SonicBloom.Koreo;
@@ -27,6 +28,8 @@ public static partial class Scenes
         run.StartBtn.AddComponent<OnButtonPressed>();
         run.r_Btn.SetActive(false);
         run.r_Btn.AddComponent<Button>().onClick.AddListener(() => run.OnBtnListener(run.r_Btn));
+        Clip(run.ReadyAnima.gameObject, "readyAnima", false, "Play_Ready", "Play_GO");
+        run.ReadyAnima.gameObject.AddComponent<DaojishiControl>();
     }
 
     static void BuildGoal(GameInfo info)

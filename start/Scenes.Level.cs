@@ -1,8 +1,9 @@
-// What the scenes hold for the level mode. "LoadScene": the level list's entry prefab and its tutorial entry (the
-// one child of the list's parent), MainLayer's tap area, RunLayer's key slots, progress sprites, praise sprites,
-// skill button and obstacle-tutorial tap, ResultLayer's stars, keys and return button. "Sample_2": the ball's
-// collider, body and one mesh per ball, the tails, the two skill points, the saucer's own collider, the key's
-// prefab, and one road prefab per name in RoadNameConfig at "RoadPer/Road_<level>/<name>".
+// What the scenes hold for the level mode. "LoadScene": the level list's entry prefab and its tutorial entry (the one
+// child of the list's parent), their buttons calling PointInfo.Go, MainLayer's tap area, RunLayer's ready countdown
+// (its clip's events call DaojishiControl's voice), key slots, progress sprites, praise sprites, skill button and
+// obstacle-tutorial tap, ResultLayer's stars, keys and return button. "Sample_2": the ball's collider, body and one
+// mesh per ball, the tails, the two skill points, the saucer's own collider, the key's prefab, and one road prefab per
+// name in RoadNameConfig at "RoadPer/Road_<level>/<name>".
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -20,8 +21,12 @@ public static partial class Scenes
             list.pointInfo = Prefab<PointInfo>("pointInfo");
         }
         ListCounts["PointInfo.stars"] = 3;
+        var entry = list.pointInfo.GetComponent<PointInfo>();
+        foreach (var button in new[] { entry.StarBtn, entry.ExpBtn, entry.AgainBtn })
+            button.gameObject.AddComponent<EntryButton>();
         // The tutorial entry leads the list with its start button; the list never sets its buttons.
         if (list.teachInfo == null) list.teachInfo = Add<PointInfo>(list.parent, "teachInfo");
+        list.teachInfo.StarBtn.gameObject.AddComponent<EntryButton>();
         list.teachInfo.point.text = "教学关";
         list.teachInfo.ExpBtn.gameObject.SetActive(false);
         list.teachInfo.AgainBtn.gameObject.SetActive(false);
@@ -33,6 +38,8 @@ public static partial class Scenes
         Add<OnButtonPressed>(main.transform, "StartBtn").gameObject.AddComponent<Image>();
 
         var run = layers.GetComponentInChildren<RunLayer>(true);
+        Clip(run.ReadyAnima.gameObject, "readyAnima", false, "Play_Ready", "Play_GO");
+        run.ReadyAnima.gameObject.AddComponent<DaojishiControl>();
         ListCounts["RunLayer.collectPos"] = 3;
         // One progress bar per road count (1 to 4), and the praise sprites: 0-6 for a wide pass, 7 on for a close one.
         AtLeast("RunLayer.slider_Sprites", 4);
@@ -193,5 +200,17 @@ public static partial class Scenes
         var choose = go.AddComponent<ObsChoose>();
         choose.ObsType = type;
         choose.color = ColorType.white;
+    }
+}
+
+/// <summary>
+/// A level entry's StarBtn, ExpBtn or AgainBtn: the scene's click call to its entry's PointInfo.Go, which each copy
+/// of the entry prefab wires to its own entry.
+/// </summary>
+public class EntryButton : MonoBehaviour
+{
+    void Awake()
+    {
+        GetComponent<Button>().onClick.AddListener(GetComponentInParent<PointInfo>().Go);
     }
 }

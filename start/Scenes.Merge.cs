@@ -1,9 +1,11 @@
-// What the scenes hold for the merge screen. "LoadScene", inside MergeLayer: twelve parks laid out by LayoutPark
-// (tag "park"), the ball prefab carrying DragOnPic (tag "ball") and the gift prefab carrying GiftBox, the sell area
-// (tag "des"), the showcase (ShowBallInfo, tag "AirportMain"), the ball strip (ScrollHelper and its entries), the buy
-// button's BallInfo, the new-ball and level-up panels, the daily task rows, the chest screen (BoxUI with its BoxInfo
-// prefab) and the advanced-ball dialog. "Sample_2": the ball names and words and the task texts UserData holds, and
-// the particles of the merge effect.
+// What the scenes hold for the merge screen. "LoadScene", inside MergeLayer: twelve parks laid out by LayoutPark (tag
+// "park"), the ball prefab carrying DragOnPic (tag "ball") and the gift prefab carrying GiftBox, the sell area (tag
+// "des"), the showcase (ShowBallInfo, tag "AirportMain", with its RotateBtn), the ball strip (ScrollHelper and its
+// entries), the buy button's BallInfo, the new-ball and level-up panels (the level-up's opening clip calls
+// AnimaControl.OpenCallback1), the daily task rows, the chest screen (BoxUI with its BoxInfo prefab), the top bar
+// (ShowCoinInfo) and the advanced-ball dialog. "Sample_2": the ball names and words and the task texts UserData holds,
+// and the particles of the merge effect.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,7 +33,9 @@ public static partial class Scenes
         merge.gift = Prefab<GiftBox>("gift");
         Child(merge, "des").tag = "des";
         ListCounts["ShowBallInfo.allBalls"] = 30;
-        Add<ShowBallInfo>(merge.transform).tag = "AirportMain";
+        var showcase = Add<ShowBallInfo>(merge.transform);
+        showcase.tag = "AirportMain";
+        Add<ButtonPressed>(showcase.transform, "RotateBtn").gameObject.AddComponent<Image>();
 
         // The strip: a spacer, the 30 balls, a spacer, as CheckLayer builds its own.
         var strip = Add<ScrollHelper>(merge.transform);
@@ -48,6 +52,7 @@ public static partial class Scenes
         foreach (Component c in new Component[] { merge.upLv, merge.upPark, merge.upCoin, merge.upDiamond })
             c.transform.SetParent(merge.LvUpUI.transform, false);
         merge.LvUpUI.AddComponent<AnimaControl>();
+        Clip(merge.LvUpUI, "LvUpOpen", true, "OpenCallback1");
         merge.image3.gameObject.AddComponent<Animation>();
         merge.image4.gameObject.AddComponent<Animation>();
         ListCounts["MergeLayer.overMergeEffects"] = 2;
@@ -66,6 +71,11 @@ public static partial class Scenes
         box.percent1.AddRange(Enumerable.Repeat(10, 9));
         merge.ExitBoxUIBtn.transform.SetParent(box.transform, false);
         box.gameObject.SetActive(false);
+
+        // The top bar: its coin panel sits lower on a notched screen; its buttons call ShowAdforDiamond and ShowAdforXin.
+        var bar = Add<ShowCoinInfo>(merge.transform);
+        bar.coinInfoObj = Child(bar, "coinInfo").transform;
+        bar.v3 = new List<Vector3> { new Vector3(0, 0, 0), new Vector3(0, -80, 0) };
 
         Object.Destroy(ui.advancedDlg);
         ui.advancedDlg = Add<AdvancedDlg>(merge.transform, "advancedDlg").gameObject;

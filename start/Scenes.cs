@@ -55,6 +55,18 @@ public static partial class Scenes
         return go;
     }
 
+    /// <summary>
+    /// The object's default clip as the scene holds it: blank (0 s, no art), with its events in order, each function
+    /// called on the object's scripts; played when the object is shown if auto.
+    /// </summary>
+    public static void Clip(GameObject go, string name, bool auto, params string[] events)
+    {
+        var anim = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
+        anim.clip = new AnimationClip { name = name };
+        anim.playAutomatically = auto;
+        foreach (var e in events) anim.clip.AddEvent(new AnimationEvent { functionName = e });
+    }
+
     static T Field<T>(object owner, string name)
     {
         return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);

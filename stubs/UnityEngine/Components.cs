@@ -81,14 +81,21 @@ namespace UnityEngine
         public DepthTextureMode depthTextureMode { get => m_DepthTextureMode; set => m_DepthTextureMode = value; }
     }
 
-    // Legacy animation: Play(name) plays that clip for its length (scaled time) and stops the others.
+    // Legacy animation: Play(name) plays that clip for its length (scaled time) and stops the others. The events of
+    // the default clip (`clip`) reach the object's scripts when their time is passed; with playAutomatically it plays
+    // when its object is shown.
     public class Animation : Behaviour
     {
         // STAND-IN CONTROL SURFACE (not Unity API): clip name -> length in seconds. A clip not listed is blank (0 s):
         // it is playing until the next frame's engine tick.
         public static readonly Dictionary<string, float> ClipLengths = new Dictionary<string, float>();
+        [SerializeField] AnimationClip m_Clip;
+        [SerializeField] bool m_PlayAutomatically = true;
         string m_Playing;
         float m_Time;
+
+        public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
+        public bool playAutomatically { get => m_PlayAutomatically; set => m_PlayAutomatically = value; }
 
         public bool Play(string animation)
         {
@@ -101,14 +108,40 @@ namespace UnityEngine
         public void Stop() { m_Playing = null; m_Time = 0f; }
         public bool IsPlaying(string name) => m_Playing != null && m_Playing == name;
 
+        internal void Shown() { if (m_PlayAutomatically && m_Clip != null) Play(m_Clip.name); }
+
         internal override void EngineTick()
         {
             if (m_Playing == null) return;
+            string playing = m_Playing;
+            float from = m_Time;
             m_Time += Time.deltaTime;
+            var played = m_Clip != null && m_Clip.name == playing ? m_Clip : null;
             float length;
-            ClipLengths.TryGetValue(m_Playing, out length);
-            if (m_Time >= length - 1e-5f) Stop();
+            if (played != null) length = played.length;
+            else ClipLengths.TryGetValue(playing, out length);
+            bool end = m_Time >= length - 1e-5f;
+            if (played != null)
+                foreach (var e in played.events)
+                    if (m_Playing == playing && e.time >= from && (e.time < m_Time || end)) gameObject.SendMessage(e.functionName);
+            if (end && m_Playing == playing) Stop();
         }
+    }
+
+    // A clip's event: the function called on the scripts of the animated object at that time of the clip.
+    public class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+    }
+
+    public class AnimationClip : Object
+    {
+        readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+        // Read-only in Unity; the setter is STAND-IN CONTROL (a blank placeholder clip is 0 s long).
+        public float length { get; set; }
+        public AnimationEvent[] events => m_Events.ToArray();
+        public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
     }
 
     // Keeps the state asked for and the triggers set; there is no controller graph behind it.

@@ -772,6 +772,7 @@ namespace UnityEngine.StandIn
         {
             foreach (var c in go._components.ToList())
             {
+                if (nowActive && c is Animation anim && anim.enabled) anim.Shown();
                 if (!(c is MonoBehaviour mb) || mb._destroyed) continue;
                 if (nowActive) Awaken(mb);
                 else

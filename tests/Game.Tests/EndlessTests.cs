@@ -32,7 +32,7 @@ public class EndlessTests
     public void JumpLevelIsClearedOnTheLastPlatformAndPaysDiamonds()
     {
         var landings = string.Concat(Enumerable.Repeat("contact JumpBallInfo/player TiaoBan; frames 33; ", 18));
-        var output = StartRun.Run(Modes + "click CheckLayer OnBtnListener JumpGameBtn; frames 10; click PointInfo Go; frames 60; " + Tap + "frames 33; "
+        var output = StartRun.Run(Modes + "click CheckLayer OnBtnListener JumpGameBtn; frames 10; press PointLayer StarBtn 0; frames 60; " + Tap + "frames 33; "
             + "contact JumpBallInfo/player jump_xin; " + landings + "state; contact JumpBallInfo/player TiaoBan; frames 300; state; "
             + "click ResultLayer OnBtnListener GetBtn; frames 100; state", StartRun.Reached(7));
         Assert.Contains("jumpNumT: 19", output);
@@ -60,7 +60,7 @@ public class EndlessTests
         const string End = "frames 500; contact Ball Item_Obs; frames 100; click ReliveDlg OnBtnListener CloseBtn; frames 100; click ResultLayer OnBtnListener GetBtn; frames 100; ";
         var data = StartRun.Reached(7, d => d.R_propNum = 1);
         var first = StartRun.Run(Modes + Run + "frames 400; press GoalRunLayer r_Btn; " + End
-            + "click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener GoalGameBtn; click PointInfo Go; frames 5; press GoalRunLayer r_Btn", data);
+            + "click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener GoalGameBtn; press PointLayer StarBtn 0; frames 5; press GoalRunLayer r_Btn", data);
         Assert.Contains("error: no active r_Btn", first.Substring(first.LastIndexOf("> press")));
 
         var second = StartRun.Run(Modes + "state; " + Run + "frames 60; press GoalRunLayer r_Btn; " + End + "click MergeLayer OnBtnListener MoreBtn; frames 1; state", data);

@@ -2,7 +2,7 @@ using Xunit;
 
 public class GoalTests
 {
-    const string GoalLevel1 = "frames 100; click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener GoalGameBtn; click PointInfo Go; click OnButtonPressed OnPointerDown; frames 70; ";
+    const string GoalLevel1 = "frames 100; click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener GoalGameBtn; press PointLayer StarBtn 0; click OnButtonPressed OnPointerDown; frames 70; ";
 
     [Fact]
     public void GoalSongEndPassesTheLevelAndTheResultPaysDiamonds()

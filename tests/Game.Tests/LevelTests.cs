@@ -3,15 +3,20 @@ using Xunit;
 /// <summary>The level mode through the start: level 0 (the trial level) is one road, its boxes, key, pads and end checkpoint.</summary>
 public class LevelTests
 {
-    const string ToLevel = "click MergeLayer OnBtnListener PointBtn; frames 1; click PointInfo Go 高等级球体验关; frames 1; click OnButtonPressed OnPointerDown; ";
+    const string ToLevel = "click MergeLayer OnBtnListener PointBtn; frames 1; press PointLayer ExpBtn 0; frames 1; click OnButtonPressed OnPointerDown; ";
     const string Play = "frames 100; " + ToLevel;
 
     [Fact]
     public void TheLevelListShowsTheLevelsAndStartsTheOneTapped()
     {
-        var output = StartRun.Run("frames 100; click MergeLayer OnBtnListener PointBtn; frames 1; state; click PointInfo Go 高等级球体验关; frames 1; state");
+        // A new player's list: the tutorial's StarBtn, the trial level's ExpBtn; level 1 is locked, its buttons hidden.
+        var output = StartRun.Run("frames 100; click MergeLayer OnBtnListener PointBtn; frames 1; state; press PointLayer StarBtn 1; frames 1; "
+            + "press PointLayer ExpBtn 0; frames 1; state");
         var list = output.IndexOf("layer: PointLayer");
         Assert.True(list >= 0, output);
+        var locked = output.IndexOf("> press PointLayer StarBtn 1");
+        Assert.Contains("error: no active StarBtn number 1", output);
+        Assert.DoesNotContain("uMStartLevel", output.Substring(locked, output.IndexOf("> press PointLayer ExpBtn") - locked));
         Assert.Contains("point: 第1关", output);
         Assert.Contains("point: 金币关", output);
         Assert.Contains("SDK uMStartLevel: level-0", output);
@@ -55,6 +60,8 @@ public class LevelTests
         Assert.Contains("/10</color> 离目标还差", output);
         var after = output.Substring(revive);
         Assert.Contains("hearts=2", after);
+        Assert.Contains("SoundsEffect/VO_Ready.wav", after);
+        Assert.Contains("SoundsEffect/VO_GO.wav", after);
         var result = after.IndexOf("layer: ResultLayer");
         Assert.True(result >= 0, output);
         Assert.Contains("currentPoint: 第0关", after);
@@ -88,7 +95,7 @@ public class LevelTests
         var fresh = StartRun.Run("frames 100; " + Gates);
         Assert.Contains("layer: MergeLayer", fresh.Substring(fresh.LastIndexOf("> state")));
 
-        var output = StartRun.Run("frames 100; click MergeLayer OnBtnListener PointBtn; frames 1; click PointInfo Go 第4关; frames 1; click OnButtonPressed OnPointerDown; "
+        var output = StartRun.Run("frames 100; click MergeLayer OnBtnListener PointBtn; frames 1; press PointLayer StarBtn 1; frames 1; click OnButtonPressed OnPointerDown; "
             + "frames 600; contact Ball stop1; frames 800; contact Ball EndStop; frames 800; state; click ResultLayer OnBtnListener GetBtn; frames 200; "
             + "click MergeLayer OnBtnListener WarBtn; state", StartRun.Reached(4));
         Assert.Contains("layer: ResultLayer", output);

@@ -45,7 +45,7 @@ public class MergeTests
     public void MergeBelowTheTopLevelUpsThePlayerAndOffersTheTopBall()
     {
         var output = StartRun.Run(Merged + Sell(1) + Buy(4) + Drag(0, 1) + Drag(2, 3) + "frames 60; " + Drag(1, 3) + "frames 40; " + M + "CloseMergeBtn; "
-            + Sell(3) + Buy(2) + Drag(0, 1) + "frames 60; state; click AnimaControl OpenCallback1; click AdvancedDlg BtnClickList AdReceiveBtn; frames 90; state");
+            + Sell(3) + Buy(2) + Drag(0, 1) + "frames 60; state; click AdvancedDlg BtnClickList AdReceiveBtn; frames 90; state");
         Assert.Contains("upPark: 球坪+1", output);
         Assert.Contains("level=2 ball=3", output);
         Assert.Contains("nowBallName: Ball 2", output);
@@ -60,6 +60,27 @@ public class MergeTests
         var output = StartRun.Run("frames 100; " + M + "BoxBtn; frames 2; click BoxUI WatchForKey; frames 3; click BoxInfo OnBtn; frames 5; state");
         Assert.Contains("keys=2", output);
         Assert.Contains("numText: ", output);
+    }
+
+    [Fact]
+    public void TopBarVideoPaysTwoHeartsOrSixAfterTheTriplingVideo()
+    {
+        var output = StartRun.Run("frames 100; click ShowCoinInfo ShowAdforXin; frames 150; click OpenBoxDlg onBtnLisenter CloseBtn; frames 100; state; "
+            + "click ShowCoinInfo ShowAdforXin; frames 10; click OpenBoxDlg onBtnLisenter WatchForBtn; frames 100; state");
+        var states = output.Split("> state");
+        Assert.Contains("hearts=5 ", states[1]);
+        Assert.Contains("hearts=11 ", states[2]);
+    }
+
+    [Fact]
+    public void HoldingTheShowcasesRotateButtonLetsTheFingerTurnTheBall()
+    {
+        var output = StartRun.Run("frames 100; swipe 100 0; frames 6; click ButtonPressed OnPointerDown; swipe 100 0; frames 6; click ButtonPressed OnPointerUp; swipe 100 0; frames 6");
+        var held = output.IndexOf("> click ButtonPressed OnPointerDown");
+        var released = output.IndexOf("> click ButtonPressed OnPointerUp");
+        Assert.DoesNotContain("向左", output.Substring(0, held));
+        Assert.Contains("向左", output.Substring(held, released - held));
+        Assert.DoesNotContain("向左", output.Substring(released));
     }
 
     [Fact]
