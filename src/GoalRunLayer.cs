@@ -56,7 +56,8 @@ public class GoalRunLayer : BaseLayer
 
     /// <summary>
     /// The layer is reused between runs: the tap button comes back (Shoot mode starts without a
-    /// tap), the big move button shows only in Endless once its tutorial is passed, and the progress, miss markers and effects of the last run are cleared.
+    /// tap), the big move button shows only in Endless once its tutorial is passed, and the
+    /// progress, miss markers and effects of the last run are cleared.
     /// </summary>
     public override void OnShow(object obj)
     {

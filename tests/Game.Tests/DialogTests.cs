@@ -1,20 +1,9 @@
 using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 public class DialogTests
 {
     const string Launch = "frames 100; ";
-
-    /// <summary>A data folder whose saved progress (GameData, encrypted as the game saves it) holds the entries given.</summary>
-    static string Saved(string entries)
-    {
-        var dir = StartRun.NewDataDir();
-        var save = StringEncryption.EncryptDES(entries, SystemInfo.deviceUniqueIdentifier.Substring(0, 8));
-        File.WriteAllText(Path.Combine(dir, "playerprefs.txt"), "GameData\t" + save + "\n");
-        return dir;
-    }
 
     static string After(string output, string mark) { return output.Substring(output.LastIndexOf(mark)); }
 
@@ -43,7 +32,11 @@ public class DialogTests
     [Fact]
     public void EighthCheckInPaysTheFirstDayOfTheCycle()
     {
-        var data = Saved("1|#|logInNum|#|7|*|2|#|LastLogIn|#|" + DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+        var data = StartRun.Reached(0, d =>
+        {
+            GameData._instance.SetInt("logInNum", 7);
+            GameData._instance.SetString("LastLogIn", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+        });
         var o = StartRun.Run(Launch + "click MergeLayer OnBtnListener RewardBtn; click RewardDlg GetReward; frames 5; state", data);
         Assert.Contains("RewardT: 钻石10", o);
     }
