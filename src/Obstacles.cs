@@ -267,6 +267,13 @@ public class Obstacles : MonoBehaviour
 
         if (moveOpen)
         {
+            // Like the bobbing, the opening starts once the ball is within distance (at once for
+            // a distance of 0) and is latched.
+            float z_palyer = G_EndlessPlayer.Instance != null ? G_EndlessPlayer.Instance.Ball.transform.position.z : 0;
+            if (Mathf.Abs(this.transform.position.z - z_palyer) <= distance || distance == 0)
+            {
+                _moveOpen = true;
+            }
             if (openObjList.Count != 0 && _moveOpen)
             {
                 Vector3 open0 = openObjList[0].localPosition;

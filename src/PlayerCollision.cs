@@ -164,8 +164,9 @@ public class PlayerCollision : MonoBehaviour
         }
         else
         {
-            // From gear 13 onwards, the last row's Distance2 is reused whatever speedId is.
-            G_EndlessPlayer.Instance.gearPosition = data.GetInfo(12).Distance2;
+            // From gear 13 onwards, the last row is reused, in the column chosen by speedId.
+            var last = data.GetInfo(12);
+            G_EndlessPlayer.Instance.gearPosition = UserData._instance.speedId == 0 ? last.Distance : UserData._instance.speedId == 1 ? last.Distance1 : last.Distance2;
         }
     }
 

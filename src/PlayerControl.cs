@@ -931,8 +931,10 @@ public class PlayerControl : MonoBehaviour
         else if (isEndMove)
         {
             // End stretch pulls the parent and ball back to x = 0 while advancing at 5x forward
-            // speed. The exact == 0 test works because MoveTowards lands exactly on its target.
-            this.transform.localPosition = Vector3.MoveTowards(transform.localPosition, new Vector3(0, transform.localPosition.y, transform.localPosition.z + forwardSpeed * 5), 0.3f);
+            // speed. x returns on a step of its own, and the exact == 0 test works because
+            // MoveTowards lands exactly on its target.
+            this.transform.localPosition = Vector3.MoveTowards(transform.localPosition, new Vector3(0, transform.localPosition.y, transform.localPosition.z), 0.3f);
+            this.transform.localPosition = Vector3.MoveTowards(transform.localPosition, new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z + forwardSpeed * 5), 0.3f);
             TriggerObj.transform.localPosition = Vector3.MoveTowards(TriggerObj.transform.localPosition, new Vector3(0, TriggerObj.transform.localPosition.y, TriggerObj.transform.localPosition.z), 0.1f);
             if (transform.localPosition.x == 0)
             {
@@ -1007,7 +1009,7 @@ public class PlayerControl : MonoBehaviour
                 {
                     if (!isJump)
                     {
-                        if (TriggerObj.transform.localPosition.z + Time.deltaTime * zz * speedUpDown > down ||
+                        if (TriggerObj.transform.localPosition.z + Time.deltaTime * zz * speedUpDown > down &&
                             TriggerObj.transform.localPosition.z + Time.deltaTime * zz * speedUpDown < up)
                             TriggerObj.transform.localPosition = Vector3.MoveTowards(TriggerObj.transform.localPosition, new Vector3(TriggerObj.transform.localPosition.x, TriggerObj.transform.localPosition.y, TriggerObj.transform.localPosition.z + Time.deltaTime * zz * speedUpDown), 0.4f);
                         TriggerObj.transform.Rotate((zz > 0 ? Vector3.right : -Vector3.right) * Time.deltaTime * 500, Space.World);

@@ -264,8 +264,8 @@ public class PlayerTrigger : MonoBehaviour
         isFirstJump = false;
 
         _index = 0;
-        // curTank is 1-based, so the selected ball is players[curTank - 1].
-        players[AppData.Instance.curTank-1].GetComponent<MeshRenderer>().enabled = true;
+        // The ball Init showed is the one active in players.
+        players.Find(p => p.activeSelf).GetComponent<MeshRenderer>().enabled = true;
         EndJumpAnima.Stop();
         isOpen = false;
 
@@ -691,6 +691,7 @@ public class PlayerTrigger : MonoBehaviour
                 {
                     JumpList.Add(trans);
                 }
+                _index = 0;
             }
 
             //跳跃高度
@@ -1033,7 +1034,7 @@ public class PlayerTrigger : MonoBehaviour
                 EffectPool._instance.CreateOne(transform.position, 1);
                 // The ball's mesh and collider are hidden rather than the object being
                 // deactivated, so coroutines on this component keep running.
-                players[AppData.Instance.curTank - 1].GetComponent<MeshRenderer>().enabled = false;
+                players.Find(p => p.activeSelf).GetComponent<MeshRenderer>().enabled = false;
                 GetComponent<SphereCollider>().enabled = false;
 
                 if (GameInfo.Instance._gameMode == GameMode.WarMode)
@@ -1111,7 +1112,7 @@ public class PlayerTrigger : MonoBehaviour
                 PlayerControl._instance.Xian.SetActive(false);
                 EffectPool._instance.CreateOne(transform.position, 1);
 
-                players[AppData.Instance.curTank - 1].GetComponent<MeshRenderer>().enabled = false;
+                players.Find(p => p.activeSelf).GetComponent<MeshRenderer>().enabled = false;
                 GetComponent<SphereCollider>().enabled = false;
                 RunLayer._instance.PauseBtn.enabled = false;
                 RunLayer._instance.SkillBtn.enabled = false;
@@ -1297,13 +1298,13 @@ public class PlayerTrigger : MonoBehaviour
             }
             else
             {
-                for (int i = 0; i < _time0; i++)
+                for (int i = 0; i < _time0 && myBoxes.Count > 0; i++)
                 {
-                    myBoxes[i].transform.SetParent(null);
-                    myBoxes[i].transform.GetComponent<BoxCollider>().enabled = true;
-                    myBoxes[i].transform.GetComponent<BoxCollider>().isTrigger = false;
-                    myBoxes[i].transform.GetComponent<Rigidbody>().useGravity = true;
-                    myBoxes[i].transform.GetComponent<Rigidbody>().isKinematic = false;
+                    myBoxes[0].transform.SetParent(null);
+                    myBoxes[0].transform.GetComponent<BoxCollider>().enabled = true;
+                    myBoxes[0].transform.GetComponent<BoxCollider>().isTrigger = false;
+                    myBoxes[0].transform.GetComponent<Rigidbody>().useGravity = true;
+                    myBoxes[0].transform.GetComponent<Rigidbody>().isKinematic = false;
                     boxNum++;
                     if (boxNum >= needBoxNum)
                     {
@@ -1311,7 +1312,7 @@ public class PlayerTrigger : MonoBehaviour
                     }
 
                     PlayerControl._instance.AllBox++;
-                    myBoxes.Remove(myBoxes[i]);
+                    myBoxes.Remove(myBoxes[0]);
                 }
             }
         }, startNum, num0 + startNum, 0.5f));
@@ -1342,13 +1343,13 @@ public class PlayerTrigger : MonoBehaviour
             }
             else
             {
-                for (int i = 0; i < _time1; i++)
+                for (int i = 0; i < _time1 && myBoxes.Count > 0; i++)
                 {
-                    myBoxes[i].transform.SetParent(null);
-                    myBoxes[i].transform.GetComponent<BoxCollider>().enabled = true;
-                    myBoxes[i].transform.GetComponent<BoxCollider>().isTrigger = false;
-                    myBoxes[i].transform.GetComponent<Rigidbody>().useGravity = true;
-                    myBoxes[i].transform.GetComponent<Rigidbody>().isKinematic = false;
+                    myBoxes[0].transform.SetParent(null);
+                    myBoxes[0].transform.GetComponent<BoxCollider>().enabled = true;
+                    myBoxes[0].transform.GetComponent<BoxCollider>().isTrigger = false;
+                    myBoxes[0].transform.GetComponent<Rigidbody>().useGravity = true;
+                    myBoxes[0].transform.GetComponent<Rigidbody>().isKinematic = false;
                     boxNum++;
                     if (boxNum >= needBoxNum)
                     {
@@ -1356,7 +1357,7 @@ public class PlayerTrigger : MonoBehaviour
                     }
 
                     PlayerControl._instance.AllBox++;
-                    myBoxes.Remove(myBoxes[i]);
+                    myBoxes.Remove(myBoxes[0]);
                 }
             }
         }, num0 + startNum, num0 + num1 + startNum, 2f));
@@ -1383,6 +1384,7 @@ public class PlayerTrigger : MonoBehaviour
 
                 PlayerControl._instance.AllBox++;
                 myBoxes.Remove(myBoxes[i]);
+                i--;
             }
         }, num0 + num1 + startNum, num0 + num1 + num2 + startNum, time3));
         yield return new WaitForSeconds(time3);
@@ -1399,8 +1401,8 @@ public class PlayerTrigger : MonoBehaviour
             }, startNum, num0 + num1 + num2 + startNum, 0.1f));
             yield return new WaitForSeconds(0.1f);
         }
-        // The next checkpoint's counter starts from the number of boxes carried into this one.
-        startNum = startNum1;
+        // The next checkpoint's counter starts from the total this one ends on.
+        startNum += startNum1;
 
         if (SkillPool._instance.createSkillList.Count != 0)
         {
@@ -1635,9 +1637,8 @@ public class PlayerTrigger : MonoBehaviour
         }
         RoadPool._instance.createRoadList[RoadPool._instance.endIndex].GetComponent<RoadItem>().Show();
         PlayerControl._instance.isPass = true;
-        // This stop unlocks index CurrentPoint - 1, unlike the finish-line pass, which unlocks
-        // CurrentPoint + 1.
-        AppData.Instance.isLock[AppData.Instance.CurrentPoint - 1] = 1;
+        // Like the finish-line pass, this stop unlocks the next level, index CurrentPoint + 1.
+        AppData.Instance.isLock[AppData.Instance.CurrentPoint + 1] = 1;
         
 
         if (AppData.Instance.CurrentPoint >= AppData.Instance.MaxPoint)

@@ -135,15 +135,18 @@ public class SkillItem : Pooled_BehaviorUnit
 
     public void MoveOut()
     {
+        // Each saucer flies 7 out to its side and is restored once there.
         if (transform.position.x > 0)
         {
-            transform.DOMoveX(transform.position.x + 7f, 1f);
-            restore();
-            SkillPool._instance.DesObjAll();
+            transform.DOMoveX(transform.position.x + 7f, 1f).OnComplete(() =>
+            {
+                restore();
+                SkillPool._instance.DesObjAll();
+            });
         }
         else
         {
-            transform.DOMoveX(transform.position.x - 7f, 1f);
+            transform.DOMoveX(transform.position.x - 7f, 1f).OnComplete(restore);
         }
     }
 }

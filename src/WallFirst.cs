@@ -35,8 +35,9 @@ public class WallFirst : MonoBehaviour
         // This step is per frame, not scaled by time. For example, speed 5 gives 0.05 rad per
         // frame, about 126 frames per cycle.
         radian += 0.01f * speed;
-        // Amplitude is a tenth of distance. The default of 10 gives ±1.
-        float dy = Mathf.Cos(radian) * (distance * 0.1f);
+        // Amplitude is a tenth of distance. The default of 10 gives ±1. The sine starts at the
+        // start position, and the branch below turns it downward for a negative speed.
+        float dy = Mathf.Sin(Mathf.Abs(radian)) * (distance * 0.1f);
         if (speed <= 0)
         {
             this.transform.localPosition = new Vector3(this.transform.localPosition.x, oldPos.y - dy, this.transform.localPosition.z);

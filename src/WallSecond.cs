@@ -33,8 +33,9 @@ public class WallSecond : MonoBehaviour
     {
         // Per frame, not scaled by time. For example, speed 5 gives 0.05 rad per frame.
         radian += speed / 100f;
-        // Amplitude is distance × 0.1. For example, 10 gives ±1 around oldPos.y.
-        float dy = Mathf.Cos(radian) * (distance * 0.1f);
+        // Amplitude is distance × 0.1. For example, 10 gives ±1 around oldPos.y. The sine starts
+        // at oldPos.y, and the branch below turns it downward for a negative speed.
+        float dy = Mathf.Sin(Mathf.Abs(radian)) * (distance * 0.1f);
         if (speed <= 0)
         {
             this.transform.localPosition = new Vector3(this.transform.localPosition.x, oldPos.y - dy, this.transform.localPosition.z);

@@ -1,3 +1,5 @@
+using System.IO;
+using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>The level mode through the start: level 0 (the trial level) is one road, its boxes, key, pads and end checkpoint.</summary>
@@ -100,5 +102,40 @@ public class LevelTests
             + "click MergeLayer OnBtnListener WarBtn; state", StartRun.Reached(4));
         Assert.Contains("layer: ResultLayer", output);
         Assert.Contains("layer: MatchLayer", output.Substring(output.LastIndexOf("> state")));
+    }
+
+    [Fact]
+    public void ASecondRunOfJumpPadsAimsFromItsFirstPad()
+    {
+        var output = StartRun.Run(Play + "frames 100; contact Ball Jump; frames 5; contact Ball Jump; frames 5; contact Ball Jump; frames 5; "
+            + "contact Ball OutJump; frames 5; contact Ball Jump; frames 30; state");
+        Assert.Contains("layer: RunLayer", output.Substring(output.LastIndexOf("> state")));
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void ABallSteeredAsideEndsTheFastEndStretchOnceBackInTheMiddle()
+    {
+        // Back at x = 0 the ball runs the rest at its own speed, as one that was never steered does.
+        var output = StartRun.Run(Play + "frames 100; swipe 300 0; frames 10; contact Ball EndStop; frames 415; state; frames 30; state");
+        var late = output.IndexOf("> frames 30");
+        Assert.DoesNotContain("layer: ResultLayer", output.Substring(0, late));
+        Assert.Contains("layer: ResultLayer", output.Substring(late));
+    }
+
+    [Fact]
+    public void ACoinStopPassesTheLevelAndUnlocksTheNext()
+    {
+        var data = StartRun.Reached(5);
+        var output = StartRun.Run("frames 100; click MergeLayer OnBtnListener PointBtn; frames 1; press PointLayer StarBtn 1; frames 1; "
+            + "click OnButtonPressed OnPointerDown; frames 100; contact Ball CoinStop; frames 300; state", data);
+        Assert.Contains("layer: ResultLayer", output);
+        lock (StartRun.SaveLock)
+        {
+            Settings.PrefsFile = Path.Combine(data, "playerprefs.txt");
+            var saved = StartRun.Reopen();
+            Assert.Equal(1, saved.isLock[6]);
+            Assert.Equal(0, saved.isLock[4]);
+        }
     }
 }
