@@ -155,7 +155,7 @@ public class AIPlayerControl : MonoBehaviour
         // 参数初始化
         isAttack = false;
         _attackTimes = 0;
-        _attackTimes = 0;
+        _attackT = 0;
         zoomAnima.Stop();
         time_3 = 0;
         tt1 = 0;
@@ -314,6 +314,7 @@ public class AIPlayerControl : MonoBehaviour
 
     public void MoveCase0()
     {
+        timer2++;
         if (timer2 < 60)
         {
             // Picks a new random heading every 10 ticks for the first 60, then faces the player

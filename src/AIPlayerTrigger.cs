@@ -146,7 +146,8 @@ public class AIPlayerTrigger : MonoBehaviour
         if (!this.isCutDead)
         {
             // On a plain fall 40% of boxes, rounded down, return to the pool; with 7 boxes that is
-            // 2. When the fall came from a hit, the other side has already taken them.
+            // 2. When the fall came from a hit, the other side has already taken them; an
+            // obstacle has already shed them.
             int num = (int)(this.myBoxes.Count * 0.4f);
             int num2 = 0;
             for (int i = 0; i < this.myBoxes.Count; i++)
@@ -395,11 +396,9 @@ public class AIPlayerTrigger : MonoBehaviour
             this.AIPlayerControl.moveZ = false;
 
             EffectPool._instance.CreateOne(base.transform.position, 1);
-            // A bumped ball is marked so LoadRelive does not drop the same 40% a second time.
-            if (this.AIPlayerControl._isTri)
-            {
-                this.isCutDead = true;
-            }
+            // The ball sheds its 40% below, so it is marked and LoadRelive does not drop another
+            // 40%.
+            this.isCutDead = true;
             int count = (int)(this.myBoxes.Count * 0.4f);
             int k = 0;
             for (int i = 0; i < this.myBoxes.Count; i++)

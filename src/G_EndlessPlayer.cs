@@ -733,7 +733,9 @@ public class G_EndlessPlayer : MonoBehaviour
     private void Assignment()
     {
         int increaseId = 0;
-        switch ((int)playerSpeed)
+        // Speeds between the even tier speeds take the tier below, and speeds past 44 (the boost's
+        // 50) the top tier.
+        switch (Math.Min((int)playerSpeed / 2 * 2, 44))
         {
             case 20:
                 increaseId = 0;
@@ -1219,11 +1221,12 @@ public class G_EndlessPlayer : MonoBehaviour
 
     public void btnJum()
     {
-        jumpSpeed2 = jumpSpeed1;
         vv1 = this.transform.localPosition.z;
-        // Touch jump is accepted within 0.2 of the ground, looser than the keyboard check.
+        // Touch jump is accepted within 0.2 of the ground, looser than the keyboard check; only
+        // then is the upward velocity refilled, so a tap in the air adds no lift.
         if (Ball.transform.localPosition.y <= 0.2f)
         {
+            jumpSpeed2 = jumpSpeed1;
             groundedDown = false;
             grounded = false;
         }
@@ -1387,6 +1390,8 @@ public class G_EndlessPlayer : MonoBehaviour
         R_suduxian.SetActive(false);
         _isR = false;
         _rTimer = 0;
+        GoalRunLayer._instance.Mengban.gameObject.SetActive(false);
+        GoalRunLayer._instance.Mengban.color = new Color(0, 0, 0, 0);
         R_camera.gameObject.SetActive(false);
         increaseNum3 = 0;
         SDKTool._instan.Vibrations(200, true);

@@ -248,9 +248,9 @@ public class G_EndlessRoad : BaseBehavior {
         {
             Debug.Log("下一段...");
             RoadPerfad road = m_compPool.takeUnit<RoadPerfad>();
-            // Each new segment goes 100 past the last one in roadList, so roadList must not be
-            // empty here; InitInfo fills it via StartCreate.
-            float z = roadList[roadList.Count - 1].transform.localPosition.z + 100 + deviation;
+            // Each new segment goes 100 past the last one in roadList, whose z already holds the
+            // deviation, so roadList must not be empty here; InitInfo fills it via StartCreate.
+            float z = roadList[roadList.Count - 1].transform.localPosition.z + 100;
             roadList.Add(road.gameObject);
             road.transform.localPosition = new Vector3(0, -0.4f + downNum, z);
 
@@ -406,7 +406,7 @@ public class G_EndlessRoad : BaseBehavior {
                 // type before it is taken.
                 if (roadList.Count >= 1)
                 {
-                    z = roadList[roadList.Count - 1].transform.localPosition.z + 100 + deviation;
+                    z = roadList[roadList.Count - 1].transform.localPosition.z + 100;
                 }
 
                 if (z != 0)

@@ -34,6 +34,8 @@ public class GoalCameraShake : MonoBehaviour
     public void SetShake()
     {
         _isShake = true;
+        // A new shake gets a full count, so one started without Init still ends back in place.
+        _shakeCount = Random.Range(20, 30);
     }
 
     // Update is called once per frame

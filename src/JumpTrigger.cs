@@ -57,7 +57,11 @@ public class JumpTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        SDKTool._instan.Vibrations(50, true);
+        // The centre vibrates in its own branch below.
+        if (AppData.Instance.isShock && other.gameObject.tag != "jump_xin")
+        {
+            SDKTool._instan.Vibrations(50, true);
+        }
 
 
         if (other.gameObject.tag == "jindan")

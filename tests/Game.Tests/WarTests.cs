@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -60,5 +61,15 @@ public class WarTests
         var output = StartRun.Run(War + "frames 3700; contact AIBall_0 Chilun; contact AIBall_1 Chilun; frames 1200; "
             + "state; contact Ball Chilun", StartRun.Reached(7));
         Assert.Contains("error: no active object named Chilun", output.Substring(output.LastIndexOf("> state")));
+    }
+
+    [Fact]
+    public void AnAIBallThatHitsTheGearShedsItsBoxesOnce()
+    {
+        var bumps = string.Concat(Enumerable.Repeat("contact AIBall_0 Ball; leave Ball Dead; frames 150; ", 8));
+        var states = StartRun.Run(War + "frames 700; " + bumps + "state; contact AIBall_0 Chilun; frames 1; state", StartRun.Reached(7)).Split("> state");
+        int Boxes(string s) => Regex.Matches(s, "Name_Boxex: User_\\w+ +(\\d+)").Max(m => int.Parse(m.Groups[1].Value));
+        var before = Boxes(states[1]);
+        Assert.Equal(before - (int)(before * 0.4f), Boxes(states[2]));
     }
 }
