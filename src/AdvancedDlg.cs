@@ -59,7 +59,7 @@ public class AdvancedDlg : MonoBehaviour
             SDKTool._instan.UMStatistics(127, "升级获得高级球界面广告获取次数");
 
             // Counters and the better ball are applied only in the success callback. The failure
-            // callback just closes the dialog with no reward.
+            // callback gives the declined ball (CreateBall2) and closes the dialog.
             SDKTool._instan.ShowAd(AdType.Video.ToString(), "1",
                () =>
                {
@@ -73,6 +73,7 @@ public class AdvancedDlg : MonoBehaviour
                },
                () =>
                {
+                   MergeLayer._instance.CreateBall2();
                    gameObject.SetActive(false);
 
                }

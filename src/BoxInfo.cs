@@ -65,7 +65,7 @@ public class BoxInfo : MonoBehaviour
         BoxUI._instance.Init();//初始化
 
         // The chest button and the exit button are disabled so no second open or exit can start
-        // during "box_open". The exit button is enabled again only once the prize is shown.
+        // during "box_open". The exit button is enabled again once the draw is done.
         button.enabled = false;
         MergeLayer._instance.ExitBoxUIBtn.enabled = false;
         Anima.Play("box_open");
@@ -83,9 +83,9 @@ public class BoxInfo : MonoBehaviour
                 if (BoxUI._instance.haveDic2.ContainsKey(i))
                     allNum += BoxUI._instance.haveDic2[i];
             }
-            // The int overload of Random.Range excludes its maximum, so the value lies in 0 to
-            // allNum - 1.
-            randomNum = UnityEngine.Random.Range(0, allNum);//已存在的内容随机概率
+            // The int overload of Random.Range excludes its maximum, so the value lies in 1 to
+            // allNum, and each range below holds exactly its weight's count of rolls.
+            randomNum = UnityEngine.Random.Range(1, allNum + 1);//已存在的内容随机概率
             // Collects the prize indices still in haveDic2, in ascending order, so each weight
             // maps to a consecutive range of randomNum.
             List<int> _list = new List<int>();
@@ -163,11 +163,13 @@ public class BoxInfo : MonoBehaviour
             }
             if (_index == 1)
             {
-                // At 1800 or more, the button is re-enabled and the method returns without showing
-                // a prize. The key is already spent and the index already removed from haveDic2.
+                // At 1800 or more, the button and the exit button are re-enabled and the method
+                // returns without showing a prize. The key is already spent and the index already
+                // removed from haveDic2.
                 if (UserData._instance._endTimer >= 1800)
                 {
                     button.enabled = true;
+                    MergeLayer._instance.ExitBoxUIBtn.enabled = true;
                     return;
                 }
                 else

@@ -72,11 +72,10 @@ public class BoxUI : MonoBehaviour
             }
         }
 
-        Init();
-        // Both ad buttons are hidden after Init, overriding what Init showed, until Init runs
-        // again.
+        // Both ad buttons are hidden before Init, which shows them again when there is no key.
         CloseBoxUIBtn.gameObject.SetActive(false);
         WatchKeyBtn.gameObject.SetActive(false);
+        Init();
     }
 
     private void Update()

@@ -141,8 +141,10 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         go = Instantiate<DragOnPic>(this, myParent);
         go.transform.localPosition = Vector3.zero;
         go.ballImage.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
-        // The placeholder must not show coin popups while the real ball is being dragged.
+        // The placeholder must not show coin popups while the real ball is being dragged, nor run
+        // its own Update, which would show them again and pay the ball's income a second time.
         go.GetComponent<DragOnPic>().addCoin.gameObject.SetActive(false);
+        go.enabled = false;
         MergeLayer._instance.onScaleDes();
         MergeLayer._instance.ShowballParks();
         for (int i = 0; i < MergeLayer._instance.showParks.Count; i++)
@@ -224,6 +226,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         MergeLayer._instance.offScaleDes();
         if (id == -1)
         {
+            MergeLayer._instance.PayBtn.enabled = true;
             return;
         }
         // This clears the placeholder copy from the original slot. Destroy is deferred to the end
@@ -640,8 +643,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         {
             //3.抛售金币
             AppData.Instance.ballLv[index] = 0;
-            // A sold ball is parked under the sell area and hidden. Destroy(this) removes only
-            // this component, not the GameObject.
+            // A sold ball is parked under the sell area and hidden, then destroyed below.
             transform.SetParent(target.transform);
             transform.localPosition = Vector3.zero;
             transform.gameObject.SetActive(false);
@@ -669,8 +671,8 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
             // The sell path saves and refreshes here itself, because the shared block at the end
             // expects the ball to still be in use.
             AppData.Instance.SaveData();
-            Destroy(this);
-
+            Destroy(gameObject);
+            return;
         }
         else if (target.tag == "AirportMain")
         {

@@ -29,6 +29,7 @@ public class MainLayer : BaseLayer {
         time1Bool = false;
         if (AppData.Instance.CurrentPoint == 0) {
             time1Bool = true;
+            time1 = 0;
             tip2.SetActive(true);
             fingerImgAnim.SetActive(false);
         }

@@ -86,6 +86,7 @@ public class OpenBoxDlg : BaseDlg
         Diamond.SetActive(false);
         Ball.SetActive(false);
         Xin.SetActive(false);
+        R_prop.SetActive(false);
 
         toShow.SetActive(false);
 

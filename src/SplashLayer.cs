@@ -63,8 +63,8 @@ public class SplashLayer : BaseLayer
         while ((MonoSingleton<ResourceManager>.Instance.loadPercent < 1) || (timer < 1))
         {
             timer += Time.deltaTime;
-            // Rounded to two places and shown as a whole percent, e.g. 0.456 shows as "46%".
-            loadSliderText.text = (int)(Math.Round(MonoSingleton<ResourceManager>.Instance.loadPercent, 2) * 100) + "%";
+            // Rounded to a whole percent, e.g. 0.456 shows as "46%" and 0.29 as "29%".
+            loadSliderText.text = (int)Math.Round(MonoSingleton<ResourceManager>.Instance.loadPercent * 100) + "%";
             loadSlider.value = MonoSingleton<ResourceManager>.Instance.loadPercent;
             yield return null;
         }

@@ -57,7 +57,9 @@ public class MergeTests
     [Fact]
     public void ChestSpendsAKeyForAPrize()
     {
-        var output = StartRun.Run("frames 100; " + M + "BoxBtn; frames 2; click BoxUI WatchForKey; frames 3; click BoxInfo OnBtn; frames 5; state");
+        // With no key the screen shows its video offer: a hidden button cannot be pressed.
+        var output = StartRun.Run("frames 100; " + M + "BoxBtn; frames 2; press BoxUI WatchKeyBtn; click BoxUI WatchForKey; frames 3; click BoxInfo OnBtn; frames 5; state");
+        Assert.DoesNotContain("error:", output);
         Assert.Contains("keys=2", output);
         Assert.Contains("numText: ", output);
     }
