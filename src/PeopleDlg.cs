@@ -152,9 +152,9 @@ public class PeopleDlg : BaseDlg
                 item.itemBtn.onClick.AddListener(() =>
                   {
 
-                      // The button stays disabled until the unlock animation finishes, which
-                      // blocks repeated taps from requesting a second ad. If the ad never calls
-                      // back, the button stays disabled.
+                      // The button stays disabled until the unlock animation finishes or the ad
+                      // fails, which blocks repeated taps from requesting a second ad. If the ad
+                      // never calls back, the button stays disabled.
                       item.itemBtn.enabled = false;
                       SDKTool._instan.ShowAd(AdType.Video.ToString(), "1", () =>
                       {
@@ -186,7 +186,7 @@ public class PeopleDlg : BaseDlg
                              showEffect.SetActive(true);
                              RefreshPeopleInfo();
                          }));
-                      }, null);
+                      }, () => item.itemBtn.enabled = true);
                   });
             }
             peopleList.Add(item);
@@ -277,7 +277,7 @@ public class PeopleDlg : BaseDlg
                             showEffect.SetActive(true);
                             RefreshPeopleInfo();
                         }));
-                    }, null);
+                    }, () => item.itemBtn.enabled = true);
                 });
             }
         }
@@ -370,7 +370,7 @@ public class PeopleDlg : BaseDlg
                              showEffect.SetActive(true);
                              RefreshAnimaInfo();
                          }));
-                      }, null);
+                      }, () => item.itemBtn.enabled = true);
                   });
             }
             animaList.Add(item);
@@ -455,7 +455,7 @@ public class PeopleDlg : BaseDlg
                             showEffect.SetActive(true);
                             RefreshAnimaInfo();
                         }));
-                    }, null);
+                    }, () => item.itemBtn.enabled = true);
                 });
             }
         }

@@ -147,7 +147,7 @@ public class RewardDlg : BaseDlg {
             }
             else {
                 // Already claimed today, either directly or through an ad. The slot shows as
-                // current, but the button stays hidden.
+                // claimed, and the button stays hidden.
                 currentNum = (_logInNum - 1) % 7;
 
                 for (int i = 0; i < yiling.Count; i++) {
@@ -157,8 +157,8 @@ public class RewardDlg : BaseDlg {
                         notyet[i].SetActive(false);
                     }
                     else if (i == currentNum) {
-                        yiling[i].SetActive(false);
-                        current[i].SetActive(true);
+                        yiling[i].SetActive(true);
+                        current[i].SetActive(false);
                         notyet[i].SetActive(false);
                     }
                     else {

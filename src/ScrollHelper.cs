@@ -51,7 +51,7 @@ public class ScrollHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 
     private void Awake()
     {
-
+        sRect = GetComponent<ScrollRect>();
     }
 
     /// <summary>
@@ -106,7 +106,7 @@ public class ScrollHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     /// <param name="tarIndex"></param>
     public IEnumerator ToTarPage(int tarIndex)
     {
-        m_targetPos = tarIndex;
+        m_targetPos = listPageValue[tarIndex];
 
         // Raises the lerp speed for one frame so the jump toward the target page is fast, then
         // drops back to the normal speed.
@@ -237,11 +237,12 @@ public class ScrollHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandler
                             // Clears earlier listeners so repeated swipes do not stack choose
                             // handlers on the shared button.
                             MergeLayer._instance.ChooseBtn.onClick.RemoveAllListeners();
+                            // The page is taken now, so the button chooses the ball this swipe
+                            // showed even after the arrow buttons move nowindex.
+                            int chosenIndex = nowindex;
                             MergeLayer._instance.ChooseBtn.onClick.AddListener(() =>
                             {
-                                // The lambda reads nowindex when the button is clicked, not when
-                                // it was bound.
-                                AppData.Instance.curTank = (nowindex+1);
+                                AppData.Instance.curTank = (chosenIndex+1);
                                 for (int j = 1; j <= skinInfoList.Count - 2; j++)
                                 {
                                     skinInfoList[j].GetComponent<SkinInfo>().choose.SetActive(false);

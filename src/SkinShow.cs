@@ -413,7 +413,7 @@ public class SkinShow : MonoBehaviour
                     return;
                 }
                 // First callback runs on a completed ad and grants the reward and updates the ad
-                // counters. Second callback closes the shortage panel only.
+                // counters. Second callback closes the shortage panel and shows the preview again.
                 SDKTool._instan.ShowAd(AdType.Video.ToString(), "1", () =>
                 {
                     AppData.Instance.getADTimes_5++;
@@ -426,6 +426,7 @@ public class SkinShow : MonoBehaviour
                     NoDiamondUI.SetActive(false);
                 }, () =>
                 {
+                    showParent.gameObject.SetActive(true);
                     NoDiamondUI.SetActive(false);
                 });
                 break;

@@ -338,12 +338,11 @@ public class UIMgr : MonoSingleton<UIMgr> {
     /// 显示一个Dlg
     /// </summary>
     public void ShowDlg<T>(object obj = null) where T : BaseDlg {
-        // Sibling index equals the number of shown dialogs, so each newer dialog draws above the
-        // earlier ones.
+        // Each shown dialog becomes the last sibling, so it draws above the earlier ones.
         if (_dlgs.ContainsKey(typeof(T))) {
             _dlgs[typeof(T)].OnShow(obj);
             //调整层级
-            _dlgs[typeof(T)].transform.SetSiblingIndex(_showDlgs.Count);
+            _dlgs[typeof(T)].transform.SetAsLastSibling();
             _showDlgs.Add(_dlgs[typeof(T)]);
         } else {
             var prefab = ResourceManager.Instance.GetResource<GameObject>(typeof(T).Name);
@@ -352,7 +351,7 @@ public class UIMgr : MonoSingleton<UIMgr> {
                 _dlgs.Add(typeof(T), dlg);
                 dlg.OnShow(obj);
                 //调整层级
-                _dlgs[typeof(T)].transform.SetSiblingIndex(_showDlgs.Count);
+                _dlgs[typeof(T)].transform.SetAsLastSibling();
                 _showDlgs.Add(_dlgs[typeof(T)]);
             } else {
                 Debug.LogError("Not Find dlg:" + typeof(T).Name);

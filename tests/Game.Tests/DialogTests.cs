@@ -32,13 +32,14 @@ public class DialogTests
     [Fact]
     public void EighthCheckInPaysTheFirstDayOfTheCycle()
     {
-        var data = StartRun.Reached(0, d =>
-        {
-            GameData._instance.SetInt("logInNum", 7);
-            GameData._instance.SetString("LastLogIn", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
-        });
-        var o = StartRun.Run(Launch + "click MergeLayer OnBtnListener RewardBtn; click RewardDlg GetReward; frames 5; state", data);
-        Assert.Contains("RewardT: 钻石10", o);
+        Func<string, string> day8 = claim => StartRun.Run(Launch + "click MergeLayer OnBtnListener RewardBtn; click RewardDlg " + claim + "; frames 5; state",
+            StartRun.Reached(0, d =>
+            {
+                GameData._instance.SetInt("logInNum", 7);
+                GameData._instance.SetString("LastLogIn", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+            }));
+        Assert.Contains("RewardT: 钻石10", day8("GetReward"));
+        Assert.Contains("RewardT: 钻石10", day8("WatchGet"));
     }
 
     [Fact]
@@ -67,6 +68,19 @@ public class DialogTests
         Assert.Contains("345-------角色2广告解锁", o);
         Assert.Contains(Locked + Chosen + Locked + Locked + "figures", o);
         Assert.Contains(Chosen + Locked + Locked + Locked + "figures", After(o, "> state"));
+    }
+
+    [Fact]
+    public void AFailedVideoLeavesTheCharacterAndTheTrailShopUsable()
+    {
+        const string Fail = "click SDKTool CallbackAd false; frames 5; ", Shop = "click SkinShow onBtnLisenter ";
+        var people = StartRun.Run(Launch + "click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener PeopleBtn; "
+            + "press PeopleDlg itemBtn 2; " + Fail + "press PeopleDlg itemBtn 2; frames 5", StartRun.Reached(7));
+        Assert.Contains("345-------角色2广告解锁", people);
+        var shop = StartRun.Run(Launch + "click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener TailBtn; "
+            + Shop + "NextBtn; " + Shop + "PayBtn; " + Shop + "FreeDiamondBtn; " + Fail + "press SkinShow showParent", StartRun.Reached(7));
+        Assert.Contains("钻石不足界面展示次数", shop);
+        Assert.DoesNotContain("error:", shop);
     }
 
     [Fact]

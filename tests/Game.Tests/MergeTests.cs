@@ -42,6 +42,14 @@ public class MergeTests
     }
 
     [Fact]
+    public void StripChoosesTheSwipedBallAfterTheArrowsMoved()
+    {
+        var output = StartRun.Run(Merged + "drag UIMgr/_layerRoot/MergeLayer/ScrollHelper UIMgr/_layerRoot/MergeLayer/ScrollHelper; "
+            + "click ScrollHelper BtnRightGo; click ScrollHelper BtnRightGo; press MergeLayer ChooseBtn; state");
+        Assert.Contains("level=1 ball=1", output);
+    }
+
+    [Fact]
     public void MergeBelowTheTopLevelUpsThePlayerAndOffersTheTopBall()
     {
         var output = StartRun.Run(Merged + Sell(1) + Buy(4) + Drag(0, 1) + Drag(2, 3) + "frames 60; " + Drag(1, 3) + "frames 40; " + M + "CloseMergeBtn; "
