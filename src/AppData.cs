@@ -266,8 +266,7 @@ public class AppData : Singleton<AppData>
     }
 
     /// <summary>
-    /// 字符串里不能有 GameData 的分隔符 "|*|"、"|#|"，保存时去掉。An empty string is not kept by
-    /// GameData, so it loads back as the initial value.
+    /// 字符串里不能有 GameData 的分隔符 "|*|"、"|#|"，保存时去掉。
     /// </summary>
     private static void Str(bool save, string key, ref string value)
     {

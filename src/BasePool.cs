@@ -42,10 +42,10 @@ public class BasePool : MonoBehaviour
                 if (compare != null)
                 {
                     // Templates must carry a UnitPool component, otherwise compare receives null.
-                    GameObject temp = GameObject.Instantiate(templateObjs.Find(item => compare(item.GetComponent<UnitPool>())));
+                    GameObject temp = templateObjs.Find(item => compare(item.GetComponent<UnitPool>()));
                     if (temp != null)
                     {
-                        unit = temp.GetComponent<UnitPool>();
+                        unit = GameObject.Instantiate(temp).GetComponent<UnitPool>();
                     }
                 }
                 else

@@ -280,9 +280,7 @@ public class BoxPool : BaseBehavior
             shuiguo.gameObject.SetActive(true);
         }
         shuiguo.transform.position = target;
-        // An all-zero Quaternion is not a unit rotation, so the result depends on how Unity
-        // normalises it, not on a true identity.
-        shuiguo.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        shuiguo.transform.localRotation = Quaternion.identity;
 
         createBoxList.Add(shuiguo.gameObject);
         // The requested scale is stored as the item's starting scale even when it was not applied

@@ -67,7 +67,7 @@ public class EffectPool : BaseBehavior
         effectItem.transform.position = target;
         // The scale is reset because the previous user of a pooled unit may have changed it.
         effectItem.transform.localScale = new Vector3(1, 1, 1);
-        
+        createEffectList.Add(effectItem.gameObject);
         return effectItem;
     }
 }

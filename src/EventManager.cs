@@ -65,7 +65,7 @@ public class EventManager : MonoSingleton<EventManager> {
 
     public void DelEvent(EventKey key, CallBack callBack)
     {
-        if (CheckAddDelegate(key, callBack))
+        if (CheckDelDelegate(key, callBack))
         {
             //删除事件内容
             eventDic[key] = (CallBack)eventDic[key] - callBack;
@@ -74,7 +74,7 @@ public class EventManager : MonoSingleton<EventManager> {
 
     public void DelEvent<T>(EventKey key, CallBack<T> callBack)
     {
-        if (CheckAddDelegate(key, callBack))
+        if (CheckDelDelegate(key, callBack))
         {
             //删除事件内容
             eventDic[key] = (CallBack<T>)eventDic[key] - callBack;
@@ -83,7 +83,7 @@ public class EventManager : MonoSingleton<EventManager> {
 
     public void DelEvent<T, U>(EventKey key, CallBack<T, U> callBack)
     {
-        if (CheckAddDelegate(key, callBack))
+        if (CheckDelDelegate(key, callBack))
         {
             //删除事件内容
             eventDic[key] = (CallBack<T, U>)eventDic[key] - callBack;
@@ -92,7 +92,7 @@ public class EventManager : MonoSingleton<EventManager> {
 
     public void DelEvent<T, U, V>(EventKey key, CallBack<T, U, V> callBack)
     {
-        if (CheckAddDelegate(key, callBack))
+        if (CheckDelDelegate(key, callBack))
         {
             //删除事件内容
             eventDic[key] = (CallBack<T, U, V>)eventDic[key] - callBack;

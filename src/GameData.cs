@@ -24,7 +24,7 @@ public class GameData
     /// <summary>
     /// Format: entries joined by "|*|", each entry type|#|key|#|value with type 1 int, 2 string, 3
     /// float, e.g. "1|#|coins|#|50|*|2|#|name|#|a". A key or string value containing either
-    /// delimiter splits wrongly on load.
+    /// delimiter splits wrongly on load, and the entries it breaks are skipped.
     /// </summary>
     private const string _bigDelimiter = "|*|";
     private const string _smallDelimiter = "|#|";
@@ -41,28 +41,27 @@ public class GameData
         _dictStrData = new Dictionary<string, string>();
         if (!string.IsNullOrEmpty(tmpData))
         {
-            // RemoveEmptyEntries also drops empty fields inside an entry, so a string saved as
-            // empty leaves 2 parts and is skipped by the length check.
+            // Empty fields inside an entry are kept, so a string saved as empty still has 3 parts.
             string[] datas = tmpData.Split(new string[] { _bigDelimiter }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string data in datas)
             {
-                string[] tmp = data.Split(new string[] { _smallDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                string[] tmp = data.Split(new string[] { _smallDelimiter }, StringSplitOptions.None);
                 if (tmp.Length != 3)
                 {
                     continue;
                 }
-                if (tmp[0] == "1")
+                if (tmp[0] == "1" && int.TryParse(tmp[2], out int intValue))
                 {
-                    // Add throws on a duplicate key, and int.Parse and float.Parse throw on bad
-                    // text, so one malformed entry stops the rest of the load.
-                    _dictIntData.Add(tmp[1], int.Parse(tmp[2]));
+                    // A later entry with the same key wins, and a number that does not parse is
+                    // skipped, so one malformed entry does not stop the rest of the load.
+                    _dictIntData[tmp[1]] = intValue;
                 }
                 else if (tmp[0] == "2")
                 {
-                    _dictStrData.Add(tmp[1], tmp[2]);
-                }else if (tmp[0] == "3")
+                    _dictStrData[tmp[1]] = tmp[2];
+                }else if (tmp[0] == "3" && float.TryParse(tmp[2], out float floatValue))
                 {
-                    _dictFloatData.Add(tmp[1], float.Parse(tmp[2]));
+                    _dictFloatData[tmp[1]] = floatValue;
                 }
             }
 
@@ -218,10 +217,13 @@ public class GameData
     /// </summary>
     public void ClearData()
     {
-        // Deletes every PlayerPrefs key, including myTime, but leaves the in-memory dictionaries
-        // as they are, so a later Save writes them back.
+        // Deletes every PlayerPrefs key, including myTime, and empties the in-memory dictionaries,
+        // so a later Save does not write the old data back.
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();
+        _dictIntData.Clear();
+        _dictStrData.Clear();
+        _dictFloatData.Clear();
     }
 
 

@@ -26,8 +26,14 @@ using UnityEngine;
         /// </summary>
         public virtual void Awake()
         {
-            // The most recently awakened copy becomes Instance. Instance stays null until some
-            // Awake has run, and subclasses that override Awake must call base.Awake to register.
+            // The first awakened copy becomes Instance; a later copy, e.g. from loading its scene
+            // again, is destroyed. Instance stays null until some Awake has run, and subclasses
+            // that override Awake must call base.Awake to register.
+            if (Instance != null && Instance != this)
+            {
+                Destroy(gameObject);
+                return;
+            }
             Instance = this as T;
             if(!_isDestory)
             {

@@ -80,7 +80,7 @@ public class ResourceManager : MonoSingleton<ResourceManager>
             AssetBundleCreateRequest request= AssetBundle.LoadFromFileAsync(Path.Combine(Application.streamingAssetsPath, name));
             assetBundleCreateRequests.Add(request);
         }
-
+        StartCoroutine(UnloadAssetBundle(dependencyAB));
     }
 
     void Update()

@@ -193,8 +193,9 @@ public class SDKTool : MonoBehaviour
             if (failCallback != null)
             {
                 Debug.Log("广告播放回调---->");
-                failCallback();
+                Action fail = failCallback;
                 failCallback = null;
+                fail();
             }
         }
         else if (str == "isiPhoneX")

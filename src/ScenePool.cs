@@ -21,19 +21,16 @@ public class ScenePool : BaseBehavior
     public List<GameObject> createSceneList;
 
     /// <summary>
-    /// Prewarms three units per prefab index and then returns them all, so later CreateOne calls
-    /// reuse those units instead of instantiating new ones.
+    /// Prewarms three units per prefab index of the current scene and then returns them all, so
+    /// later CreateOne calls reuse those units instead of instantiating new ones.
     /// </summary>
     void OnEnable()
     {
-        for (int a = 0; a < SceneInfos.Count; a++)
+        for (int b = 0; b < SceneInfos[AppData.Instance.SceneIndex].seceneInfos.Count; b++)
         {
-            for (int b = 0; b < SceneInfos[a].seceneInfos.Count; b++)
+            for (int c = 0; c < 3; c++)
             {
-                for (int c = 0; c < 3; c++)
-                {
-                    CreateOne(transform.position, b, true);
-                }
+                CreateOne(transform.position, b, true);
             }
         }
         DesObjAll();

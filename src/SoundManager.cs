@@ -199,11 +199,11 @@ public class SoundManager : MonoSingleton<SoundManager> {
             if (_gameMode == GameMode.EndlessGame || _gameMode == GameMode.JumpGame)
             {
                 // playBg2 is set only after an intro clip starts; playTime is accumulated with
-                // fixedDeltaTime inside Update, so it tracks frame count rather than real time and
-                // may hand off early or late at other frame rates.
+                // each frame's deltaTime, so the handoff follows the clip's length at any frame
+                // rate.
                 if (playBg2 && bg1 != null)
                 {
-                    playTime += Time.fixedDeltaTime;
+                    playTime += Time.deltaTime;
                     if (playTime >= bg1.clip.length)
                     {
                         // Maps the intro chosen by RangeBg to its looping partner, e.g. BgSoundID

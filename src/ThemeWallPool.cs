@@ -92,8 +92,8 @@ public class ThemeWallPool : JalveTia.Comp.BaseBehavior
         {
             return;
         }
-        // Only theme 1 sets id. Other themes reuse whatever id was left from the last call,
-        // starting at 0.
+        // Only theme 1 picks a slope wall; other themes, and theme 1 on a flat segment, use wall 0.
+        id = 0;
         switch (UserData._instance.themeId)
         {
             case 1:
@@ -103,7 +103,7 @@ public class ThemeWallPool : JalveTia.Comp.BaseBehavior
                 }
                 else
                 {
-                    // Any other string leaves the previous id in place.
+                    // Any other string keeps wall 0.
                     if (upOrDown == "down")
                     {
                         id = 1;

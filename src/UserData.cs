@@ -475,9 +475,9 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / (float)1000;
             bool isSkip = false;
-            // The scan looks for '.', so truncation relies on ToString using '.' as the decimal
-            // separator. Under a culture that uses ',', all digits are kept.
-            foreach (char c in myNum.ToString())
+            // The scan looks for '.', so ToString uses the invariant culture, whose decimal
+            // separator is '.' whatever the device's culture.
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {
@@ -496,7 +496,7 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / (float)1000000;
             bool isSkip = false;
-            foreach (char c in myNum.ToString())
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {
@@ -515,7 +515,7 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / (float)1000000000;
             bool isSkip = false;
-            foreach (char c in myNum.ToString())
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {
@@ -534,7 +534,7 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / (float)999999999594.24;
             bool isSkip = false;
-            foreach (char c in myNum.ToString())
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {
@@ -553,7 +553,7 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / (float)999999998699110.5;
             bool isSkip = false;
-            foreach (char c in myNum.ToString())
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {
@@ -572,7 +572,7 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / (float)999999984306749000;
             bool isSkip = false;
-            foreach (char c in myNum.ToString())
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {
@@ -591,7 +591,7 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / 1.0000000200408773e21;
             bool isSkip = false;
-            foreach (char c in myNum.ToString())
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {
@@ -610,7 +610,7 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / 1.0000000138484279e24;
             bool isSkip = false;
-            foreach (char c in myNum.ToString())
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {
@@ -629,7 +629,7 @@ public class UserData : MonoBehaviour
         {
             double myNum = num / 9.999999884841548e26;
             bool isSkip = false;
-            foreach (char c in myNum.ToString())
+            foreach (char c in myNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSkip)
                 {

@@ -11,8 +11,10 @@ using UnityEngine;
         /// </summary>
         public static string GetMD5(string str)
         {
-            MD5 md5 = MD5.Create();
-            return GetbyteToString(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str))).ToUpper();
+            using (MD5 md5 = MD5.Create())
+            {
+                return GetbyteToString(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str))).ToUpper();
+            }
         }
 
         /// <summary>

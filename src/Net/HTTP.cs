@@ -83,9 +83,7 @@ namespace Net
             using (UnityWebRequest request = new UnityWebRequest(_url, "POST"))
             {
                 request.timeout = timeOut;
-                // Encoding.Default depends on the platform, so text that is not ASCII may not
-                // encode as UTF-8.
-                byte[] postBytes = Encoding.Default.GetBytes(data);
+                byte[] postBytes = Encoding.UTF8.GetBytes(data);
                 request.uploadHandler = new UploadHandlerRaw(postBytes);
                 request.downloadHandler = new DownloadHandlerBuffer();
                 request.SetRequestHeader("Content-Type", "application/json");
@@ -168,12 +166,10 @@ namespace Net
                                     string R5 = jsonData["gameConfig"]["cpConfig"]["gkcp"].ToJson();
                                     AppData.Instance.gkcp = int.Parse(R5);
                                 }
-                                else
-                                {
-                                    // No "rpc", "data" or "userid" here, so indexing "data" would
-                                    // fail.
-                                    callback(JsonMapper.ToObject<T>(jsonData["data"].ToJson()));
-                                }
+                            }
+                            else
+                            {
+                                callback(JsonMapper.ToObject<T>(jsonData["data"].ToJson()));
                             }
                             
                         }

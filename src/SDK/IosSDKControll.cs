@@ -117,15 +117,13 @@ namespace SDK
         public void Pay(string type, int id,Action ac = null)
         {
             Debug.Log("Pay----> type:" + type + "  id:" + id);
-            // The native pay call sits inside this check, so Pay with a null callback logs and
-            // does nothing.
+            // Only a non-null callback replaces the stored one; the native pay starts either way.
             if (ac != null)
             {
                 Debug.Log("添加回调....");
                 SDKTool._instan.payCallback = ac;
-            pay(type, id);
-                
             }
+            pay(type, id);
         }
 
         /// <summary>
@@ -137,15 +135,14 @@ namespace SDK
         public void RestorePurchase(string type, int id, Action ac = null)
         {
             Debug.Log("Pay----> type:" + type + "  id:" + id);
-            // As with Pay, restorePurchase is only called when a callback is given, and it shares
+            // As with Pay, the callback is stored only when one is given, and it shares
             // payCallback with normal purchases.
             if (ac != null)
             {
                 Debug.Log("添加回调....");
                 SDKTool._instan.payCallback = ac;
-                restorePurchase(type, id);
-
             }
+            restorePurchase(type, id);
         }
 
         /// <summary>

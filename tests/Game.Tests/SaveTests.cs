@@ -31,4 +31,25 @@ public class SaveTests
             Assert.False(again.isMusicOn);
         }
     }
+
+    [Fact]
+    public void AnEmptyStringIsKeptAndClearedDataStaysCleared()
+    {
+        lock (StartRun.SaveLock)
+        {
+            Settings.PrefsFile = Path.Combine(Path.GetTempPath(), "save-test-" + Path.GetRandomFileName(), "prefs.txt");
+            StartRun.Reopen();
+            GameData._instance.SetString("LastLogIn", "20240101");
+            GameData._instance.SetString("LastLogIn", "");
+            GameData._instance.SetInt("logInNum", 3);
+            StartRun.Reopen();
+            Assert.Equal("", GameData._instance.GetString("LastLogIn", null));
+
+            GameData._instance.ClearData();
+            Assert.Equal(0, GameData._instance.GetInt("logInNum", 0));
+            GameData._instance.SetInt("getReward", 1);
+            StartRun.Reopen();
+            Assert.Equal(0, GameData._instance.GetInt("logInNum", 0));
+        }
+    }
 }

@@ -70,5 +70,7 @@ public class ServerTests
         var second = StartRun.Run(results, data);
         Assert.Contains("CopyrightInfo: Copyright notice", second);
         Assert.Equal(1, Count(second, "SDK ad shown: Interstitial"));
+        File.WriteAllText(file, "{}");
+        Assert.DoesNotContain("KeyNotFoundException", StartRun.Run("frames 20", data));
     }
 }
