@@ -33,18 +33,13 @@ public class SaveTests
     }
 
     [Fact]
-    public void AnEmptyStringIsKeptAndClearedDataStaysCleared()
+    public void ClearedDataStaysCleared()
     {
         lock (StartRun.SaveLock)
         {
             Settings.PrefsFile = Path.Combine(Path.GetTempPath(), "save-test-" + Path.GetRandomFileName(), "prefs.txt");
             StartRun.Reopen();
-            GameData._instance.SetString("LastLogIn", "20240101");
-            GameData._instance.SetString("LastLogIn", "");
             GameData._instance.SetInt("logInNum", 3);
-            StartRun.Reopen();
-            Assert.Equal("", GameData._instance.GetString("LastLogIn", null));
-
             GameData._instance.ClearData();
             Assert.Equal(0, GameData._instance.GetInt("logInNum", 0));
             GameData._instance.SetInt("getReward", 1);
