@@ -31,4 +31,20 @@ public class SaveTests
             Assert.False(again.isMusicOn);
         }
     }
+
+    [Fact]
+    public void ClearedDataStaysCleared()
+    {
+        lock (StartRun.SaveLock)
+        {
+            Settings.PrefsFile = Path.Combine(Path.GetTempPath(), "save-test-" + Path.GetRandomFileName(), "prefs.txt");
+            StartRun.Reopen();
+            GameData._instance.SetInt("logInNum", 3);
+            GameData._instance.ClearData();
+            Assert.Equal(0, GameData._instance.GetInt("logInNum", 0));
+            GameData._instance.SetInt("getReward", 1);
+            StartRun.Reopen();
+            Assert.Equal(0, GameData._instance.GetInt("logInNum", 0));
+        }
+    }
 }
