@@ -50,8 +50,9 @@ public class PointLayer : BaseLayer
         // max ID minus one.
         if (MonoSingleton<GameInfo>.Instance._gameMode ==GameMode.Checkpoint)
         {
-            // Check mode sets this teach entry's index to -1, while the other modes set it to 0
+            // Check mode shows this teach entry with index -1, while the other modes set it to 0
             // and hide the entry.
+            teachInfo.gameObject.SetActive(true);
             teachInfo.index = -1;
             teachTip.text = "* 左右前后控制球的移动方向\n* 所有黑色的内容都是不可碰撞的障碍物";
             // The level entries are instantiated under parent only while it holds a single child,
@@ -72,8 +73,7 @@ public class PointLayer : BaseLayer
             SetOffset(AppData.Instance.MaxPoint);
         }else if (MonoSingleton<GameInfo>.Instance._gameMode ==GameMode.Goal)
         {
-            // Goal and Jump modes hide this teach entry. Check mode leaves its active state
-            // unchanged.
+            // Goal and Jump modes hide this teach entry. Check mode shows it again.
             teachInfo.gameObject.SetActive(false);
             teachInfo.index = 0;
             teachTip.text = "* 左右控制篮框移动方向\n* 避开炸弹";

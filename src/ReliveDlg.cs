@@ -261,12 +261,19 @@ public class ReliveDlg : BaseDlg
                 }
 
                 break;
-            // Skipping works like a timeout, except that modes other than checkpoint go straight
-            // to the result layer without the goal-mode cleanup.
+            // Skipping works like a timeout: each mode ends the level in its own way.
             case "CloseBtn":
                 if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
                 {
                     PlayerTrigger._instance.DeadRes();
+                }
+                else if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Goal)
+                {
+                    MonoSingleton<GameInfo>.Instance.isPlaying = false;
+                    GoalControl._instance.isGame = false;
+                    GoalControl._instance.musicPlayer.Stop();
+                    MonoSingleton<SoundManager>.Instance.PauseBG();
+                    MonoSingleton<UIMgr>.Instance.ShowLayer<ResultLayer>();
                 }
                 else 
                 {

@@ -338,7 +338,11 @@ public class RunLayer : BaseLayer
             LvT.text = "LV：" + PlayerControl._instance._Lv.ToString();
 
             // The second countdown counts frames, so one second is 60 frames; at other frame rates
-            // the shown time drifts from real time.
+            // the shown time drifts from real time. Paused frames (time scale 0) are not counted.
+            if (Time.timeScale == 0)
+            {
+                return;
+            }
             _t++;
             if (_t % 60 == 0)
             {
@@ -639,8 +643,9 @@ public class RunLayer : BaseLayer
     public void CollectKey()
     {
         int all = 1;
-        // c_Index is not moved here, so further keys in the same run fly to the same slot.
+        // c_Index moves on to the next slot, so a further key in the same run flies to it.
         GameObject endPos = collectPos[c_Index].gameObject;
+        c_Index = Math.Min(c_Index + 1, collectPos.Count - 1);
         endPos.SetActive(false);
         float desAngle = 0;
         // With all = 1 the angle is a full turn, so the key's first hop goes straight up by len.

@@ -124,9 +124,9 @@ public class SkillInfo : MonoBehaviour
         if (AppData.Instance.R_propNum > 0)
         {
             SDKTool._instan.UMStatistics(66, "闯关模式大招使用次数");
+            AdSkillBack();
             AppData.Instance.R_propNum--;
             Refresh();
-            AdSkillBack();
         }
         else
         {

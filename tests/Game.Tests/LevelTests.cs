@@ -25,6 +25,14 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheLevelListShowsTheTutorialAgainAfterGoalsList()
+    {
+        var output = StartRun.Run("frames 100; click MergeLayer OnBtnListener MoreBtn; click CheckLayer OnBtnListener GoalGameBtn; click PointLayer onBtnLisenter ReturnBtn; "
+            + "click CheckLayer OnBtnListener ReturnMergeBtn; click MergeLayer OnBtnListener PointBtn; frames 1; press PointLayer StarBtn 0", StartRun.Reached(7));
+        Assert.Contains("SDK uMStartLevel: level--1", output);
+    }
+
+    [Fact]
     public void TheTapStartsTheRunAndTheBallTakesAKeyAndPassesTheCheckpoint()
     {
         var output = StartRun.Run(Play + "frames 100; state; contact Ball Key(Clone); contact Ball EndStop; frames 120; state");

@@ -1,5 +1,7 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine.StandIn;
 using Xunit;
 
 public class WarTests
@@ -48,10 +50,26 @@ public class WarTests
     [Fact]
     public void ASecondMatchShowsItsOwnPodium()
     {
-        var output = StartRun.Run(War + "frames 4300; click MatchResultLayer OnBtnListener AgainBtn; frames 4400; state", StartRun.Reached(7));
+        var data = StartRun.Reached(7);
+        var output = StartRun.Run(War + "frames 4300; click MatchResultLayer OnBtnListener AgainBtn; frames 4400; state", data);
         var last = output.Substring(output.LastIndexOf("> state"));
         var second = Regex.Matches(last, "NameT: (.+)")[1].Groups[1].Value;
         Assert.Contains("RankNameList_1: " + second, last);
+        // Both matches were won, and both wins are kept.
+        lock (StartRun.SaveLock)
+        {
+            Settings.PrefsFile = Path.Combine(data, "playerprefs.txt");
+            Assert.Equal(2, StartRun.Reopen().warWinTimes);
+        }
+    }
+
+    [Fact]
+    public void APausedMatchStopsItsCountdownUntilItGoesOn()
+    {
+        var output = StartRun.Run(War + "frames 700; click RunLayer OnBtnListener PauseBtn; state; frames 600; state; "
+            + "click RunLayer OnBtnListener GoOnBtn; frames 60; state", StartRun.Reached(7));
+        var t = Regex.Matches(output, "warTime: (\\d+)S").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+        Assert.Equal(new[] { t[0], t[0], t[0] - 1 }, t);
     }
 
     [Fact]
