@@ -97,10 +97,11 @@ public class GroundPool :  BaseBehavior
             return;
         }
 
+            id = 0;
             switch (UserData._instance.themeId)
             {
-                // Only theme 1 sets id. Other themes reuse whatever id was left from the last
-                // call, starting at 0.
+                // Only theme 1 picks a slope ground; other themes, and theme 1 on a flat segment,
+                // use ground 0.
                 case 1:
                     if (!tiao)
                     {
@@ -109,7 +110,7 @@ public class GroundPool :  BaseBehavior
                     else
                     {
                         // Slope names map to prefab indexes: down 1, ping 2, up 3. Any other name
-                        // with tiao set keeps the previous id.
+                        // with tiao set keeps ground 0.
                         if (upOrDown == "down")
                         {
                             id = 1;
