@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Drives one computer opponent: difficulty, wandering, wall turns, attacks and bounce-back.

@@ -5,7 +5,6 @@ using DG.Tweening;
 using Enums;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Collision and trigger handler for the player ball, reached from elsewhere through the static

@@ -1,6 +1,5 @@
 using JalveTia.Comp;
 using JalveTia.Pool;
-using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 /// <summary>
 /// Scrolls the material texture horizontally to animate the vortex.
 /// </summary>

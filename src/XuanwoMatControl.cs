@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 public class XuanwoMatControl : MonoBehaviour
 {
     public List<SkinnedMeshRenderer> skinnedMeshes;
