@@ -353,13 +353,13 @@ public class AIPlayerControl : MonoBehaviour
     public void MoveCase2()
     {
         int index = 0;
-        float dis1 = Vector3.Distance(transform.position, EnemyList[index].position);
+        float minDis = Vector3.Distance(transform.position, EnemyList[index].position);
         for (int i = 0; i < EnemyList.Count; i++)
         {
-            if (Vector3.Distance(transform.position, EnemyList[i].position) < dis1)
+            if (Vector3.Distance(transform.position, EnemyList[i].position) < minDis)
             {
                 index = i;
-                dis1 = Vector3.Distance(transform.position, EnemyList[i].position);
+                minDis = Vector3.Distance(transform.position, EnemyList[i].position);
             }
         }
         // Looks at the mirrored point of the nearest enemy, away from it when the arena is centred
@@ -384,13 +384,13 @@ public class AIPlayerControl : MonoBehaviour
             time_3 = 0;
         }
         int index = 0;
-        float dis1 = Vector3.Distance(transform.position, EnemyList[index].position);
+        float minDis = Vector3.Distance(transform.position, EnemyList[index].position);
         for (int i = 0; i < EnemyList.Count; i++)
         {
-            if (Vector3.Distance(transform.position, EnemyList[i].position) < dis1)
+            if (Vector3.Distance(transform.position, EnemyList[i].position) < minDis)
             {
                 index = i;
-                dis1 = Vector3.Distance(transform.position, EnemyList[i].position);
+                minDis = Vector3.Distance(transform.position, EnemyList[i].position);
             }
         }
         // Sets the heading to the enemy as Euler angles, which the slerp in ModelMoveWar then
@@ -407,27 +407,27 @@ public class AIPlayerControl : MonoBehaviour
             return;
         }
         Debug.DrawRay(_shoot.position, transform.forward * 3, Color.red);
-        RaycastHit hit2;
-        if (Physics.Raycast(_shoot.position, transform.forward, out hit2, 5))
+        RaycastHit hit;
+        if (Physics.Raycast(_shoot.position, transform.forward, out hit, 5))
         {
             // On a wall within 5 units, turns 135 degrees away, picking the side by comparing
             // heading and position angles.
-            if (hit2.transform.tag.Equals("Obs") || hit2.transform.tag.Equals("Nopass"))
+            if (hit.transform.tag.Equals("Obs") || hit.transform.tag.Equals("Nopass"))
             {
                 if (!isTurnDir)
                 {
                     isTurnDir = true;
 
-                    Vector3 normalized1 = (end - start).normalized;
+                    Vector3 moveDir = (end - start).normalized;
 
                     // 57.29578 converts radians to degrees.
-                    float z = Mathf.Atan2(normalized1.z, normalized1.x) * 57.29578f;
+                    float moveAngle = Mathf.Atan2(moveDir.z, moveDir.x) * 57.29578f;
 
-                    Vector3 normalized2 = transform.localPosition.normalized;
+                    Vector3 posDir = transform.localPosition.normalized;
 
-                    float z2 = Mathf.Atan2(normalized2.z, normalized2.x) * 57.29578f;
+                    float posAngle = Mathf.Atan2(posDir.z, posDir.x) * 57.29578f;
 
-                    if (z >= z2)
+                    if (moveAngle >= posAngle)
                     {
                         Dir = transform.localRotation.eulerAngles - new Vector3(0, 135, 0);//向左转135度
                     }
@@ -438,8 +438,8 @@ public class AIPlayerControl : MonoBehaviour
                 }
                 t04 = 0;
             }
-            else if (hit2.transform.tag.Equals("Cube")) { }
-            else if (hit2.transform.tag.Equals("Finish")) { }
+            else if (hit.transform.tag.Equals("Cube")) { }
+            else if (hit.transform.tag.Equals("Finish")) { }
             else
             {
                 t04 = t04 + Time.deltaTime;
@@ -449,8 +449,7 @@ public class AIPlayerControl : MonoBehaviour
                 {
                     isTurnDir = true;
                     t04 = 0;
-                    Vector3 dirA = new Vector3(0, UnityEngine.Random.Range(0, 360), 0);
-                    Dir = dirA;
+                    Dir = new Vector3(0, UnityEngine.Random.Range(0, 360), 0);
                 }
 
             }

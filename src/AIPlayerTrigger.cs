@@ -20,8 +20,8 @@ public class AIPlayerTrigger : MonoBehaviour
     [Header("是否被撞击死亡或落水")]
     public bool isCutDead;
     private float _x;
-    private float _y1;
-    private float _y2;
+    private float _zMin;
+    private float _zMax;
     private Transform road;
     private bool isFirstJump;
     public Transform Target;
@@ -148,11 +148,11 @@ public class AIPlayerTrigger : MonoBehaviour
             // On a plain fall 40% of boxes, rounded down, return to the pool; with 7 boxes that is
             // 2. When the fall came from a hit, the other side has already taken them; an
             // obstacle has already shed them.
-            int num = (int)(this.myBoxes.Count * 0.4f);
-            int num2 = 0;
+            int count = (int)(this.myBoxes.Count * 0.4f);
+            int dropped = 0;
             for (int i = 0; i < this.myBoxes.Count; i++)
             {
-                if (num2 >= num)
+                if (dropped >= count)
                 {
                     break;
                 }
@@ -161,69 +161,69 @@ public class AIPlayerTrigger : MonoBehaviour
                 // entries are always the ones taken.
                 this.myBoxes.Remove(this.myBoxes[i]);
                 i--;
-                num2++;
+                dropped++;
                 if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.WarMode)
                 {
                     // The new box lands inside the diamond |x| + |z| <= 8: for x = 3, z ranges
                     // from -5 to 5.
                     this._x = Random.Range(-8f, 8f);
-                    this._y1 = 0f;
-                    this._y2 = 0f;
+                    this._zMin = 0f;
+                    this._zMax = 0f;
                     if (this._x >= 0f)
                     {
-                        this._y1 = -(8f - this._x);
-                        this._y2 = 8f - this._x;
+                        this._zMin = -(8f - this._x);
+                        this._zMax = 8f - this._x;
                     }
                     else
                     {
-                        this._y1 = -(8f + this._x);
-                        this._y2 = 8f + this._x;
+                        this._zMin = -(8f + this._x);
+                        this._zMax = 8f + this._x;
                     }
                     switch (UnityEngine.Random.Range(0, 9))
                     {
                         case 0:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                               UnityEngine.Random.Range(this._y1, this._y2)),
+                               UnityEngine.Random.Range(this._zMin, this._zMax)),
                                ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.blue, false, false);
                             break;
                         case 1:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                                UnityEngine.Random.Range(this._y1, this._y2)),
+                                UnityEngine.Random.Range(this._zMin, this._zMax)),
                                 ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.deep_blue, false, false);
                             break;
                         case 2:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                                UnityEngine.Random.Range(this._y1, this._y2)),
+                                UnityEngine.Random.Range(this._zMin, this._zMax)),
                                 ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.green, false, false);
                             break;
                         case 3:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                                UnityEngine.Random.Range(this._y1, this._y2)),
+                                UnityEngine.Random.Range(this._zMin, this._zMax)),
                                 ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.orange, false, false);
                             break;
                         case 4:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                                UnityEngine.Random.Range(this._y1, this._y2)),
+                                UnityEngine.Random.Range(this._zMin, this._zMax)),
                                 ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.pink, false, false);
                             break;
                         case 5:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                                UnityEngine.Random.Range(this._y1, this._y2)),
+                                UnityEngine.Random.Range(this._zMin, this._zMax)),
                                 ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.purple, false, false);
                             break;
                         case 6:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                                UnityEngine.Random.Range(this._y1, this._y2)),
+                                UnityEngine.Random.Range(this._zMin, this._zMax)),
                                 ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.red, false, false);
                             break;
                         case 7:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                                UnityEngine.Random.Range(this._y1, this._y2)),
+                                UnityEngine.Random.Range(this._zMin, this._zMax)),
                                 ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.white, false, false);
                             break;
                         case 8:
                             BoxPool._instance.CreateOne(new Vector3(this._x, -0.4f,
-                                UnityEngine.Random.Range(this._y1, this._y2)),
+                                UnityEngine.Random.Range(this._zMin, this._zMax)),
                                 ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.yellow, false, false);
                             break;
                     }
@@ -444,9 +444,8 @@ public class AIPlayerTrigger : MonoBehaviour
                 // Info2.
                 int count = (int)(this.myBoxes.Count * 0.4f);
                 int i = 0;
-                // j-- then j++ leaves j at 0 each pass, so the front of the list is always taken
-                // as it shrinks.
-                for (int j = 0; j < this.myBoxes.Count; j--, j++)
+                // j stays at 0, so the front of the list is always taken as it shrinks.
+                for (int j = 0; j < this.myBoxes.Count; )
                 {
                     if (i >= count)
                     {

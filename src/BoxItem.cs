@@ -115,7 +115,7 @@ public class BoxItem : Pooled_BehaviorUnit
     #endregion
     #region --盒子沿着射线靠近球的移动方式start--
     int t1 = 0;
-    int t = 0;
+    int dropWait = 0;
     float box_speed;
     public Transform p;
     #region ----
@@ -203,17 +203,17 @@ public class BoxItem : Pooled_BehaviorUnit
                 {
                     jianci.GetComponent<MeshRenderer>().enabled = true;
                     yingzi.GetComponent<MeshRenderer>().enabled = true;
-                    t++;
-                    // The 30-frame counter reuses t. It is reset when the spike lands, so a later
+                    dropWait++;
+                    // dropWait counts the 30 frames. It is reset when the spike lands, so a later
                     // drop starts the wait again.
-                    if (t >= 30)
+                    if (dropWait >= 30)
                     {
                         jianci.position = Vector3.MoveTowards(jianci.position, downPos.position, _speed);
                     }
                     if (jianci.position.y - downPos.position.y <= 1)
                     {
                         SoundManager.Instance.Play(SoundId.Jianci);
-                        t = 0;
+                        dropWait = 0;
                         isDown = true;
                     }
                 }
@@ -275,7 +275,7 @@ public class BoxItem : Pooled_BehaviorUnit
             suction = true;
             if (GameInfo.Instance._gameMode == GameMode.Checkpoint)
             {
-                if (transform.position.z - PlayerTrigger._instance.transform.position.z <= 5 && _isChange == false)
+                if (transform.position.z - PlayerTrigger._instance.transform.position.z <= 5 && !_isChange)
                 {
                     _isChange = true;
                 }
@@ -404,7 +404,7 @@ public class BoxItem : Pooled_BehaviorUnit
                         // it, the item is not delivered. A new Box spawns at a random spot, this
                         // one goes back to the pool, and the return skips the rest of this frame's
                         // logic for the recycled object.
-                        if (PlayerControl._instance.moveZ == false)
+                        if (!PlayerControl._instance.moveZ)
                         {
                             float x = 0;
                             float first = 0;
@@ -435,7 +435,7 @@ public class BoxItem : Pooled_BehaviorUnit
                     {
                         // This is the same stop rule as for the player, applied to the computer
                         // rival this item is flying toward.
-                        if (p.GetComponent<AIPlayerTrigger>().AIPlayerControl.moveZ == false)
+                        if (!p.GetComponent<AIPlayerTrigger>().AIPlayerControl.moveZ)
                         {
                             float x = 0;
                             float first = 0;
@@ -557,7 +557,7 @@ public class BoxItem : Pooled_BehaviorUnit
     /// <summary>
     /// 第一次创建盒子之后通过该方法移动到指定的位置
     /// </summary>
-    public void Info2(Transform t)
+    public void Info2(Transform target)
     {
         #region --Box对象通过属性条件的初始化--
         if (ObsType == ObsType.Box || ObsType == ObsType.Spike
@@ -589,7 +589,7 @@ public class BoxItem : Pooled_BehaviorUnit
                 peopleMesh.material = BoxPool._instance.peopleMatList[peopleIndex];
             }
             t1 = 0;
-            p = t;
+            p = target;
             isIn = false;
             isFirstClose = true;
             isToBall = true;

@@ -206,8 +206,7 @@ public class BoxPool : BaseBehavior
 
         // Pools are keyed by prefab name, so two prefabs in boxList with the same name would share
         // one pool.
-        var tag = "Pool_" + boxList[index].name;
-        boxPool = Singletons.Get<Pool_Comp>(tag);
+        boxPool = Singletons.Get<Pool_Comp>("Pool_" + boxList[index].name);
         // The template is set on every call because the pool singleton is looked up by tag each
         // time and may be new.
         boxPool.getList<BoxItem>().setTemplate(boxList[index]);
@@ -224,44 +223,44 @@ public class BoxPool : BaseBehavior
         // The other prefabs keep their own materials.
         if (index == 0 || index == 25 || index == 29 || index == 30 || index == 31)
         {
-            int num = 0;
+            int colorIndex = 0;
             // Each ColorType maps to a slot in box_Color, so that list needs at least 10 materials
             // in this order. An unlisted colour falls back to slot 0.
             switch (color)
             {
                 case ColorType.white:
-                    num = 0;
+                    colorIndex = 0;
                     break;
                 case ColorType.black:
-                    num = 1;
+                    colorIndex = 1;
                     break;
                 case ColorType.green:
-                    num = 2;
+                    colorIndex = 2;
                     break;
                 case ColorType.yellow:
-                    num = 3;
+                    colorIndex = 3;
                     break;
                 case ColorType.red:
-                    num = 4;
+                    colorIndex = 4;
                     break;
                 case ColorType.blue:
-                    num = 5;
+                    colorIndex = 5;
                     break;
                 case ColorType.pink:
-                    num = 6;
+                    colorIndex = 6;
                     break;
                 case ColorType.orange:
-                    num = 7;
+                    colorIndex = 7;
                     break;
                 case ColorType.deep_blue:
-                    num = 8;
+                    colorIndex = 8;
                     break;
                 case ColorType.purple:
-                    num = 9;
+                    colorIndex = 9;
                     break;
             }
             shuiguo.transform.localScale = scale;
-            shuiguo.transform.GetComponent<MeshRenderer>().material = box_Color[num];
+            shuiguo.transform.GetComponent<MeshRenderer>().material = box_Color[colorIndex];
         } 
         // Slots 16 and above, plus Zhadan and Ball, take the requested scale and rotation flag.
         // Slots 1 to 8 and 11 to 15 keep their prefab scale, and isRotate is ignored for them.
@@ -434,8 +433,7 @@ public class BoxPool : BaseBehavior
                 break;
         }
 
-        var tag = "Pool_" + boxList[index].name;
-        boxPool = Singletons.Get<Pool_Comp>(tag);
+        boxPool = Singletons.Get<Pool_Comp>("Pool_" + boxList[index].name);
         boxPool.getList<BoxItem>().setTemplate(boxList[index]);
         boxPool.transform.SetParent(transform);
         boxPool.transform.localPosition = new Vector3(0, 0, 0);
@@ -466,42 +464,42 @@ public class BoxPool : BaseBehavior
         // The recolour and scale rules match the first overload.
         if (index == 0 || index == 25 || index == 29 || index == 30 || index == 31)
         {
-            int num = 0;
+            int colorIndex = 0;
             switch (color)
             {
                 case ColorType.white:
-                    num = 0;
+                    colorIndex = 0;
                     break;
                 case ColorType.black:
-                    num = 1;
+                    colorIndex = 1;
                     break;
                 case ColorType.green:
-                    num = 2;
+                    colorIndex = 2;
                     break;
                 case ColorType.yellow:
-                    num = 3;
+                    colorIndex = 3;
                     break;
                 case ColorType.red:
-                    num = 4;
+                    colorIndex = 4;
                     break;
                 case ColorType.blue:
-                    num = 5;
+                    colorIndex = 5;
                     break;
                 case ColorType.pink:
-                    num = 6;
+                    colorIndex = 6;
                     break;
                 case ColorType.orange:
-                    num = 7;
+                    colorIndex = 7;
                     break;
                 case ColorType.deep_blue:
-                    num = 8;
+                    colorIndex = 8;
                     break;
                 case ColorType.purple:
-                    num = 9;
+                    colorIndex = 9;
                     break;
             }
             shuiguo.transform.localScale = scale;
-            shuiguo.transform.GetComponent<MeshRenderer>().material = box_Color[num];
+            shuiguo.transform.GetComponent<MeshRenderer>().material = box_Color[colorIndex];
         }
         if (index >= 16 || obsType == ObsType.Zhadan || obsType == ObsType.Ball)
         {

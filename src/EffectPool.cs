@@ -55,8 +55,7 @@ public class EffectPool : BaseBehavior
     //生产材质
     public EffectItem CreateOne(Vector3 target, int index)
     {
-        var tag = "Pool_" + effectList[index].name;
-        effectPool = Singletons.Get<Pool_Comp>(tag);
+        effectPool = Singletons.Get<Pool_Comp>("Pool_" + effectList[index].name);
         effectPool.getList<EffectItem>().setTemplate(effectList[index]);
         effectPool.transform.parent = this.transform;
         effectPool.transform.localPosition = new Vector3(0, 0, 0);

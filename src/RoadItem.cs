@@ -264,7 +264,7 @@ public class RoadItem : JalveTia.Pool.Pooled_BehaviorUnit
         }
         if (MonoSingleton<GameInfo>.Instance != null && MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
-            // In PVE_0 mode, places one random scenery piece from the current scene at this
+            // In level mode, places one random scenery piece from the current scene at this
             // segment. Random.Range with int arguments excludes the upper bound, so any index in
             // the list can be chosen.
             ScenePool._instance.CreateOne(transform.position, UnityEngine.Random.Range(0, ScenePool._instance.SceneInfos[AppData.Instance.SceneIndex].seceneInfos.Count), false);

@@ -61,9 +61,9 @@ public class RoadPool : BaseBehavior
     void OnEnable()
     {
         // Runs the reset 0.2 s after enable rather than at once.
-        StartCoroutine(Quit());
+        StartCoroutine(LoadReset());
     }
-    IEnumerator Quit()
+    IEnumerator LoadReset()
     {
         yield return new WaitForSeconds(0.2f);
         // fogColorList and NewRoadTexture are indexed by SceneIndex, so each needs one entry per
@@ -176,9 +176,9 @@ public class RoadPool : BaseBehavior
     {
         string _poolName = MonoSingleton<ConfigManager>.Instance.roadNameConfig.GetRoadNameInfo(AppData.Instance.CurrentPoint).roadName[index];
         string _roadName = "RoadPer/Road_" + AppData.Instance.CurrentPoint.ToString() + "/" + MonoSingleton<ConfigManager>.Instance.roadNameConfig.GetRoadNameInfo(AppData.Instance.CurrentPoint).roadName[index].ToString();
-        road00 = Resources.Load<GameObject>(_roadName);
+        roadPrefab = Resources.Load<GameObject>(_roadName);
         roadPool = Singletons.Get<Pool_Comp>(_poolName);
-        roadPool.getList<RoadItem>().setTemplate(road00);
+        roadPool.getList<RoadItem>().setTemplate(roadPrefab);
         roadPool.transform.SetParent(transform);
         roadPool.transform.localPosition = new Vector3(0, 0, 0);
         roadPool.transform.localScale = new Vector3(1, 1, 1);
@@ -257,5 +257,5 @@ public class RoadPool : BaseBehavior
         createRoadList.Add(item.gameObject);
         return item;
     }
-    GameObject road00;
+    GameObject roadPrefab;
 }

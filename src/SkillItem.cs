@@ -74,7 +74,7 @@ public class SkillItem : Pooled_BehaviorUnit
         // the fly-in.
         box.enabled = false;
         // The saucer moves 30% faster than the player's forward speed.
-        moveSpeed = PlayerControl._instance.forwardSpeed + (PlayerControl._instance.forwardSpeed * 0.3f) * 1;
+        moveSpeed = PlayerControl._instance.forwardSpeed + (PlayerControl._instance.forwardSpeed * 0.3f);
         // Stops on the first registered SkillStop position along z, keeping the x and y of the
         // target.
         end = new Vector3(_target.x, _target.y, RoadPool._instance.allStopList[0].position.z);

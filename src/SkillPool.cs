@@ -49,24 +49,23 @@ public class SkillPool : BaseBehavior
     {
         PlaySkillAudio(true);
         // Each prefab gets its own named pool singleton, which is fetched or made on demand.
-        string name = "Pool_" + skillList[index].name;
-        skillPool = Singletons.Get<Pool_Comp>(name);
+        skillPool = Singletons.Get<Pool_Comp>("Pool_" + skillList[index].name);
         skillPool.getList<SkillItem>().setTemplate(skillList[index]);
         skillPool.transform.parent = transform;
         skillPool.transform.localPosition = new Vector3(0, 0, 0);
         skillPool.transform.localScale = new Vector3(1, 1, 1);
-        SkillItem tmpItem = skillPool.takeUnit<SkillItem>();
+        SkillItem item = skillPool.takeUnit<SkillItem>();
         // Info runs before the spawn position is set. Its 0.2 second tween then carries the saucer
         // from 7 units outside, on the target's side, to the target.
-        tmpItem.GetComponent<SkillItem>().Info(target);
-        tmpItem.gameObject.SetActive(true);
+        item.GetComponent<SkillItem>().Info(target);
+        item.gameObject.SetActive(true);
         if (target.x > 0)
-            tmpItem.transform.position = new Vector3(target.x + 7f, target.y, target.z);
+            item.transform.position = new Vector3(target.x + 7f, target.y, target.z);
         else
-            tmpItem.transform.position = new Vector3(target.x - 7f, target.y, target.z);
+            item.transform.position = new Vector3(target.x - 7f, target.y, target.z);
 
-        tmpItem.transform.localScale = new Vector3(1, 1, 1);
-        createSkillList.Add(tmpItem.gameObject);
+        item.transform.localScale = new Vector3(1, 1, 1);
+        createSkillList.Add(item.gameObject);
     }
 
     /// <summary>
