@@ -119,7 +119,7 @@ public class PlayerControl : MonoBehaviour
     [Header("下降速度")]
     public float downSpeed;
 
-    float t;
+    float fallSteps;
     private void Awake()
     {
         _instance = this;
@@ -218,7 +218,7 @@ public class PlayerControl : MonoBehaviour
         isPass = false;
         getNum = 0;
         Xian.SetActive(false);
-        t = 0;
+        fallSteps = 0;
         isMoveBox = false;
 
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
@@ -330,7 +330,7 @@ public class PlayerControl : MonoBehaviour
         isPass = false;
         getNum = 0;
         Xian.SetActive(false);
-        t = 0;
+        fallSteps = 0;
         isMoveBox = false;
         downSpeed = 0;
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
@@ -646,7 +646,7 @@ public class PlayerControl : MonoBehaviour
         if (TriggerObj.isDown_71)
         {
             Tail.SetActive(false);
-            if (t >= 71)
+            if (fallSteps >= 71)
             {
                 StartCoroutine(OutTime());
                 BoxPool._instance.CreateOne(transform.position - new Vector3(0, 0.65f, 0), ObsType.Plane, new Vector3(0.3f, 0.3f, 0.3f), ColorType.black, false, false);
@@ -692,7 +692,7 @@ public class PlayerControl : MonoBehaviour
                 }
                 TriggerObj.isDown_71 = false;
                 downSpeed = 0;
-                t = 0;
+                fallSteps = 0;
                 // The ball's local y is reset on landing because the fall moved only the parent.
                 // skillPos is re-recorded so the skill spawn height follows the new floor.
                 TriggerObj.transform.localPosition = new Vector3(TriggerObj.transform.localPosition.x, 0, TriggerObj.transform.localPosition.z);
@@ -701,7 +701,7 @@ public class PlayerControl : MonoBehaviour
             }
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - downSpeed, transform.localPosition.z + forwardSpeed);
             downSpeed += 0.01f;
-            t += 1;
+            fallSteps += 1;
 
             // While falling, the camera eases toward the dedicated fall viewpoint at a slower
             // blend (0.05) than normal running (0.4).
@@ -712,7 +712,7 @@ public class PlayerControl : MonoBehaviour
         else if (TriggerObj.isDown_101)
         {
             Tail.SetActive(false);
-            if (t >= 101)
+            if (fallSteps >= 101)
             {
                 StartCoroutine(OutTime());
                 BoxPool._instance.CreateOne(transform.position - new Vector3(0, 0.65f, 0), ObsType.Plane, new Vector3(0.3f, 0.3f, 0.3f), ColorType.black, false, false);
@@ -758,14 +758,14 @@ public class PlayerControl : MonoBehaviour
                 CameraMove._instance.SetShake();
                 TriggerObj.isDown_101 = false;
                 downSpeed = 0;
-                t = 0;
+                fallSteps = 0;
                 TriggerObj.transform.localPosition = new Vector3(TriggerObj.transform.localPosition.x, 0, TriggerObj.transform.localPosition.z);
                 skillPos = transform.localPosition;
                 return;
             }
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - downSpeed, transform.localPosition.z + forwardSpeed);
             downSpeed += 0.01f;
-            t += 1;
+            fallSteps += 1;
 
             targetPos = Down_point;
             _T = 0.05f;
@@ -773,7 +773,7 @@ public class PlayerControl : MonoBehaviour
         else if (TriggerObj.isDown_123)
         {
             Tail.SetActive(false);
-            if (t >= 123)
+            if (fallSteps >= 123)
             {
                 StartCoroutine(OutTime());
                 // Only after the 123-step fall, skills are re-enabled here too, except on point -1
@@ -827,14 +827,14 @@ public class PlayerControl : MonoBehaviour
                 CameraMove._instance.SetShake();
                 TriggerObj.isDown_123 = false;
                 downSpeed = 0;
-                t = 0;
+                fallSteps = 0;
                 TriggerObj.transform.localPosition = new Vector3(TriggerObj.transform.localPosition.x, 0, TriggerObj.transform.localPosition.z);
                 skillPos = transform.localPosition;
                 return;
             }
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - downSpeed, transform.localPosition.z + forwardSpeed);
             downSpeed += 0.01f;
-            t += 1;
+            fallSteps += 1;
 
             targetPos = Down_point;
             _T = 0.05f;

@@ -71,12 +71,12 @@ public class PlayerTrigger : MonoBehaviour
     [Header("跳板下标")]
     public int _index;
     /// <summary>
-    /// _x, _y1 and _y2 hold the random spawn point used when boxes are scattered after leaving a
-    /// Dead trigger in battle mode.
+    /// _x, _zMin and _zMax hold the random spawn point used when boxes are scattered after leaving
+    /// a Dead trigger in battle mode.
     /// </summary>
     private float _x;
-    private float _y1;
-    private float _y2;
+    private float _zMin;
+    private float _zMax;
     private Transform road;
     private bool isFirstJump;
 
@@ -124,7 +124,7 @@ public class PlayerTrigger : MonoBehaviour
     private Sequence mScoreSequence0;
 
     /// <summary>
-    /// _poses, v1 and Release are not used by the code shown here.
+    /// _poses, v1 and Release are not used.
     /// </summary>
     private List<Vector3> _poses = new List<Vector3>();
 
@@ -1041,11 +1041,11 @@ public class PlayerTrigger : MonoBehaviour
                     // Battle mode drops 40% of carried boxes, rounded down, as loose physics
                     // boxes. With 12 carried boxes, (int)(12 * 0.4) = 4 are dropped. The rest stay
                     // in the list but are hidden.
-                    int isNum = (int)(myBoxes.Count * 0.4f);
+                    int dropNum = (int)(myBoxes.Count * 0.4f);
                     int jishu = 0;
                     for (int i = 0; i < myBoxes.Count; i++)
                     {
-                        if (jishu >= isNum)
+                        if (jishu >= dropNum)
                         {
                             break;
                         }
@@ -1145,14 +1145,14 @@ public class PlayerTrigger : MonoBehaviour
             // A vortex takes a third of the boxes carried on entry, rounded down. 10 boxes lose 3,
             // and fewer than 3 boxes lose none.
             int jishu = 0;
-            int lv = myBoxes.Count;
+            int startCount = myBoxes.Count;
             for (int i = 0; i < myBoxes.Count; i++)
             {
                 if (isDownDead)
                 {
                     return;
                 }
-                if (jishu >= (lv / 3))
+                if (jishu >= (startCount / 3))
                 {
                     return;
                 }
@@ -1169,12 +1169,12 @@ public class PlayerTrigger : MonoBehaviour
                 Vector3[] vector3s = new[] { v, new Vector3(v.x + UnityEngine.Random.Range(-2.5f, 2.5f), v.y + UnityEngine.Random.Range(-2.5f, 2.5f), v.z + UnityEngine.Random.Range(-2.5f, 2.5f)), other.transform.position };
                 var t =box.transform.DOPath(vector3s, 0.5f, PathType.CatmullRom, PathMode.Full3D).SetEase(Ease.InQuad);
                 t.onComplete = () => box.restore();
-                Vector3 v1 = box.transform.localScale;
+                Vector3 scale = box.transform.localScale;
                 Sequence s = DOTween.Sequence();
-                s.Append(box.transform.DOScale(new Vector3(v1.x*2, v1.y*2, v1.z*2), 0.2f));
+                s.Append(box.transform.DOScale(new Vector3(scale.x*2, scale.y*2, scale.z*2), 0.2f));
                 s.AppendCallback(() => {
                     Sequence s1 = DOTween.Sequence();
-                    s1.Append(box.transform.DOScale(v1, 0.2f));
+                    s1.Append(box.transform.DOScale(scale, 0.2f));
                 });
 
             }
@@ -1240,8 +1240,8 @@ public class PlayerTrigger : MonoBehaviour
             SDKTool._instan.Vibrations(50);
         }
         SoundManager.Instance.Play(SoundId.CollectBox);
-        int num0 = 0;
-        int num1 = 0;
+        int phase1Num = 0;
+        int phase2Num = 0;
         time3 = 0.5f;
         startNum1 = myBoxes.Count;
         // The pass test is quota < carried, so carrying exactly the quota goes down the fail path.
@@ -1249,27 +1249,27 @@ public class PlayerTrigger : MonoBehaviour
         {
             SoundManager.Instance.Play(SoundId.Success0);
             // On a pass the counter is spread over phases: 85% of the quota over 0.5 s, 14% over 2
-            // s, then the rest. For a quota of 100 and 130 boxes that is num0 = 85, num1 = 14 and
-            // num2 = 31. When short, the same split applies to the carried count, and time3 = 0
-            // makes the last phase instant.
-            num0 = (int)(ConfigManager.Instance.boxInfoConfig.GetBoxNumInfo(AppData.Instance.CurrentPoint).boxNum[_index0] * 0.85f);
-            num1 = (int)(ConfigManager.Instance.boxInfoConfig.GetBoxNumInfo(AppData.Instance.CurrentPoint).boxNum[_index0] * 0.14f);
+            // s, then the rest. For a quota of 100 and 130 boxes that is phase1Num = 85,
+            // phase2Num = 14 and phase3Num = 31. When short, the same split applies to the carried
+            // count, and time3 = 0 makes the last phase instant.
+            phase1Num = (int)(ConfigManager.Instance.boxInfoConfig.GetBoxNumInfo(AppData.Instance.CurrentPoint).boxNum[_index0] * 0.85f);
+            phase2Num = (int)(ConfigManager.Instance.boxInfoConfig.GetBoxNumInfo(AppData.Instance.CurrentPoint).boxNum[_index0] * 0.14f);
         }
         else
         {
             SoundManager.Instance.Play(SoundId.Fail);
             time3 = 0;
-            num0 = (int)(myBoxes.Count * 0.85f);
-            num1 = (int)(myBoxes.Count * 0.14f);
+            phase1Num = (int)(myBoxes.Count * 0.85f);
+            phase2Num = (int)(myBoxes.Count * 0.14f);
         }
-        int num2 = myBoxes.Count - num0 - num1;
-        int time0 = 30;
-        // Each tween update on the pass path releases num0 / 30 boxes in phase one and num1 / 120
-        // in phase two. Both are 0 when the counts are below 30 and 120, and then the final loops
-        // release all boxes.
-        int _time0 = num0 / time0;
-        int time1 = 120;
-        int _time1 = num1 / time1;
+        int phase3Num = myBoxes.Count - phase1Num - phase2Num;
+        int phase1Updates = 30;
+        // Each tween update on the pass path releases phase1Num / 30 boxes in phase one and
+        // phase2Num / 120 in phase two. Both are 0 when the counts are below 30 and 120, and then
+        // the final loops release all boxes.
+        int phase1PerUpdate = phase1Num / phase1Updates;
+        int phase2Updates = 120;
+        int phase2PerUpdate = phase2Num / phase2Updates;
         float time_a = Time.realtimeSinceStartup;
         mScoreSequence0 = DOTween.Sequence();
         mScoreSequence0.Append(DOTween.To((value) =>
@@ -1297,7 +1297,7 @@ public class PlayerTrigger : MonoBehaviour
             }
             else
             {
-                for (int i = 0; i < _time0 && myBoxes.Count > 0; i++)
+                for (int i = 0; i < phase1PerUpdate && myBoxes.Count > 0; i++)
                 {
                     myBoxes[0].transform.SetParent(null);
                     myBoxes[0].transform.GetComponent<BoxCollider>().enabled = true;
@@ -1314,7 +1314,7 @@ public class PlayerTrigger : MonoBehaviour
                     myBoxes.Remove(myBoxes[0]);
                 }
             }
-        }, startNum, num0 + startNum, 0.5f));
+        }, startNum, phase1Num + startNum, 0.5f));
 
         yield return new WaitForSeconds(0.5f);
 
@@ -1342,7 +1342,7 @@ public class PlayerTrigger : MonoBehaviour
             }
             else
             {
-                for (int i = 0; i < _time1 && myBoxes.Count > 0; i++)
+                for (int i = 0; i < phase2PerUpdate && myBoxes.Count > 0; i++)
                 {
                     myBoxes[0].transform.SetParent(null);
                     myBoxes[0].transform.GetComponent<BoxCollider>().enabled = true;
@@ -1359,7 +1359,7 @@ public class PlayerTrigger : MonoBehaviour
                     myBoxes.Remove(myBoxes[0]);
                 }
             }
-        }, num0 + startNum, num0 + num1 + startNum, 2f));
+        }, phase1Num + startNum, phase1Num + phase2Num + startNum, 2f));
 
         yield return new WaitForSeconds(2f);
 
@@ -1385,7 +1385,7 @@ public class PlayerTrigger : MonoBehaviour
                 myBoxes.Remove(myBoxes[i]);
                 i--;
             }
-        }, num0 + num1 + startNum, num0 + num1 + num2 + startNum, time3));
+        }, phase1Num + phase2Num + startNum, phase1Num + phase2Num + phase3Num + startNum, time3));
         yield return new WaitForSeconds(time3);
 
         // Redraws the counter from the previous total to the final value in 0.1 s, so it does not
@@ -1397,7 +1397,7 @@ public class PlayerTrigger : MonoBehaviour
             {
                 double s = Math.Floor(value);
                 currenMeshPro.SetText(s + "");
-            }, startNum, num0 + num1 + num2 + startNum, 0.1f));
+            }, startNum, phase1Num + phase2Num + phase3Num + startNum, 0.1f));
             yield return new WaitForSeconds(0.1f);
         }
         // The next checkpoint's counter starts from the total this one ends on.
@@ -1734,11 +1734,11 @@ public class PlayerTrigger : MonoBehaviour
             if (PlayerControl._instance._isTri)//被对方撞下死亡线
             {
                 isCutDead = true;
-                int isNum = (int)(myBoxes.Count * 0.4f);
+                int dropNum = (int)(myBoxes.Count * 0.4f);
                 int jishu = 0;
-                for (int i = 0; i < myBoxes.Count; i--,i++)
+                for (int i = 0; i < myBoxes.Count; )
                 {
-                    if (jishu >= isNum)
+                    if (jishu >= dropNum)
                     {
                         break;
                     }
@@ -1757,11 +1757,11 @@ public class PlayerTrigger : MonoBehaviour
             {
                 // When leaving on its own, the lost boxes go back to the pool and an equal number
                 // of new boxes appear at random on the arena.
-                int isNum = (int)(myBoxes.Count * 0.4f);
+                int dropNum = (int)(myBoxes.Count * 0.4f);
                 int jishu = 0;
                 for (int i = 0; i < myBoxes.Count; i++)
                 {
-                    if (jishu >= isNum)
+                    if (jishu >= dropNum)
                     {
                         break;
                     }
@@ -1774,46 +1774,46 @@ public class PlayerTrigger : MonoBehaviour
                         // The spawn point lies inside a diamond where |x| + |z| <= 8. For x = 3, z
                         // is drawn from -5 to 5.
                         _x = UnityEngine.Random.Range(-8f, 8f);
-                        _y1 = 0;
-                        _y2 = 0;
+                        _zMin = 0;
+                        _zMax = 0;
                         if (_x >= 0)
                         {
-                            _y1 = -(8 - _x);
-                            _y2 = 8 - _x;
+                            _zMin = -(8 - _x);
+                            _zMax = 8 - _x;
                         }
                         else
                         {
-                            _y1 = -(8 + _x);
-                            _y2 = 8 + _x;
+                            _zMin = -(8 + _x);
+                            _zMax = 8 + _x;
                         }
                         switch (UnityEngine.Random.Range(0, 9))
                         {
                             case 0:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.blue, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.blue, false, false);
                                 break;
                             case 1:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.deep_blue, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.deep_blue, false, false);
                                 break;
                             case 2:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.green, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.green, false, false);
                                 break;
                             case 3:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.orange, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.orange, false, false);
                                 break;
                             case 4:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.pink, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.pink, false, false);
                                 break;
                             case 5:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.purple, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.purple, false, false);
                                 break;
                             case 6:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.red, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.red, false, false);
                                 break;
                             case 7:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.white, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.white, false, false);
                                 break;
                             case 8:
-                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_y1, _y2)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.yellow, false, false);
+                                BoxPool._instance.CreateOne(new Vector3(_x, -0.4f, UnityEngine.Random.Range(_zMin, _zMax)), ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.yellow, false, false);
                                 break;
                         }
                     }
