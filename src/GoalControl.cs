@@ -1,7 +1,5 @@
-using DG.Tweening;
 using SonicBloom.Koreo;
 using SonicBloom.Koreo.Players;
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JalveTia;
 using JalveTia.Pool;
 using UnityEngine;
 using DG.Tweening;

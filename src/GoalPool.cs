@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using JalveTia.Comp;
 using JalveTia.Pool;
-using DG.Tweening;
-using JalveTia;
-using Enums;
 
 public class GoalPool : BaseBehavior
 {

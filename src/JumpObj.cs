@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;using JalveTia.Pool;
+using JalveTia.Pool;
 
 public class JumpObj : Pooled_BehaviorUnit
 {

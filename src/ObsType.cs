@@ -1,4 +1,3 @@
-using UnityEngine;
 
 //障碍物枚举
 public enum ObsType {

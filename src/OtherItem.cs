@@ -1,7 +1,5 @@
 using JalveTia.Pool;
 using UnityEngine;
-using UnityEngine.UI;
-using DG.Tweening;
 /// <summary>
 /// Pooled scene prop. Id 0 is the ball that can fly away, and ids 2..6 return themselves to the
 /// pool automatically.

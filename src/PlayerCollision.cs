@@ -1,6 +1,4 @@
-using JalveTia.Pool;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using JalveTia.Pool;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
-using JalveTia.Comp;
-using JalveTia.Pool;
 
 [Serializable]
 public class OneMove
