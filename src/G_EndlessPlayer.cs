@@ -91,10 +91,10 @@ public class G_EndlessPlayer : MonoBehaviour
 
     //增加速度
     public int increaseNum4 = 30;
-    private int increaseNum5 = 12;
+    private int tierSpeed = 12;
     public float increaseNum3;
-    bool sp3;
-    bool sp4;
+    bool speedRamping;
+    bool speedBoosted;
     public int increaseId;
 
     [Header("加速")] public int IncreaseNum = 20;
@@ -114,13 +114,13 @@ public class G_EndlessPlayer : MonoBehaviour
 
     [Header("改变触发距离")] public bool ChangeTriggerDistance;
 
-    private bool _go = true;
+    private bool _shieldOn = true;
 
-    private Vector3 v3 = new Vector3(1f, 0f, 0f);
-    private Vector3 v4 = new Vector3(1f, 0f, 0f);
+    private Vector3 rollAxis = new Vector3(1f, 0f, 0f);
+    private Vector3 straightAxis = new Vector3(1f, 0f, 0f);
 
-    private float jumpSpeed33 = 0.13f;
-    private float downNum55 = 0.1f;
+    private float daJumpSpeed = 0.13f;
+    private float playerUpNum = 0.1f;
     private float changeValue = 0.005f; //颜色改变的速度
     public Text testaa;
 
@@ -179,7 +179,7 @@ public class G_EndlessPlayer : MonoBehaviour
         //大招
         PropCollision.SetActive(false);
         R_camera.gameObject.SetActive(false);
-        _go = true;
+        _shieldOn = true;
     }
 
     public void StartGame()
@@ -224,12 +224,12 @@ public class G_EndlessPlayer : MonoBehaviour
                     if (SwitchMove)
                     {
                         //char 球运动
-                        if (!sp4 && !daTiaoInfo.daTiao)
+                        if (!speedBoosted && !daTiaoInfo.daTiao)
                         {
                             IncreaseSpeed();
                         }
 
-                        // Runs every frame but does nothing unless IncreaseSpeed2 has set sp4.
+                        // Runs every frame but does nothing unless IncreaseSpeed2 has set speedBoosted.
                         Deceleration();
 
                        
@@ -257,12 +257,12 @@ public class G_EndlessPlayer : MonoBehaviour
                         //首先初始化角色的位置
                         transform.Translate(Vector3.forward * playerSpeed * Time.deltaTime, Space.World);
 
-                        // Uses the axis that Move chose on the previous frame. v3 is then reset to
+                        // Uses the axis that Move chose on the previous frame. rollAxis is then reset to
                         // straight ahead, and Move below may set a sideways tilt for the next
                         // frame.
-                        RotateBall.transform.Rotate(this.v3 * rotationSpeed, Space.World);
+                        RotateBall.transform.Rotate(this.rollAxis * rotationSpeed, Space.World);
 
-                        v3 = v4;
+                        rollAxis = straightAxis;
 
                         Move();
                         if (!AppData.Instance.isPassEndlessTeach)
@@ -336,7 +336,7 @@ public class G_EndlessPlayer : MonoBehaviour
                 {
                     // While dead or paused, the level-mode ramp is reset so it climbs from 0 again
                     // on resume.
-                    increaseNum6 = 0;
+                    checkpointRampSpeed = 0;
                     CheckpointAddSpeed = true;
                 }
             }
@@ -363,9 +363,9 @@ public class G_EndlessPlayer : MonoBehaviour
                 MonoSingleton<GameInfo>.Instance.isPlaying)
             {
                 //无敌
-                if (_go)
+                if (_shieldOn)
                 {
-                    // Start shield: huzhao is shown for the first 3 seconds of play after _go is
+                    // Start shield: huzhao is shown for the first 3 seconds of play after _shieldOn is
                     // set (on enable and on in-place revive), then hidden and the timer cleared.
                     InvincibleTime += Time.deltaTime;
                     if (InvincibleTime <= 3)
@@ -376,7 +376,7 @@ public class G_EndlessPlayer : MonoBehaviour
                     {
                         Debug.Log("停...");
                         InvincibleTime = 0;
-                        _go = false;
+                        _shieldOn = false;
                         huzhao.SetActive(false);
                     }
                 }
@@ -570,8 +570,8 @@ public class G_EndlessPlayer : MonoBehaviour
                 increaseId = 12;
             }
 
-            sp3 = true;
-            increaseNum5 = data.GetInfo(increaseId).PlayerSpeed;
+            speedRamping = true;
+            tierSpeed = data.GetInfo(increaseId).PlayerSpeed;
         }
 
         #endregion
@@ -630,8 +630,8 @@ public class G_EndlessPlayer : MonoBehaviour
                 increaseId = 12;
             }
 
-            sp3 = true;
-            increaseNum5 = data.GetInfo(increaseId).PlayerSpeed;
+            speedRamping = true;
+            tierSpeed = data.GetInfo(increaseId).PlayerSpeed;
         }
 
         #endregion
@@ -680,8 +680,8 @@ public class G_EndlessPlayer : MonoBehaviour
                 increaseId = 12;
             }
 
-            sp3 = true;
-            increaseNum5 = data.GetInfo(increaseId).PlayerSpeed;
+            speedRamping = true;
+            tierSpeed = data.GetInfo(increaseId).PlayerSpeed;
         }
 
         #endregion
@@ -693,7 +693,7 @@ public class G_EndlessPlayer : MonoBehaviour
         else
         {
             increaseNum4 = data.GetInfo(increaseId).PlayerSpeed;
-            if (sp3)
+            if (speedRamping)
             {
                 // The speed climbs 0.25 per frame. Example: from 0 to a tier speed of 30 takes 120
                 // frames, about 2 s at 60 fps.
@@ -706,11 +706,11 @@ public class G_EndlessPlayer : MonoBehaviour
                 }
                 else
                 {
-                    // sp3 is set true again on every call, so once the target is reached this
+                    // speedRamping is set true again on every call, so once the target is reached this
                     // branch repeats each frame and holds the speed at the last value at or below
                     // the target.
                     increaseNum3 = increaseNum4;
-                    sp3 = false;
+                    speedRamping = false;
                 }
             }
 
@@ -786,7 +786,7 @@ public class G_EndlessPlayer : MonoBehaviour
     /// 关卡模式中的加速
     /// </summary>
     [Header("关卡模式中是否加速")] bool CheckpointAddSpeed; //关卡模式中是否加速
-    float increaseNum6; //每次增加的速度
+    float checkpointRampSpeed; //每次增加的速度
 
     //关卡模式
     private void CheckpointIncrease()
@@ -795,13 +795,13 @@ public class G_EndlessPlayer : MonoBehaviour
         {
             // Level-mode ramp: +0.25 per frame until checkpointSpeed is passed, then it stops at
             // the last value at or below it.
-            increaseNum6 += 0.25f;
+            checkpointRampSpeed += 0.25f;
 
-            if (increaseNum6 <= UserData._instance.checkpointSpeed)
+            if (checkpointRampSpeed <= UserData._instance.checkpointSpeed)
             {
-                this.increaseNum4 = (int)increaseNum6;
-                increaseNum3 = increaseNum6;
-                this.playerSpeed = increaseNum6;
+                this.increaseNum4 = (int)checkpointRampSpeed;
+                increaseNum3 = checkpointRampSpeed;
+                this.playerSpeed = checkpointRampSpeed;
                 ballSpeed = playerSpeed;
                 this.rotationSpeed = playerSpeed;
             }
@@ -821,44 +821,44 @@ public class G_EndlessPlayer : MonoBehaviour
     private void Move()
     {
         // Keeps the ball height so the border clamp below doesn't flatten a jump.
-        float v1 = Ball.transform.localPosition.y;
+        float ballY = Ball.transform.localPosition.y;
 
         float cameraValue = 0;
         if (Input.touchCount == 1) //用来判断触摸数量
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved) //用来判断触摸阶段
             {
-                Vector2 value = Input.GetTouch(0).deltaPosition; //手指在屏幕滑动的距离，左右滑动为正负
+                Vector2 touchDelta = Input.GetTouch(0).deltaPosition; //手指在屏幕滑动的距离，左右滑动为正负
                 // _speed turns touch pixels into world units. Example: a 10 px drag at 0.01 moves
                 // the ball 0.1.
-                float value1 = value.x * _speed; //乘以0.01 是为了减慢滑动速度
+                float moveX = touchDelta.x * _speed; //乘以0.01 是为了减慢滑动速度
 
-                cameraValue = value1 * 0.125f * 0.01f;//用来移动适配视窗
+                cameraValue = moveX * 0.125f * 0.01f;//用来移动适配视窗
                 // The rotation axis tilts toward the drag direction to show turning.
-                if (value1 < 0)
+                if (moveX < 0)
                 {
-                    this.v3 = new Vector3(0.5f, 0.5f, 0.5f);
+                    this.rollAxis = new Vector3(0.5f, 0.5f, 0.5f);
                 }
 
-                if (value1 > 0)
+                if (moveX > 0)
                 {
-                    this.v3 = new Vector3(0.5f, 0.5f, -0.5f);
+                    this.rollAxis = new Vector3(0.5f, 0.5f, -0.5f);
                 }
 
                 // Drags within ±0.03 world units count as no turn, so the ball keeps rolling
                 // straight.
-                if (value1 <= 0.03f && value1 >= -0.03f)
+                if (moveX <= 0.03f && moveX >= -0.03f)
                 {
-                    this.v3 = new Vector3(1, 0f, 0f);
+                    this.rollAxis = new Vector3(1, 0f, 0f);
                 }
 
                 // The ball only moves toward the inside of the border. After the move it is
                 // clamped hard to ±2, which makes borders above 2 have no effect.
-                if (value1 < 0 && Ball.transform.localPosition.x > -border ||
-                    value1 > 0 && Ball.transform.localPosition.x < border
+                if (moveX < 0 && Ball.transform.localPosition.x > -border ||
+                    moveX > 0 && Ball.transform.localPosition.x < border
                 )
                 {
-                    Ball.transform.Translate(value1, 0, 0, Space.World);
+                    Ball.transform.Translate(moveX, 0, 0, Space.World);
 
                     if (Ball.transform.localPosition.x > 2)
                     {
@@ -896,12 +896,12 @@ public class G_EndlessPlayer : MonoBehaviour
                     if (Ball.transform.localPosition.x >= border)
                     {
                         // At the border z is reset to 0 while the current height is kept.
-                        Ball.transform.localPosition = new Vector3(this.border, v1, 0);
+                        Ball.transform.localPosition = new Vector3(this.border, ballY, 0);
                     }
 
                     if (Ball.transform.localPosition.x <= -border)
                     {
-                        Ball.transform.localPosition = new Vector3(-this.border, v1, 0);
+                        Ball.transform.localPosition = new Vector3(-this.border, ballY, 0);
                     }
                 }
 
@@ -923,12 +923,12 @@ public class G_EndlessPlayer : MonoBehaviour
             }
             else
             {
-                this.v3 = new Vector3(1, 0f, 0f);
+                this.rollAxis = new Vector3(1, 0f, 0f);
             }
         }
         else
         {
-            this.v3 = new Vector3(1, 0f, 0f);
+            this.rollAxis = new Vector3(1, 0f, 0f);
         }
 
         //挑战赛
@@ -995,7 +995,7 @@ public class G_EndlessPlayer : MonoBehaviour
         }
         else
         {
-            vv2 = this.transform.localPosition.z;
+            landZ = this.transform.localPosition.z;
             daTiaoInfo.daTiao = false;
             rotationSpeed = increaseNum3;
             downNum = 0;
@@ -1011,7 +1011,7 @@ public class G_EndlessPlayer : MonoBehaviour
 
     bool upPlayer;
     bool downPlayer;
-    private float downNum33;
+    private float daDownNum;
 
 
     /// <summary>
@@ -1033,19 +1033,19 @@ public class G_EndlessPlayer : MonoBehaviour
         }
 
         rotationSpeed = 10;
-        jumpSpeed33 -= this.acceleration * Time.deltaTime;
-        float value = Ball.transform.localPosition.y + jumpSpeed33;
+        daJumpSpeed -= this.acceleration * Time.deltaTime;
+        float value = Ball.transform.localPosition.y + daJumpSpeed;
         Ball.transform.localPosition = new Vector3(
             Ball.transform.localPosition.x,
-            value + jumpSpeed33,
+            value + daJumpSpeed,
             0
         );
 
 
-        if (jumpSpeed33 <= 0)
+        if (daJumpSpeed <= 0)
         {
             grounded = true;
-            jumpSpeed33 = 0.13f;
+            daJumpSpeed = 0.13f;
         }
     }
 
@@ -1063,9 +1063,9 @@ public class G_EndlessPlayer : MonoBehaviour
         rotationSpeed = 10;
         if (Ball.transform.localPosition.y > 0.1)
         {
-            downNum33 += acceleration * Time.deltaTime;
-            float value = Ball.transform.localPosition.y - downNum33;
-            Ball.transform.localPosition = new Vector3(Ball.transform.localPosition.x, value - downNum33,
+            daDownNum += acceleration * Time.deltaTime;
+            float value = Ball.transform.localPosition.y - daDownNum;
+            Ball.transform.localPosition = new Vector3(Ball.transform.localPosition.x, value - daDownNum,
                 0
             );
         }
@@ -1079,10 +1079,10 @@ public class G_EndlessPlayer : MonoBehaviour
             rebound1 = true;
 
             daTiaoInfo.daTiao = false;
-            downNum33 = 0;
+            daDownNum = 0;
 
             grounded = true;
-            jumpSpeed33 = 0.13f;
+            daJumpSpeed = 0.13f;
             Ball.transform.localPosition = new Vector3(Ball.transform.localPosition.x, 0,
                 0);
         }
@@ -1094,25 +1094,25 @@ public class G_EndlessPlayer : MonoBehaviour
         {
             // The step shrinks by 0.15 per second and is applied twice per frame. Once it reaches
             // 0 the player snaps to daTiaoInfo.downNum and the step is restored to 0.1.
-            downNum55 -= 0.15f * Time.deltaTime;
+            playerUpNum -= 0.15f * Time.deltaTime;
             
-                float value = transform.localPosition.y + downNum55;
+                float value = transform.localPosition.y + playerUpNum;
                 transform.localPosition = new Vector3(transform.localPosition.x,
-                    value + downNum55,
+                    value + playerUpNum,
                     transform.localPosition.z
                 );
 
-                if (downNum55 <= 0)
+                if (playerUpNum <= 0)
                 {
                     upPlayer = false;
-                    downNum55 = 0.1f;
+                    playerUpNum = 0.1f;
                     this.transform.localPosition = new Vector3(this.transform.localPosition.x, daTiaoInfo.downNum,
                         this.transform.localPosition.z);
                 }
         }
     }
 
-    float downNum44;
+    float playerDownNum;
 
     public void PlayerDown()
     {
@@ -1122,16 +1122,16 @@ public class G_EndlessPlayer : MonoBehaviour
             // snaps exactly to it.
             if (transform.localPosition.y > daTiaoInfo.downNum)
             {
-                downNum44 += 1f * Time.deltaTime;
-                float value = transform.localPosition.y - downNum44;
-                transform.localPosition = new Vector3(transform.localPosition.x, value - downNum44,
+                playerDownNum += 1f * Time.deltaTime;
+                float value = transform.localPosition.y - playerDownNum;
+                transform.localPosition = new Vector3(transform.localPosition.x, value - playerDownNum,
                     transform.localPosition.z
                 );
             }
             else
             {
                 downPlayer = false;
-                downNum44 = 0;
+                playerDownNum = 0;
                 this.transform.localPosition = new Vector3(this.transform.localPosition.x, daTiaoInfo.downNum,
                     this.transform.localPosition.z);
             }
@@ -1219,7 +1219,7 @@ public class G_EndlessPlayer : MonoBehaviour
 
     public void btnJum()
     {
-        vv1 = this.transform.localPosition.z;
+        jumpStartZ = this.transform.localPosition.z;
         // Touch jump is accepted within 0.2 of the ground, looser than the keyboard check; only
         // then is the upward velocity refilled, so a tap in the air adds no lift.
         if (Ball.transform.localPosition.y <= 0.2f)
@@ -1252,7 +1252,7 @@ public class G_EndlessPlayer : MonoBehaviour
         xian_liuguang.SetActive(false);
         // Turning the effect off then on restarts it if it was already showing.
         xian_liuguang.SetActive(true);
-        sp4 = true;
+        speedBoosted = true;
         increaseNum3 = playerSpeed + IncreaseNum;
 
         if (increaseNum3 > 50)
@@ -1263,7 +1263,7 @@ public class G_EndlessPlayer : MonoBehaviour
 
     public void Deceleration()
     {
-        if (sp4)
+        if (speedBoosted)
         {
             // Example: 50 back down to a tier speed of 30 at 0.15 per frame takes about 134
             // frames.
@@ -1301,7 +1301,7 @@ public class G_EndlessPlayer : MonoBehaviour
                 {
                     this.rotationSpeed = increaseNum3;
                 }
-                sp4 = false;
+                speedBoosted = false;
             }
         }
     }
@@ -1422,7 +1422,7 @@ public class G_EndlessPlayer : MonoBehaviour
     public void InSituRevive()
     {
         InvincibleTime = 0;
-        _go = true;
+        _shieldOn = true;
         Ball.SetActive(true);
         SiWang.SetActive(false);
         death = false;
@@ -1464,8 +1464,8 @@ public class G_EndlessPlayer : MonoBehaviour
         ReviveBack();
     }
 
-    private float vv1;
-    private float vv2;
+    private float jumpStartZ;
+    private float landZ;
 
     [Header("多少秒内死亡不弹插屏")] public bool haveAdTime;
     private int time1;
@@ -1504,10 +1504,10 @@ public class G_EndlessPlayer : MonoBehaviour
             Destroy(Tail2);
         }
 
-        GameObject b = Instantiate(Tail[AppData.Instance._tailIndex]);
-        b.transform.parent = TailParent.transform;
-        b.transform.localPosition = new Vector3(Ball.transform.localPosition.x, 0, 0);
-        Tail2 = b;
+        GameObject newTail = Instantiate(Tail[AppData.Instance._tailIndex]);
+        newTail.transform.parent = TailParent.transform;
+        newTail.transform.localPosition = new Vector3(Ball.transform.localPosition.x, 0, 0);
+        Tail2 = newTail;
 
         Ball.transform.localPosition = new Vector3(0, 0, 0);
         // Sits the animated ball slightly below the centre.
@@ -1585,9 +1585,9 @@ public class G_EndlessPlayer : MonoBehaviour
     /// <summary>
     /// 挑战赛动画
     /// </summary>
-    public void ShowJumpInfo(bool str)
+    public void ShowJumpInfo(bool show)
     {
-        if (str)
+        if (show)
         {
             Ball.SetActive(false);
             _speed = 0.008f;

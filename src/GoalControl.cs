@@ -274,11 +274,11 @@ public class GoalControl : MonoBehaviour
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                Vector3 da = Input.GetTouch(0).deltaPosition;
+                Vector3 delta = Input.GetTouch(0).deltaPosition;
                 // Touch delta is scaled by 0.006 and then moved at 1.5 * 70 * deltaTime, with each
                 // step capped at 0.4 units. Example: a 10-pixel swipe at 60 fps moves about 0.105.
-                float x = da.x * 0.006f;
-                float _z = da.y * 0.006f * 0.9f;
+                float x = delta.x * 0.006f;
+                float _z = delta.y * 0.006f * 0.9f;
                 if ((x < 0 && objX > -4) || (x > 0 && objX < 4))
                 {
                     if ((transform.localPosition.x + (Time.deltaTime * x * 70) > -4 || transform.localPosition.x + (Time.deltaTime * x * 70) < 4))

@@ -44,10 +44,10 @@ public class GoalItem : Pooled_BehaviorUnit
     //弹起几次就飞
     private int rebound = 0;
 
-    private bool istt = false;
+    private bool isCounting = false;
 
     //时间
-    private int t11 =0;
+    private int frameCount =0;
 
     //是否已经结束了
     private bool isIn = false;
@@ -70,10 +70,10 @@ public class GoalItem : Pooled_BehaviorUnit
         //是投篮模式
         if(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Goal)
         {
-            if (istt == true)
+            if (isCounting == true)
             {
                 // Counts physics frames since Info; only logged, never read by the rules.
-                t11++;
+                frameCount++;
             }
             //超出范围了...销毁...
             if (transform.position.y <= -10)
@@ -96,7 +96,7 @@ public class GoalItem : Pooled_BehaviorUnit
     private void Move()
     {
       
-        t11++;
+        frameCount++;
         if (distance >= 1)
         {
             // Gravity grows linearly with elapsed time while speed stays fixed, so the path curves
@@ -118,7 +118,7 @@ public class GoalItem : Pooled_BehaviorUnit
             distance = Mathf.Abs(this.transform.position.z - ShootControl._instance.EndPostion.z);
             if (distance <= 1f)
             {
-                Debug.LogError(t11 + "-------------------------------");
+                Debug.LogError(frameCount + "-------------------------------");
                 GetComponent<Rigidbody>().isKinematic = false;
                 GetComponent<Rigidbody>().useGravity = true;
                 // Same-frame hand-off: kinematic off, gravity on, then an impulse of (move_X, -20,
@@ -154,7 +154,7 @@ public class GoalItem : Pooled_BehaviorUnit
                 (ShootControl._instance.EndPostion.y - transform.position.y) / time - 0.5f * G_Time * time,
                 (ShootControl._instance.EndPostion.z - transform.position.z) / time);//速度 = 距离 / 时间
             Gravity = Vector3.zero;
-            t11 = 0;
+            frameCount = 0;
         }
     }
 
@@ -164,8 +164,8 @@ public class GoalItem : Pooled_BehaviorUnit
     /// </summary>
     public void Info()
     {
-        istt = true;
-        t11 = 0;
+        isCounting = true;
+        frameCount = 0;
         move_X = 0;
         rebound = 0;
         distance = 1;
@@ -311,7 +311,7 @@ public class GoalItem : Pooled_BehaviorUnit
                     SDKTool._instan.Vibrations(50, true);
                 }
                 isIn = true;
-                Debug.LogError(t11);
+                Debug.LogError(frameCount);
 
                 Debug.Log("进球...");
                 if (_itemType == GoalItemType.GoalItem_Boom)

@@ -40,9 +40,9 @@ public class JumpObj : Pooled_BehaviorUnit
     private int checkpointId;
 
     
-    Vector3 startPoint2 = new Vector3(2.4f, 0, 0);
-    Vector3 endPoint2 = new Vector3(-2.4f, 0, 0);
-    Vector3 v3 = Vector3.zero;
+    Vector3 swayStart = new Vector3(2.4f, 0, 0);
+    Vector3 swayEnd = new Vector3(-2.4f, 0, 0);
+    Vector3 swayTarget = Vector3.zero;
 
     [Header("刚开始赋值坐标的类型")]
     string vType = "start";
@@ -223,8 +223,8 @@ public class JumpObj : Pooled_BehaviorUnit
         checkpointId = AppData.Instance.jumpCheckpointId;
 
         // Sway limits widen as size shrinks: size 0.6 gives limits of ±2.8.
-        startPoint2 = new Vector3(2.4f + (1 - size), 0, 0);
-        endPoint2 = new Vector3(-2.4f - (1 - size), 0, 0);
+        swayStart = new Vector3(2.4f + (1 - size), 0, 0);
+        swayEnd = new Vector3(-2.4f - (1 - size), 0, 0);
 
         tiaoBanObj.transform.localScale = new Vector3(size, size, size);
 
@@ -235,13 +235,13 @@ public class JumpObj : Pooled_BehaviorUnit
         {
             vType = "end";
 
-            v3 = endPoint2;
+            swayTarget = swayEnd;
         }
         else
         {
             vType = "start";
 
-            v3 = startPoint2;
+            swayTarget = swayStart;
         }
 
         moveBool = true;
@@ -256,7 +256,7 @@ public class JumpObj : Pooled_BehaviorUnit
 
             // MoveTowards lands exactly on the target, so distance reaches 0 and the target flips
             // between the two limits.
-            des = (moveInfo.obj.transform.localPosition - v3).magnitude;
+            des = (moveInfo.obj.transform.localPosition - swayTarget).magnitude;
 
             if (des <= 0)
             {
@@ -265,20 +265,20 @@ public class JumpObj : Pooled_BehaviorUnit
                 {
                     vType = "end";
 
-                    v3 = endPoint2;
+                    swayTarget = swayEnd;
                 }
                 else
                 {
                     vType = "start";
 
-                    v3 = startPoint2;
+                    swayTarget = swayStart;
                 }
 
             }
 
 
             step = moveInfo.speed * Time.deltaTime;
-            moveInfo.obj.transform.localPosition = Vector3.MoveTowards(moveInfo.obj.transform.localPosition, v3, step);
+            moveInfo.obj.transform.localPosition = Vector3.MoveTowards(moveInfo.obj.transform.localPosition, swayTarget, step);
         }
 
     }

@@ -7,9 +7,9 @@ using UnityEngine;
 public class JumpTrigger : MonoBehaviour
 {
     /// <summary>
-    /// Frame counter for the onffo cooldown; resets after 20 frames.
+    /// Frame counter for the cooldown; resets after 20 frames.
     /// </summary>
-    int time1 = 0;
+    int cooldownFrames = 0;
 
     [Header("是否触发中心点")]
     public bool isCenter = false;
@@ -29,8 +29,8 @@ public class JumpTrigger : MonoBehaviour
         particle.startColor = Color.white;
         _Num = 0;
         isCenter = false;
-        time1 = 0;
-        onffo = true;
+        cooldownFrames = 0;
+        cooldownOver = true;
     }
 
     void Start()
@@ -38,18 +38,18 @@ public class JumpTrigger : MonoBehaviour
 
     }
 
-    bool onffo = true;
+    bool cooldownOver = true;
 
 
     void Update()
     {
-        if (!onffo)
+        if (!cooldownOver)
         {
-            time1++;
-            if (time1 % 20 == 0)
+            cooldownFrames++;
+            if (cooldownFrames % 20 == 0)
             {
-                time1 = 0;
-                onffo = true;
+                cooldownFrames = 0;
+                cooldownOver = true;
             }
         }
     }

@@ -56,16 +56,16 @@ public class Obstacles : MonoBehaviour
 
     [Header("触发单边缩进")]
     private bool unilateralBool = false;
-    private bool unilateralBool2 = false;
+    private bool unilateralEnded = false;
     private float move_d;
     private float unilateral_d2;
 
     [Header("触发的距离")]
     public float distance = 20f;
     private int TriggerDistance;
-    private float distance2;
-    private float distance3;
-    private float distance4;
+    private float startDistance;
+    private float startTriggerDistance;
+    private float startOneMoveDistance;
 
     [Header("单个移动到指定位置的参数")]
     public OneMove OneMove;
@@ -97,24 +97,24 @@ public class Obstacles : MonoBehaviour
     {
         // The distances are cached in Start. Zero means Start has not run yet, so the first enable
         // keeps the inspector values, and later enables restore them.
-        if (distance2 != 0)
+        if (startDistance != 0)
         {
-            distance = distance2;
+            distance = startDistance;
         }
-        if (distance3 != 0)
+        if (startTriggerDistance != 0)
         {
-            unilateral.triggerDistance = distance3;
+            unilateral.triggerDistance = startTriggerDistance;
         }
-        if (distance4 != 0)
+        if (startOneMoveDistance != 0)
         {
-            OneMove.distance = distance4;
+            OneMove.distance = startOneMoveDistance;
         }
 
         this.gameObject.SetActive(true);
 
 
         unilateral_d2 = 0;
-        unilateralBool2 = false;
+        unilateralEnded = false;
         unilateralBool = false;
         move_d = 0;
         _moveOpen = false;
@@ -153,9 +153,9 @@ public class Obstacles : MonoBehaviour
     private void Start()
     {
         // Snapshots for OnEnable to restore when the object is pooled and enabled again.
-        distance2 = distance;
-        distance3 = unilateral.triggerDistance;
-        distance4 = OneMove.distance;
+        startDistance = distance;
+        startTriggerDistance = unilateral.triggerDistance;
+        startOneMoveDistance = OneMove.distance;
 
         _increaseNum4 = 0;
 
@@ -329,7 +329,7 @@ public class Obstacles : MonoBehaviour
             //缩放自动
             if (unilateral.notLoopBool)
             {
-                if (unilateralBool2 == false)
+                if (unilateralEnded == false)
                 {
                     // Unlike the bobbing mode, this has no null check on the player singleton.
                     float z_palyer = G_EndlessPlayer.Instance.Ball.transform.position.z;
@@ -349,11 +349,11 @@ public class Obstacles : MonoBehaviour
                         if (unilateral.speed >= 0)
                         {
                             unilateral.obj.localScale = new Vector3(unilateralV3.x + unilateral_d2, y, z);
-                            // It stops 0.2 short of the full stretch, and unilateralBool2 then
+                            // It stops 0.2 short of the full stretch, and unilateralEnded then
                             // blocks any further stretching until the next OnEnable.
                             if (unilateral.obj.localScale.x >= unilateralV3.x + unilateral.distance - 0.2f)
                             {
-                                unilateralBool2 = true;
+                                unilateralEnded = true;
                                 unilateralBool = false;
 
                                 if (gameObject.GetComponent<BoxCollider>() != null)
@@ -371,7 +371,7 @@ public class Obstacles : MonoBehaviour
                             unilateral.obj.localScale = new Vector3(unilateralV3.x - unilateral_d2, y, z);
                             if (unilateral.obj.localScale.x <= unilateralV3.x - unilateral.distance + 0.2f)
                             {
-                                unilateralBool2 = true;
+                                unilateralEnded = true;
                                 unilateralBool = false;
 
                                 if (gameObject.GetComponent<BoxCollider>() != null)

@@ -25,7 +25,7 @@ public class OtherItem : Pooled_BehaviorUnit
     int _timer;
     Vector3 v3Start = new Vector3(0, 0.157f, 0);
     Vector3 reboundAngle = new Vector3(0, 0.5f, -1);
-    Transform traObj1;
+    Transform followTran;
 
     protected override void OnInitFirst()
     {
@@ -64,17 +64,17 @@ public class OtherItem : Pooled_BehaviorUnit
     {
         // Follows only the x position of the tracked transform, and runs after Update so it
         // overrides any movement made this frame.
-        if (traObj1 != null)
+        if (followTran != null)
         {
-            transform.localPosition = new Vector3(traObj1.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+            transform.localPosition = new Vector3(followTran.localPosition.x, transform.localPosition.y, transform.localPosition.z);
         }
     }
 
     /// <summary>
     /// Resets all per-use state, because pooled instances keep their fields between uses. A null
-    /// obj2 keeps the previously tracked transform.
+    /// traObj keeps the previously tracked transform.
     /// </summary>
-    public void Initialize(int _id, Transform obj2 = null)
+    public void Initialize(int _id, Transform traObj = null)
     {
         _timer = 0;
         rotateStep = 0;
@@ -87,9 +87,9 @@ public class OtherItem : Pooled_BehaviorUnit
             sameBall.transform.localRotation = Quaternion.Euler(0, 190, 0);
             sameBall.transform.localPosition = v3Start;
         }
-        if (obj2 != null)
+        if (traObj != null)
         {
-            traObj1 = obj2;
+            followTran = traObj;
         }
     }
 

@@ -106,17 +106,17 @@ public class OtherPool : BaseBehavior
         m_otherPool = Singletons.Get<Pool_Comp>(_name);
         m_otherPool.getList<OtherItem>().setTemplate(otherPrefabList[id]);
         m_otherPool.transform.parent = transform;
-        OtherItem tnlObj = m_otherPool.takeUnit<OtherItem>();
+        OtherItem otherItem = m_otherPool.takeUnit<OtherItem>();
 
         m_otherPool.transform.localPosition = v0;
         m_otherPool.transform.localScale = v1;
 
-        tnlObj.transform.localScale = v1;
-        tnlObj.transform.localRotation = Quaternion.Euler(0, 0, 0);
+        otherItem.transform.localScale = v1;
+        otherItem.transform.localRotation = Quaternion.Euler(0, 0, 0);
 
         if (hide)
         {
-            otherList2.Add(tnlObj.GetComponent<OtherItem>());
+            otherList2.Add(otherItem.GetComponent<OtherItem>());
         }
         else
         {
@@ -124,22 +124,22 @@ public class OtherPool : BaseBehavior
             {
                 // Id 0 props sit on the ground plane at y = 0 and follow traObj's x through
                 // Initialize.
-                tnlObj.transform.position = new Vector3(traObj.position.x, 0, traObj.position.z);
+                otherItem.transform.position = new Vector3(traObj.position.x, 0, traObj.position.z);
             }
             else
             {
-                tnlObj.transform.position = traObj.position;
+                otherItem.transform.position = traObj.position;
             }
 
-            otherList.Add(tnlObj.GetComponent<OtherItem>());
+            otherList.Add(otherItem.GetComponent<OtherItem>());
 
             if (id == 0)
             {
-                tnlObj.GetComponent<OtherItem>().Initialize(id, traObj);
+                otherItem.GetComponent<OtherItem>().Initialize(id, traObj);
             }
             else
             {
-                tnlObj.GetComponent<OtherItem>().Initialize(id);
+                otherItem.GetComponent<OtherItem>().Initialize(id);
             }
         }
     }

@@ -161,7 +161,7 @@ public class ThemeWallPool : JalveTia.Comp.BaseBehavior
         themeWallPool.transform.parent = this.transform;
 
 
-        var carObj = themeWallPool.takeUnit<ThemeWallItem>();
+        var wallItem = themeWallPool.takeUnit<ThemeWallItem>();
 
 
        
@@ -171,16 +171,16 @@ public class ThemeWallPool : JalveTia.Comp.BaseBehavior
 
         // The wall is placed at the segment's ground origin, so groundParent must be assigned even
         // when the theme hides it.
-        carObj.transform.position = roadPerfad.groundParent.position;
-        carObj.transform.localScale = scale;
+        wallItem.transform.position = roadPerfad.groundParent.position;
+        wallItem.transform.localScale = scale;
 
         if (startRoad)
         {
-            startWallsItemList.Add(carObj.GetComponent<ThemeWallItem>());
+            startWallsItemList.Add(wallItem.GetComponent<ThemeWallItem>());
         }
         else
         {
-            wallsItemList.Add(carObj.GetComponent<ThemeWallItem>());
+            wallsItemList.Add(wallItem.GetComponent<ThemeWallItem>());
         }
   
     }
