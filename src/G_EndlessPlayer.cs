@@ -1339,8 +1339,7 @@ public class G_EndlessPlayer : MonoBehaviour
 
     public void ChangeColourIng2()
     {
-        int value = UnityEngine.Random.Range(10, 16);
-        changeColour.ChangeTime3 = value;
+        changeColour.ChangeTime3 = UnityEngine.Random.Range(10, 16);
         changeColour.ChangeTime1 = 0;
         changeColour.ChangeTime2 = 0;
         // Index 0..3, so ColorNum1, ColorNum2 and themeColorNum each need at least 4 entries.

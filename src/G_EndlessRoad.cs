@@ -365,11 +365,10 @@ public class G_EndlessRoad : BaseBehavior {
     //生成最开始的5段路
     public void ItemRoad5(int i)
     {
-        int id = 0;
-        id = UnityEngine.Random.Range(0, StartroadPrefabList2.Count);
+        int id = UnityEngine.Random.Range(0, StartroadPrefabList2.Count);
         part = "Prefab/Road/RoadStart/" + StartroadPrefabList2[id];
         UnityEngine.Object obj = Resources.Load(part);
-        _name = StartroadPrefabList2[id].ToString();
+        _name = StartroadPrefabList2[id];
         m_compPool = Singletons.Get<Pool_Comp>(_name);
         m_compPool.getList<RoadPerfad>().setTemplate(obj);
         m_compPool.transform.SetParent(transform);
@@ -434,7 +433,7 @@ public class G_EndlessRoad : BaseBehavior {
                 id = UnityEngine.Random.Range(0, RoadList.Count);
                 part = "Prefab/Road/" + RoadList[id];
                 UnityEngine.Object obj = Resources.Load(part);
-                _name = RoadList[id].ToString();
+                _name = RoadList[id];
                 m_compPool = Singletons.Get<Pool_Comp>(_name);
                 m_compPool.getList<RoadPerfad>().setTemplate(obj);
                 m_compPool.transform.SetParent(transform);

@@ -70,7 +70,7 @@ public class GoalItem : Pooled_BehaviorUnit
         //是投篮模式
         if(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Goal)
         {
-            if (isCounting == true)
+            if (isCounting)
             {
                 // Counts physics frames since Info; only logged, never read by the rules.
                 frameCount++;
@@ -87,7 +87,7 @@ public class GoalItem : Pooled_BehaviorUnit
         }
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Shoot)
         {
-            if (isMove == true)
+            if (isMove)
             {
                 Move();
             }
@@ -106,7 +106,7 @@ public class GoalItem : Pooled_BehaviorUnit
             transform.Translate(Gravity * fixedDeltaTime);
             
             //相机跟随移动...
-            if(ShootPlayer._instance.isInTrue == true)
+            if(ShootPlayer._instance.isInTrue)
             {
                 // The camera is moved in world space here; the miss and score sequences later
                 // tween its local position back to (0,6,-18).
@@ -232,7 +232,7 @@ public class GoalItem : Pooled_BehaviorUnit
             Debug.Log("撞击篮框...");
             isQuan = true;
             // A rim hit after the ball already scored must not flash the rim red.
-            if (isIn == false)
+            if (!isIn)
             {
                 GoalControl._instance.isChange = true;
                 GoalControl._instance.Quan.color = new Color(1, 0, 0, 1);
@@ -256,7 +256,7 @@ public class GoalItem : Pooled_BehaviorUnit
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Goal)
         {
             //tag==LoseCube的标签对象触发此事件说明：球打板失败..输了...
-            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_Ball && GoalControl._instance.isGame == true && isIn == false)
+            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_Ball && GoalControl._instance.isGame && !isIn)
             {
                 GoalRunLayer._instance._perfectEffect.SetActive(false);
 
@@ -304,7 +304,7 @@ public class GoalItem : Pooled_BehaviorUnit
                 }
             }
             //tag==InBox的标签对象触发此事件说明：球进啦...
-            if (other.CompareTag("InBox") && GoalControl._instance.isGame == true)
+            if (other.CompareTag("InBox") && GoalControl._instance.isGame)
             {
                 if(AppData.Instance.isShock)
                 {
@@ -352,7 +352,7 @@ public class GoalItem : Pooled_BehaviorUnit
                     }));
                     
                 }
-                else if(isQuan == true)
+                else if(isQuan)
                 {
                     GoalRunLayer._instance._perfectEffect.SetActive(false);
                     GoalControl._instance.isPerfect = false;
@@ -375,7 +375,7 @@ public class GoalItem : Pooled_BehaviorUnit
                     
                     // perfectNum only grows on consecutive swishes, so the first swish of a streak
                     // starts it at 0; the fourth consecutive swish after that lights the effect.
-                    if(GoalControl._instance.isPerfect == true)
+                    if(GoalControl._instance.isPerfect)
                     {
                         GoalControl._instance.perfectNum += 1;
                     }
@@ -409,7 +409,7 @@ public class GoalItem : Pooled_BehaviorUnit
 
         if(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Shoot)
         {
-            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_BSK && ShootPlayer._instance.isGame == true && isIn == false)
+            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_BSK && ShootPlayer._instance.isGame && !isIn)
             {
                 //失败打板
                 ShootPlayer._instance._isHit = false;
@@ -428,7 +428,7 @@ public class GoalItem : Pooled_BehaviorUnit
 
                 });
             }
-            if (other.CompareTag("InBox") && ShootPlayer._instance.isGame == true)
+            if (other.CompareTag("InBox") && ShootPlayer._instance.isGame)
             {
                 if(AppData.Instance.isShock)
                 {
@@ -439,7 +439,7 @@ public class GoalItem : Pooled_BehaviorUnit
                 ShootControl._instance.lanban.color = new Color(255 / 255f, 230 / 255f, 97 / 255f, 255 / 255f);
 
                 // A miss clears _isHit, so the first basket after it restarts the streak at 1.
-                if(ShootPlayer._instance._isHit == false)
+                if(!ShootPlayer._instance._isHit)
                 {
                     ShootPlayer._instance._isHit = true;
                     ShootPlayer._instance._inNum = 0;

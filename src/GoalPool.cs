@@ -54,8 +54,7 @@ public class GoalPool : BaseBehavior
     public GoalItem CreateOne(Vector3 target, GoalItemType goalItemType,int _index, bool isReady = false)
     {
 
-        int typeIndex = 0;
-        typeIndex = (int)goalItemType;
+        int typeIndex = (int)goalItemType;
 
         // Each prefab gets its own pool keyed by name; the enum value must match the prefab's
         // index in goalList.

@@ -218,10 +218,9 @@ public class Obstacles : MonoBehaviour
                     z_palyer = G_EndlessPlayer.Instance.Ball.transform.position.z;
                 }
 
-                float temp = z_thisObj - z_palyer;
                 // A distance of 0 starts the bobbing at once. Once started, it is latched and
                 // keeps going after the ball has passed.
-                if (Mathf.Abs(temp) <= distance || distance == 0)
+                if (Mathf.Abs(z_thisObj - z_palyer) <= distance || distance == 0)
                 {
                     UpOrDownUse = true;
                 }
@@ -329,7 +328,7 @@ public class Obstacles : MonoBehaviour
             //缩放自动
             if (unilateral.notLoopBool)
             {
-                if (unilateralEnded == false)
+                if (!unilateralEnded)
                 {
                     // Unlike the bobbing mode, this has no null check on the player singleton.
                     float z_palyer = G_EndlessPlayer.Instance.Ball.transform.position.z;

@@ -95,7 +95,7 @@ public class OtherItem : Pooled_BehaviorUnit
 
     void MoveOut()
     {
-        if (moveOut == true)
+        if (moveOut)
         {
             // Forward speed grows by 10 units per second each second, and the climb speed grows by
             // 2 each second, giving an accelerating arc.

@@ -41,14 +41,14 @@ public class PlayerCollision : MonoBehaviour
 
         if (other.gameObject.tag == "Item_Obs")
         {
-            if (G_EndlessPlayer.Instance.invincible == false)
+            if (!G_EndlessPlayer.Instance.invincible)
             {
                 // While _isR is set, obstacles are smashed instead of killing the ball. The
                 // grandparent is hidden too when it is itself an obstacle root, which requires the
                 // collider to have two ancestors.
                 if (G_EndlessPlayer.Instance._isR)
                 {
-                    var effectItem = EffectPool._instance.CreateOne(other.transform.position, 13);
+                    EffectPool._instance.CreateOne(other.transform.position, 13);
                     if (other.transform.parent.parent.tag == "Item_Obs")
                     {
                         other.transform.parent.parent.gameObject.SetActive(false);

@@ -19,7 +19,7 @@ public class PropCollision : MonoBehaviour
     {
         if (other.gameObject.tag == "Item_Obs")
         {
-            var effectItem = EffectPool._instance.CreateOne(other.transform.position, 13);
+            EffectPool._instance.CreateOne(other.transform.position, 13);
             if (other.transform.parent.parent.tag == "Item_Obs")
             {
                 other.transform.parent.parent.gameObject.SetActive(false);
@@ -45,7 +45,7 @@ public class PropCollision : MonoBehaviour
     {
         if (other.gameObject.tag == "Item_Obs")
         {
-            var effectItem = EffectPool._instance.CreateOne(other.transform.position, 13);
+            EffectPool._instance.CreateOne(other.transform.position, 13);
             if (other.transform.parent.parent.tag == "Item_Obs")
             {
                 other.transform.parent.parent.gameObject.SetActive(false);

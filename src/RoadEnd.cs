@@ -38,8 +38,7 @@ public class RoadEnd : MonoBehaviour
             //获取玩家的z轴坐标
             float playerZ = G_EndlessPlayer.Instance.Ball.transform.position.z;
 
-            float temp = _thisObjZ - playerZ;
-            if (Mathf.Abs(temp) <= 50)
+            if (Mathf.Abs(_thisObjZ - playerZ) <= 50)
             {
                 Debug.Log("创建...");
                 G_EndlessRoad.Instance.desObj();

@@ -105,8 +105,7 @@ public class ShootPlayer : MonoBehaviour
     /// </summary>
     public void TakeOne()
     {
-        GoalItem _item = GoalPool._instance.CreateOne(startPos.position, GoalItemType.GoalItem_BSK, 0, false);
-        _ball = _item;
+        _ball = GoalPool._instance.CreateOne(startPos.position, GoalItemType.GoalItem_BSK, 0, false);
     }
 
     /// <summary>

@@ -97,7 +97,7 @@ public class ThemeWallPool : JalveTia.Comp.BaseBehavior
         switch (UserData._instance.themeId)
         {
             case 1:
-                if (tiao == false)
+                if (!tiao)
                 {
                     id = 0;
                 }
