@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JalveTia;
 using JalveTia.Pool;
 using UnityEngine;
 using DG.Tweening;
@@ -45,10 +44,10 @@ public class GoalItem : Pooled_BehaviorUnit
     //弹起几次就飞
     private int rebound = 0;
 
-    private bool istt = false;
+    private bool isCounting = false;
 
     //时间
-    private int t11 =0;
+    private int frameCount =0;
 
     //是否已经结束了
     private bool isIn = false;
@@ -71,10 +70,10 @@ public class GoalItem : Pooled_BehaviorUnit
         //是投篮模式
         if(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Goal)
         {
-            if (istt == true)
+            if (isCounting)
             {
                 // Counts physics frames since Info; only logged, never read by the rules.
-                t11++;
+                frameCount++;
             }
             //超出范围了...销毁...
             if (transform.position.y <= -10)
@@ -88,7 +87,7 @@ public class GoalItem : Pooled_BehaviorUnit
         }
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Shoot)
         {
-            if (isMove == true)
+            if (isMove)
             {
                 Move();
             }
@@ -97,7 +96,7 @@ public class GoalItem : Pooled_BehaviorUnit
     private void Move()
     {
       
-        t11++;
+        frameCount++;
         if (distance >= 1)
         {
             // Gravity grows linearly with elapsed time while speed stays fixed, so the path curves
@@ -107,7 +106,7 @@ public class GoalItem : Pooled_BehaviorUnit
             transform.Translate(Gravity * fixedDeltaTime);
             
             //相机跟随移动...
-            if(ShootPlayer._instance.isInTrue == true)
+            if(ShootPlayer._instance.isInTrue)
             {
                 // The camera is moved in world space here; the miss and score sequences later
                 // tween its local position back to (0,6,-18).
@@ -119,7 +118,7 @@ public class GoalItem : Pooled_BehaviorUnit
             distance = Mathf.Abs(this.transform.position.z - ShootControl._instance.EndPostion.z);
             if (distance <= 1f)
             {
-                Debug.LogError(t11 + "-------------------------------");
+                Debug.LogError(frameCount + "-------------------------------");
                 GetComponent<Rigidbody>().isKinematic = false;
                 GetComponent<Rigidbody>().useGravity = true;
                 // Same-frame hand-off: kinematic off, gravity on, then an impulse of (move_X, -20,
@@ -155,7 +154,7 @@ public class GoalItem : Pooled_BehaviorUnit
                 (ShootControl._instance.EndPostion.y - transform.position.y) / time - 0.5f * G_Time * time,
                 (ShootControl._instance.EndPostion.z - transform.position.z) / time);//速度 = 距离 / 时间
             Gravity = Vector3.zero;
-            t11 = 0;
+            frameCount = 0;
         }
     }
 
@@ -165,8 +164,8 @@ public class GoalItem : Pooled_BehaviorUnit
     /// </summary>
     public void Info()
     {
-        istt = true;
-        t11 = 0;
+        isCounting = true;
+        frameCount = 0;
         move_X = 0;
         rebound = 0;
         distance = 1;
@@ -233,7 +232,7 @@ public class GoalItem : Pooled_BehaviorUnit
             Debug.Log("撞击篮框...");
             isQuan = true;
             // A rim hit after the ball already scored must not flash the rim red.
-            if (isIn == false)
+            if (!isIn)
             {
                 GoalControl._instance.isChange = true;
                 GoalControl._instance.Quan.color = new Color(1, 0, 0, 1);
@@ -257,7 +256,7 @@ public class GoalItem : Pooled_BehaviorUnit
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Goal)
         {
             //tag==LoseCube的标签对象触发此事件说明：球打板失败..输了...
-            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_Ball && GoalControl._instance.isGame == true && isIn == false)
+            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_Ball && GoalControl._instance.isGame && !isIn)
             {
                 GoalRunLayer._instance._perfectEffect.SetActive(false);
 
@@ -305,14 +304,14 @@ public class GoalItem : Pooled_BehaviorUnit
                 }
             }
             //tag==InBox的标签对象触发此事件说明：球进啦...
-            if (other.CompareTag("InBox") && GoalControl._instance.isGame == true)
+            if (other.CompareTag("InBox") && GoalControl._instance.isGame)
             {
                 if(AppData.Instance.isShock)
                 {
                     SDKTool._instan.Vibrations(50, true);
                 }
                 isIn = true;
-                Debug.LogError(t11);
+                Debug.LogError(frameCount);
 
                 Debug.Log("进球...");
                 if (_itemType == GoalItemType.GoalItem_Boom)
@@ -353,7 +352,7 @@ public class GoalItem : Pooled_BehaviorUnit
                     }));
                     
                 }
-                else if(isQuan == true)
+                else if(isQuan)
                 {
                     GoalRunLayer._instance._perfectEffect.SetActive(false);
                     GoalControl._instance.isPerfect = false;
@@ -376,7 +375,7 @@ public class GoalItem : Pooled_BehaviorUnit
                     
                     // perfectNum only grows on consecutive swishes, so the first swish of a streak
                     // starts it at 0; the fourth consecutive swish after that lights the effect.
-                    if(GoalControl._instance.isPerfect == true)
+                    if(GoalControl._instance.isPerfect)
                     {
                         GoalControl._instance.perfectNum += 1;
                     }
@@ -410,7 +409,7 @@ public class GoalItem : Pooled_BehaviorUnit
 
         if(MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Shoot)
         {
-            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_BSK && ShootPlayer._instance.isGame == true && isIn == false)
+            if (other.CompareTag("LoseCube") && _itemType == GoalItemType.GoalItem_BSK && ShootPlayer._instance.isGame && !isIn)
             {
                 //失败打板
                 ShootPlayer._instance._isHit = false;
@@ -429,7 +428,7 @@ public class GoalItem : Pooled_BehaviorUnit
 
                 });
             }
-            if (other.CompareTag("InBox") && ShootPlayer._instance.isGame == true)
+            if (other.CompareTag("InBox") && ShootPlayer._instance.isGame)
             {
                 if(AppData.Instance.isShock)
                 {
@@ -440,7 +439,7 @@ public class GoalItem : Pooled_BehaviorUnit
                 ShootControl._instance.lanban.color = new Color(255 / 255f, 230 / 255f, 97 / 255f, 255 / 255f);
 
                 // A miss clears _isHit, so the first basket after it restarts the streak at 1.
-                if(ShootPlayer._instance._isHit == false)
+                if(!ShootPlayer._instance._isHit)
                 {
                     ShootPlayer._instance._isHit = true;
                     ShootPlayer._instance._inNum = 0;

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using JalveTia.Comp;
 using JalveTia.Pool;
-using DG.Tweening;
-using JalveTia;
-using Enums;
 
 public class GoalPool : BaseBehavior
 {
@@ -57,8 +54,7 @@ public class GoalPool : BaseBehavior
     public GoalItem CreateOne(Vector3 target, GoalItemType goalItemType,int _index, bool isReady = false)
     {
 
-        int typeIndex = 0;
-        typeIndex = (int)goalItemType;
+        int typeIndex = (int)goalItemType;
 
         // Each prefab gets its own pool keyed by name; the enum value must match the prefab's
         // index in goalList.
