@@ -1,6 +1,3 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// Adds nothing to BaseDlg. Show and hide come entirely from the base class.
 /// </summary>

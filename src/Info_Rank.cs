@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI;
 
 /// <summary>
 /// One ranking row in the match leaderboard; Sort1 swaps these rows along with the players.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Tutorial tap: taps are blocked until the intro clip finishes; the exit clip then starts movement

@@ -1,10 +1,3 @@
-using System;
-using UnityEngine;
-using UnityEngine.Networking;
-using UnityEngine.UI;
-using LitJson;
-
-
 /// <summary>
 /// One leaderboard row; score is stored as a string.
 /// </summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Paged world ranking; pages come in by request and are added as rows under content.

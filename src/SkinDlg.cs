@@ -1,5 +1,3 @@
-using DG.Tweening;
-using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 
