@@ -19,9 +19,9 @@ public class BoxInfo : MonoBehaviour
     int randomNum;
     int allNum;
     int _index;
-    Vector3 v0 = new Vector3(0, 20, 0);
-    Vector3 v1 = new Vector3(0, 20, 0);
-    Vector2 v2 = new Vector2(166, 103);
+    Vector3 iconPos = new Vector3(0, 20, 0);
+    Vector3 fixedIconPos = new Vector3(0, 20, 0);
+    Vector2 fixedIconSize = new Vector2(166, 103);
     private void OnEnable()
     {
         openEffect.SetActive(false);
@@ -231,11 +231,11 @@ public class BoxInfo : MonoBehaviour
                 str = "钻石+50";
                 UIMgr.Instance.CollectCoin(transform, UIMgr.Instance.diamondEnd, 5, 50, 1);
 
-                // Only the index 8 icon is given the fixed size v2 with its aspect kept. Every
+                // Only the index 8 icon is given fixedIconSize with its aspect kept. Every
                 // other icon uses its native sprite size.
                 icon.sprite = BoxUI._instance.imgList[_index];
-                icon.transform.localPosition = v1;
-                icon.GetComponent<RectTransform>().sizeDelta = v2;
+                icon.transform.localPosition = fixedIconPos;
+                icon.GetComponent<RectTransform>().sizeDelta = fixedIconSize;
                 icon.preserveAspect = true;
 
             }
@@ -244,7 +244,7 @@ public class BoxInfo : MonoBehaviour
                 // The preserveAspect flag is reset here because the same Image is reused after an
                 // index 8 win.
                 icon.preserveAspect = false;
-                icon.transform.localPosition = v0;
+                icon.transform.localPosition = iconPos;
                 icon.sprite = BoxUI._instance.imgList[_index];
                 icon.SetNativeSize();
             }

@@ -44,7 +44,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
     private CanvasGroup cg;
     private RectTransform rt;
     private Vector3 newPosition;
-    private DragOnPic go;
+    private DragOnPic placeholder;
     private GameObject targetObj;
     public int giftId=-1;
     private bool achieveValue;
@@ -136,13 +136,13 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         transform.SetParent(tempParent);//妙啊UI管理在Canvas下面第一个元素
         // Instantiate copies this component's state too, so the placeholder has the same id.
         // OnEndDrag destroys every child of myParent, which removes this copy.
-        go = Instantiate<DragOnPic>(this, myParent);
-        go.transform.localPosition = Vector3.zero;
-        go.ballImage.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
+        placeholder = Instantiate<DragOnPic>(this, myParent);
+        placeholder.transform.localPosition = Vector3.zero;
+        placeholder.ballImage.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
         // The placeholder must not show coin popups while the real ball is being dragged, nor run
         // its own Update, which would show them again and pay the ball's income a second time.
-        go.GetComponent<DragOnPic>().addCoin.gameObject.SetActive(false);
-        go.enabled = false;
+        placeholder.GetComponent<DragOnPic>().addCoin.gameObject.SetActive(false);
+        placeholder.enabled = false;
         MergeLayer._instance.onScaleDes();
         MergeLayer._instance.ShowballParks();
         for (int i = 0; i < MergeLayer._instance.showParks.Count; i++)
@@ -164,11 +164,11 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
 
         // Slots 0 and 1 grey out the left and right side images while their ball is lifted;
         // OnEndDrag resets both to white.
-        if (go.transform.parent.parent.gameObject.GetComponent<Park>().index == 0)
+        if (placeholder.transform.parent.parent.gameObject.GetComponent<Park>().index == 0)
         {
             MergeLayer._instance.left.color = new Color(138f / 255f, 138f / 255f, 138f / 255f, 1);
         }
-        if (go.transform.parent.parent.gameObject.GetComponent<Park>().index == 1)
+        if (placeholder.transform.parent.parent.gameObject.GetComponent<Park>().index == 1)
         {
             MergeLayer._instance.right.color = new Color(138f / 255f, 138f / 255f, 138f / 255f, 1);
         }

@@ -35,23 +35,23 @@ public class RankPage : MonoSingleton<RankPage>
     public GameObject noNet;
 
     [Header("中间过度的变量")]
-    private List<RankData> _rankData2 = new List<RankData>();
+    private List<RankData> _pageRankData = new List<RankData>();
     private float rotationSpeed = 8f;
-    private Vector3 v3 = new Vector3(0, 0, 1);
-    private int time1 = 0;
+    private Vector3 rotationAxis = new Vector3(0, 0, 1);
+    private int noNetFrames = 0;
 
     [Header("适配用的ScrollView")]
     public Transform rankScrollView;
-    private Vector3 bulletScrollV3 = new Vector3(-119, -200, 0);
-    private Vector2 bulletV2 = new Vector2(476, 1184);
+    private Vector3 longScreenScrollPos = new Vector3(-119, -200, 0);
+    private Vector2 longScreenScrollSize = new Vector2(476, 1184);
 
     private void Start()
     {
         if (App.Instance.longScreen)
         {
             Debug.Log("长屏...");
-            rankScrollView.localPosition = bulletScrollV3;
-            rankScrollView.GetComponent<RectTransform>().sizeDelta = bulletV2;
+            rankScrollView.localPosition = longScreenScrollPos;
+            rankScrollView.GetComponent<RectTransform>().sizeDelta = longScreenScrollSize;
         }
     }
     private void OnEnable()
@@ -90,7 +90,7 @@ public class RankPage : MonoSingleton<RankPage>
         StartCoroutine(UserData._instance.AnimListener(statusBarInfoAnim, "StatusBarInfoOut", () =>
         {
             _rankData = new List<RankData>();
-            _rankData2 = new List<RankData>();
+            _pageRankData = new List<RankData>();
             if (content.childCount != 0)
             {
                 // Destroy is deferred to the end of the frame, so childCount stays the same during
@@ -109,15 +109,15 @@ public class RankPage : MonoSingleton<RankPage>
     {
         if (quanQuan.activeInHierarchy)//关
         {
-            quanQuanBai.transform.Rotate(v3 * rotationSpeed);
+            quanQuanBai.transform.Rotate(rotationAxis * rotationSpeed);
         }
         // The network error note hides itself after 120 frames.
         if (noNet.activeInHierarchy)
         {
-            time1++;
-            if (time1 > 120)
+            noNetFrames++;
+            if (noNetFrames > 120)
             {
-                time1 = 0;
+                noNetFrames = 0;
                 noNet.SetActive(false);
             }
         }
@@ -127,14 +127,14 @@ public class RankPage : MonoSingleton<RankPage>
     private void InitInfo()
     {
         _rankData = new List<RankData>();
-        _rankData2 = new List<RankData>();
+        _pageRankData = new List<RankData>();
         statusBar = "Out";
         statusBarInfoAnim.Play("StatusBarInfoIn");
         bg.SetActive(true);
         //缓冲
         quanQuan.SetActive(false);
         noNet.SetActive(false);
-        time1 = 0;
+        noNetFrames = 0;
 
         // YesNull is reset each time the panel opens so paging can start again.
         YesNull = false;
@@ -174,9 +174,9 @@ public class RankPage : MonoSingleton<RankPage>
     //创建Item
     private void CreateItem()
     {
-        if (_rankData2.Count != 0)
+        if (_pageRankData.Count != 0)
         {
-            for (int i = 0; i < _rankData2.Count; i++)
+            for (int i = 0; i < _pageRankData.Count; i++)
             {
                 var item = Instantiate(rankItem);
                 item.SetActive(true);
@@ -184,7 +184,7 @@ public class RankPage : MonoSingleton<RankPage>
                 item.transform.localScale = new Vector3(1, 1, 1);
                 item.name = "" + i;
 
-                item.GetComponent<RankItem>().InitInfo(_rankData2[i]);
+                item.GetComponent<RankItem>().InitInfo(_pageRankData[i]);
             }
         }
     }
@@ -197,25 +197,25 @@ public class RankPage : MonoSingleton<RankPage>
         quanQuan.SetActive(false);
         //解析json
         JsonData data = JsonMapper.ToObject(str);
-        // _rankData2 holds only this page so only new rows are created, while _rankData keeps the
+        // _pageRankData holds only this page so only new rows are created, while _rankData keeps the
         // whole count for paging.
-        _rankData2 = new List<RankData>();
-        JsonData prices = data["rankingData"];
-        if (prices.Count < 20)
+        _pageRankData = new List<RankData>();
+        JsonData rows = data["rankingData"];
+        if (rows.Count < 20)
         {
             YesNull = true;
         }
-        for (int i = 0; i < prices.Count; i++)
+        for (int i = 0; i < rows.Count; i++)
         {
-            RankData dd = new RankData();
-            dd.rankIndex = int.Parse(prices[i]["rankIndex"].ToString());
-            dd.nickName = prices[i]["nickName"].ToString();
-            dd.headId = int.Parse(prices[i]["headId"].ToString());
-            dd.kill = int.Parse(prices[i]["kill"].ToString());
-            dd.successNum = int.Parse(prices[i]["successNum"].ToString());
-            dd.gameNum = int.Parse(prices[i]["gameNum"].ToString());
-            _rankData.Add(dd);
-            _rankData2.Add(dd);
+            RankData row = new RankData();
+            row.rankIndex = int.Parse(rows[i]["rankIndex"].ToString());
+            row.nickName = rows[i]["nickName"].ToString();
+            row.headId = int.Parse(rows[i]["headId"].ToString());
+            row.kill = int.Parse(rows[i]["kill"].ToString());
+            row.successNum = int.Parse(rows[i]["successNum"].ToString());
+            row.gameNum = int.Parse(rows[i]["gameNum"].ToString());
+            _rankData.Add(row);
+            _pageRankData.Add(row);
         }
         CreateItem();
     }

@@ -160,11 +160,11 @@ public class ScrollHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         float longMin = Mathf.Abs(listPageValue[outIndex] - endDragPos);
         for (int i = 1; i < listPageValue.Count; i++)
         {
-            float temp = Mathf.Abs(endDragPos - listPageValue[i]);
-            if (temp < longMin)
+            float distance = Mathf.Abs(endDragPos - listPageValue[i]);
+            if (distance < longMin)
             {
                 outIndex = i;
-                longMin = temp;
+                longMin = distance;
             }
         }
 
