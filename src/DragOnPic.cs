@@ -138,10 +138,10 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         // OnEndDrag destroys every child of myParent, which removes this copy.
         placeholder = Instantiate<DragOnPic>(this, myParent);
         placeholder.transform.localPosition = Vector3.zero;
-        placeholder.ballImage.transform.GetComponent<Image>().color = new Color(1, 1, 1, 0.7f);
+        placeholder.ballImage.color = new Color(1, 1, 1, 0.7f);
         // The placeholder must not show coin popups while the real ball is being dragged, nor run
         // its own Update, which would show them again and pay the ball's income a second time.
-        placeholder.GetComponent<DragOnPic>().addCoin.gameObject.SetActive(false);
+        placeholder.addCoin.gameObject.SetActive(false);
         placeholder.enabled = false;
         MergeLayer._instance.onScaleDes();
         MergeLayer._instance.ShowballParks();
@@ -280,7 +280,6 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
                     {
                         transform.SetParent(myParent);
                         transform.localPosition = Vector3.zero;
-                        MergeLayer._instance.PayBtn.enabled = true;
                         MergeLayer._instance.PayBtn.enabled = true;
                     }
                     else

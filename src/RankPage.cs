@@ -147,7 +147,7 @@ public class RankPage : MonoSingleton<RankPage>
     {
         // Paging stops at 100 rows or once a short page came back; the next request starts at the
         // count already held.
-        if (_rankData.Count < 100 && YesNull == false)
+        if (_rankData.Count < 100 && !YesNull)
         {
             noNet.SetActive(false);
             quanQuan.SetActive(true);

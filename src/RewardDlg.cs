@@ -191,7 +191,6 @@ public class RewardDlg : BaseDlg {
         current[currentNum].SetActive(false);
         notyet[currentNum].SetActive(false);
 
-        List<int> _list = new List<int>();
         // Keyed on the day of the seven-day cycle, the slot painted above. Diamond amounts by day
         // are 10, 20, 30, 30, 40, 50, 50.
         switch (currentNum + 1) {
@@ -406,7 +405,6 @@ public class RewardDlg : BaseDlg {
             yiling[currentNum].SetActive(true);
             current[currentNum].SetActive(false);
             notyet[currentNum].SetActive(false);
-            List<int> _list = new List<int>();
             // Same day-to-amount table as GetReward. Change both together.
             switch (currentNum + 1) {
                 case 1:

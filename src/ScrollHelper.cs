@@ -215,7 +215,7 @@ public class ScrollHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandler
                         CheckLayer._instance.skinName.text = UserData._instance.ballInfoNames[AppData.Instance.curTank - 1];
                         // Magnetic range is sqrt((0.68+0.05*curTank)^2 + 0.75^2)*100, truncated;
                         // for curTank 1 this is sqrt(0.5329+0.5625)*100, about 104.
-                        int curMagneticField = (int)(Mathf.Pow(Mathf.Pow(0.68f + 0.05f * (AppData.Instance.curTank - 0), 2f) + Mathf.Pow(0.75f, 2f), 0.5f) * 100);
+                        int curMagneticField = (int)(Mathf.Pow(Mathf.Pow(0.68f + 0.05f * AppData.Instance.curTank, 2f) + Mathf.Pow(0.75f, 2f), 0.5f) * 100);
                         CheckLayer._instance.ciliT.text = "磁力范围:" + curMagneticField.ToString();
                         ShowBallInfo._instance.CheckInfo();
                     }
@@ -318,12 +318,12 @@ public class ScrollHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     {
         // Clamps to the range 0 to pageIndex so the arrow buttons never index past the page list.
         nowindex = (int)Mathf.Clamp(nowindex - 1, 0, pageIndex);
-        m_targetPos = listPageValue[System.Convert.ToInt32(nowindex)];
+        m_targetPos = listPageValue[nowindex];
     }
     public void BtnRightGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex + 1, 0, pageIndex);
-        m_targetPos = listPageValue[System.Convert.ToInt32(nowindex)];
+        m_targetPos = listPageValue[nowindex];
     }
 
     public void ShowNowPlayer()
