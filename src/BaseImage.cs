@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Base for views that step through ids; subclasses override Refresh to redraw.

@@ -1,6 +1,3 @@
-using UnityEngine;
-using Newtonsoft.Json;
-
 /// <summary>
 /// Only holds references to the per-level configs, for other scripts to read through the singleton.
 /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Event bus keyed by EventKey. Each key holds one multicast delegate, and its signature is fixed

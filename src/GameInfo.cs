@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Central scene switcher; each Show method turns on one mode's player, camera and background and
@@ -34,7 +33,8 @@ public class GameInfo : MonoSingleton<GameInfo>
     [Header("无尽模式")]
     public GameObject g_EndlessPlayer;
     [Header("无尽模式背景")]
-    public GameObject g_EndlessCanvas;[Header("无尽模式道路")]
+    public GameObject g_EndlessCanvas;
+    [Header("无尽模式道路")]
     public GameObject g_EndlessRoad;
     [Header("游戏灯光")]
     public Transform Lighting;

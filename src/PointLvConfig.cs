@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Constants;
-using UnityEngine;
 
 public class PointLvConfig : BaseConfig
 {

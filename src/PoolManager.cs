@@ -1,8 +1,5 @@
-using JalveTia.Comp;
 using System;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Routes pooled units to a BasePool by PoolType.

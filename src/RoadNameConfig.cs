@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using Constants;
-using UnityEngine;
 
 public class RoadNameConfig : BaseConfig
 {

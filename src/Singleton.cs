@@ -1,5 +1,3 @@
-using UnityEngine;
-
     /// <summary>
     /// 单例模式，主要是为无继承类单例化
     /// </summary>

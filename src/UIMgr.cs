@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Enums;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// 界面的管理

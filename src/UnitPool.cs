@@ -1,6 +1,4 @@
-using JalveTia.Comp;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using static PoolManager;
 
 /// <summary>

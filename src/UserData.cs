@@ -1,11 +1,7 @@
-using DG.Tweening;
-using Newtonsoft.Json;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 /// <summary>
 /// Holds the player's runtime state for the scene. Awake loads it from AppData and GameData, and
 /// OnDisable writes coins, diamonds, speed and skin count back.

@@ -1,5 +1,4 @@
 using System.Security.Cryptography;
-using UnityEngine;
 
     /// <summary>
     /// 工具类

@@ -2,7 +2,6 @@ using LitJson;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Security;
 using System.Text;
 using UnityEngine;
 using UnityEngine.Networking;

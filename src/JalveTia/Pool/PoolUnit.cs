@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace JalveTia.Pool {
     /// <summary>
     /// Idle is 0, so a default Pool_Type is Idle.
