@@ -37,7 +37,6 @@ public class BoxInfoConfig : BaseConfig
     /// </summary>
     public BoxNumInfo GetBoxNumInfo(int id)
     {
-        BoxNumInfo info =  infos.Find((item) => item.id == id );
-        return info;
+        return infos.Find((item) => item.id == id );
     }
 }

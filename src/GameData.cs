@@ -127,8 +127,7 @@ public class GameData
                 tmpStr += "3" + _smallDelimiter + pair.Key + _smallDelimiter + pair.Value;
             }
         }
-        string enData = StringEncryption.EncryptDES(tmpStr, _encryptKey);
-        PlayerPrefs.SetString(_key, enData);
+        PlayerPrefs.SetString(_key, StringEncryption.EncryptDES(tmpStr, _encryptKey));
         PlayerPrefs.Save();
     }
 
@@ -270,8 +269,7 @@ public class GameData
         get
         {
             // Empty string when nothing was saved.
-            var time = PlayerPrefs.GetString(myTime);
-            return time;
+            return PlayerPrefs.GetString(myTime);
         }
     }
 }

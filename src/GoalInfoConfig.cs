@@ -36,7 +36,6 @@ public class GoalInfoConfig : BaseConfig
     /// </summary>
     public Constants.GoalInfo GetGoalNumInfo(int id)
     {
-        Constants.GoalInfo info =  infos.Find((item) => item.id == id );
-        return info;
+        return infos.Find((item) => item.id == id );
     }
 }

@@ -34,7 +34,6 @@ using UnityEngine;
         /// </summary>
         public IncreaseSpeedInfo GetInfo(int id)
         {
-            IncreaseSpeedInfo info = infos.Find((item) => item.Index == id);
-            return info;
+            return infos.Find((item) => item.Index == id);
         }
     }

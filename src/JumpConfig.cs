@@ -29,7 +29,6 @@ using System.Collections.Generic;
         /// </summary>
         public JumpInfo GetJumpInfo(int id)
         {
-            JumpInfo info = _jumpInfo.Find((item) => item.Index == id);
-            return info;
+            return _jumpInfo.Find((item) => item.Index == id);
         }
     }

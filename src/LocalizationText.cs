@@ -37,8 +37,6 @@ public class LocalizationText:Text
         var finalStr = string.Empty;
         
         var readStr = keyStr;
-        
-        var addStr = string.Empty;
 
         // "-1" means outside a key, and any other value is the key read so far. For example, "Hi
         // #go#!" becomes "Hi " + GetString("go") + "!".

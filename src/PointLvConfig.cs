@@ -31,7 +31,6 @@ public class PointLvConfig : BaseConfig
     /// </summary>
     public PointLvInfo GetPointLvInfo(int id)
     {
-        PointLvInfo info =  infos.Find((item) => item.id == id );
-        return info;
+        return infos.Find((item) => item.id == id );
     }
 }

@@ -35,7 +35,6 @@ public class RoadNameConfig : BaseConfig
     /// </summary>
     public RoadNameInfo  GetRoadNameInfo(int id)
     {
-        RoadNameInfo info =  infos.Find((item) => item.id == id );
-        return info;
+        return infos.Find((item) => item.id == id );
     }
 }

@@ -48,7 +48,6 @@ public class StarsInfoConfig : BaseConfig
     /// </summary>
     public StartsInfo GetStarNumInfo(int id)
     {
-        StartsInfo info =  infos.Find((item) => item.id == id );
-        return info;
+        return infos.Find((item) => item.id == id );
     }
 }

@@ -127,10 +127,7 @@ namespace Net
                                 // fills AppData and never invokes the callback.
                                 if (jsonData.Keys.Contains("userid"))
                                 {
-                                    string str = jsonData["switch"].ToJson();
-                                    JsonData R1 = JsonMapper.ToObject(str);
-                                    JsonData R2 = R1["wxCheck"];
-                                    AppData.Instance.wxCheck = R2.ToString();
+                                    AppData.Instance.wxCheck = JsonMapper.ToObject(jsonData["switch"].ToJson())["wxCheck"].ToString();
                                     if (SplashLayer._instance != null)
                                     {
                                         if (AppData.Instance.wxCheck=="0")
@@ -146,24 +143,19 @@ namespace Net
 
                                     // giftData must hold at least two entries; index 0 holds the
                                     // phbcp values and index 1 the rwcp values.
-                                    string R3 = jsonData["gameConfig"]["giftData"][0]["phbcp"].ToJson();
-                                    AppData.Instance.phbcp = R3;
+                                    AppData.Instance.phbcp = jsonData["gameConfig"]["giftData"][0]["phbcp"].ToJson();
 
-                                    string R4 = jsonData["gameConfig"]["giftData"][0]["num"].ToJson();
                                     // int.Parse throws if num is not a plain integer in JSON, and
                                     // the remaining fields then stay unset.
-                                    AppData.Instance.phbNum = int.Parse(R4);
+                                    AppData.Instance.phbNum = int.Parse(jsonData["gameConfig"]["giftData"][0]["num"].ToJson());
 
 
-                                    string R7 = jsonData["gameConfig"]["giftData"][1]["rwcp"].ToJson();
-                                    AppData.Instance.rwcp = R7;
+                                    AppData.Instance.rwcp = jsonData["gameConfig"]["giftData"][1]["rwcp"].ToJson();
 
-                                    string R6 = jsonData["gameConfig"]["giftData"][1]["num"].ToJson();
-                                    AppData.Instance.rwNum = int.Parse(R6);
+                                    AppData.Instance.rwNum = int.Parse(jsonData["gameConfig"]["giftData"][1]["num"].ToJson());
 
                                     // 关卡次数
-                                    string R5 = jsonData["gameConfig"]["cpConfig"]["gkcp"].ToJson();
-                                    AppData.Instance.gkcp = int.Parse(R5);
+                                    AppData.Instance.gkcp = int.Parse(jsonData["gameConfig"]["cpConfig"]["gkcp"].ToJson());
                                 }
                             }
                             else
@@ -193,9 +185,8 @@ namespace Net
 
         public void Send<T>(RequestData requestData, Action<T> callback = null) where T : ResponseData, new()
         {
-            RequestData request = requestData;
             // Requests with no RPC code go to backUrl as plain JSON.
-            StartCoroutine(SendData<T>(JsonMapper.ToJson(request), callback, backUrl));
+            StartCoroutine(SendData<T>(JsonMapper.ToJson(requestData), callback, backUrl));
         }
     }
 }
