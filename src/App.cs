@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
     {
         public float _width;
         public float _height;
-        private float d;
+        private float aspect;
 
         [Header("设备是否是长屏")]
         public bool longScreen = true;
@@ -27,8 +27,8 @@ using UnityEngine.SceneManagement;
             _height = Screen.height;
             // Width over height, e.g. 1080x1920 gives 0.5625, so longScreen becomes false, while
             // 1080x2340 gives about 0.46 and it stays true. Nothing here sets it back to true.
-            d = (_width / _height);
-            if (d >= 0.562f)
+            aspect = (_width / _height);
+            if (aspect >= 0.562f)
             {
                 longScreen = false;
             }

@@ -41,10 +41,10 @@ public class BasePool : MonoBehaviour
                 if (compare != null)
                 {
                     // Templates must carry a UnitPool component, otherwise compare receives null.
-                    GameObject temp = templateObjs.Find(item => compare(item.GetComponent<UnitPool>()));
-                    if (temp != null)
+                    GameObject template = templateObjs.Find(item => compare(item.GetComponent<UnitPool>()));
+                    if (template != null)
                     {
-                        unit = GameObject.Instantiate(temp).GetComponent<UnitPool>();
+                        unit = GameObject.Instantiate(template).GetComponent<UnitPool>();
                     }
                 }
                 else

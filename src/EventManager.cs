@@ -107,15 +107,15 @@ public class EventManager : MonoSingleton<EventManager> {
         {
             eventDic.Add(key, null);
         }
-        System.Delegate temp = eventDic[key];
-        if (temp != null)
+        System.Delegate stored = eventDic[key];
+        if (stored != null)
         {
             // A handler of a different delegate type for the same key is logged and not added, for
             // example CallBack<int> after CallBack<string>. Once every handler is removed the
             // entry is null again, and then any type is accepted.
-            if (temp.GetType() != callBack.GetType())
+            if (stored.GetType() != callBack.GetType())
             {
-                Debug.LogError("callBack type is error: type must" + temp.GetType());
+                Debug.LogError("callBack type is error: type must" + stored.GetType());
                 return false;
             }
         }
@@ -133,16 +133,16 @@ public class EventManager : MonoSingleton<EventManager> {
             return false;
         }
 
-        System.Delegate temp = eventDic[key];
-        if (temp == null)
+        System.Delegate stored = eventDic[key];
+        if (stored == null)
         {
             Debug.LogError("this event list is null:" + key);
             return false;
         }
 
-        if (temp.GetType() != callBack.GetType())
+        if (stored.GetType() != callBack.GetType())
         {
-            Debug.LogError("callBack type is error: type must" + temp.GetType());
+            Debug.LogError("callBack type is error: type must" + stored.GetType());
             return false;
         }
 
@@ -155,12 +155,12 @@ public class EventManager : MonoSingleton<EventManager> {
     /// </summary>
     public void TriggerEvent(EventKey key)
     {
-        System.Delegate temp;
+        System.Delegate stored;
         // A key that was never registered is ignored silently. If its handlers were all removed,
         // or T does not match the stored delegate type, `as` gives null and an error is logged.
-        if (eventDic.TryGetValue(key, out temp))
+        if (eventDic.TryGetValue(key, out stored))
         {
-            CallBack callBack = temp as CallBack;
+            CallBack callBack = stored as CallBack;
             // Handlers run in the order they were added, and an exception in one stops the ones
             // after it.
             if (callBack != null)
@@ -174,10 +174,10 @@ public class EventManager : MonoSingleton<EventManager> {
 
     public void TriggerEvent<T>(EventKey key, T arg0)
     {
-        System.Delegate temp;
-        if (eventDic.TryGetValue(key, out temp))
+        System.Delegate stored;
+        if (eventDic.TryGetValue(key, out stored))
         {
-            CallBack<T> callBack = temp as CallBack<T>;
+            CallBack<T> callBack = stored as CallBack<T>;
             if (callBack != null)
             {
                 callBack(arg0);
@@ -191,10 +191,10 @@ public class EventManager : MonoSingleton<EventManager> {
 
     public void TriggerEvent<T, U>(EventKey key, T arg0, U arg1)
     {
-        System.Delegate temp;
-        if (eventDic.TryGetValue(key, out temp))
+        System.Delegate stored;
+        if (eventDic.TryGetValue(key, out stored))
         {
-            CallBack<T, U> callBack = temp as CallBack<T, U>;
+            CallBack<T, U> callBack = stored as CallBack<T, U>;
             if (callBack != null)
             {
                 callBack(arg0, arg1);
@@ -208,10 +208,10 @@ public class EventManager : MonoSingleton<EventManager> {
 
     public void TriggerEvent<T, U, V>(EventKey key, T arg0, U arg1, V arg2)
     {
-        System.Delegate temp;
-        if (eventDic.TryGetValue(key, out temp))
+        System.Delegate stored;
+        if (eventDic.TryGetValue(key, out stored))
         {
-            CallBack<T, U, V> callBack = temp as CallBack<T, U, V>;
+            CallBack<T, U, V> callBack = stored as CallBack<T, U, V>;
             if (callBack != null)
             {
                 callBack(arg0, arg1, arg2);

@@ -32,34 +32,34 @@ public class GameData
         // The DES key is the first 8 characters of the device id, so saved data reads back only on
         // the same device. Substring throws if the id is shorter than 8.
         _encryptKey = SystemInfo.deviceUniqueIdentifier.Substring(0, 8);
-        string tmpData = StringEncryption.DecryptDES(PlayerPrefs.GetString(_key, null), _encryptKey);
+        string plainText = StringEncryption.DecryptDES(PlayerPrefs.GetString(_key, null), _encryptKey);
 
         _dictIntData = new Dictionary<string, int>();
         _dictFloatData = new Dictionary<string, float>();
         _dictStrData = new Dictionary<string, string>();
-        if (!string.IsNullOrEmpty(tmpData))
+        if (!string.IsNullOrEmpty(plainText))
         {
             // Empty fields inside an entry are kept, so a string saved as empty still has 3 parts.
-            string[] datas = tmpData.Split(new string[] { _bigDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+            string[] datas = plainText.Split(new string[] { _bigDelimiter }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string data in datas)
             {
-                string[] tmp = data.Split(new string[] { _smallDelimiter }, StringSplitOptions.None);
-                if (tmp.Length != 3)
+                string[] fields = data.Split(new string[] { _smallDelimiter }, StringSplitOptions.None);
+                if (fields.Length != 3)
                 {
                     continue;
                 }
-                if (tmp[0] == "1" && int.TryParse(tmp[2], out int intValue))
+                if (fields[0] == "1" && int.TryParse(fields[2], out int intValue))
                 {
                     // A later entry with the same key wins, and a number that does not parse is
                     // skipped, so one malformed entry does not stop the rest of the load.
-                    _dictIntData[tmp[1]] = intValue;
+                    _dictIntData[fields[1]] = intValue;
                 }
-                else if (tmp[0] == "2")
+                else if (fields[0] == "2")
                 {
-                    _dictStrData[tmp[1]] = tmp[2];
-                }else if (tmp[0] == "3" && float.TryParse(tmp[2], out float floatValue))
+                    _dictStrData[fields[1]] = fields[2];
+                }else if (fields[0] == "3" && float.TryParse(fields[2], out float floatValue))
                 {
-                    _dictFloatData[tmp[1]] = floatValue;
+                    _dictFloatData[fields[1]] = floatValue;
                 }
             }
 
@@ -93,41 +93,41 @@ public class GameData
         {
             return;
         }
-        string tmpStr = string.Empty;
+        string plainText = string.Empty;
         if (_dictIntData != null)
         {
             foreach (KeyValuePair<string, int> pair in _dictIntData)
             {
-                if (!string.IsNullOrEmpty(tmpStr))
+                if (!string.IsNullOrEmpty(plainText))
                 {
-                    tmpStr += _bigDelimiter;    
+                    plainText += _bigDelimiter;    
                 }
-                tmpStr +=  "1" + _smallDelimiter + pair.Key + _smallDelimiter + pair.Value;
+                plainText +=  "1" + _smallDelimiter + pair.Key + _smallDelimiter + pair.Value;
             }
         }
         if (_dictStrData != null)
         {
             foreach (KeyValuePair<string, string> pair in _dictStrData)
             {
-                if (!string.IsNullOrEmpty(tmpStr))
+                if (!string.IsNullOrEmpty(plainText))
                 {
-                    tmpStr += _bigDelimiter;
+                    plainText += _bigDelimiter;
                 }
-                tmpStr += "2" + _smallDelimiter + pair.Key + _smallDelimiter + pair.Value;
+                plainText += "2" + _smallDelimiter + pair.Key + _smallDelimiter + pair.Value;
             }
         }
         if (_dictFloatData!= null)
         {
             foreach (KeyValuePair<string, float> pair in _dictFloatData)
             {
-                if (!string.IsNullOrEmpty(tmpStr))
+                if (!string.IsNullOrEmpty(plainText))
                 {
-                    tmpStr += _bigDelimiter;
+                    plainText += _bigDelimiter;
                 }
-                tmpStr += "3" + _smallDelimiter + pair.Key + _smallDelimiter + pair.Value;
+                plainText += "3" + _smallDelimiter + pair.Key + _smallDelimiter + pair.Value;
             }
         }
-        PlayerPrefs.SetString(_key, StringEncryption.EncryptDES(tmpStr, _encryptKey));
+        PlayerPrefs.SetString(_key, StringEncryption.EncryptDES(plainText, _encryptKey));
         PlayerPrefs.Save();
     }
 

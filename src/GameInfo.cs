@@ -76,7 +76,7 @@ public class GameInfo : MonoSingleton<GameInfo>
     public float _fogEndDistance = 110f;
     [Header("跳跃模式是否解锁新关卡")]
     public bool isUnlock_Jump = false;
-    private Vector3 v1=new Vector3(0,0,-16);
+    private Vector3 jumpStartPos=new Vector3(0,0,-16);
     // Start is called before the first frame update
     void Start()
     {
@@ -284,9 +284,9 @@ public class GameInfo : MonoSingleton<GameInfo>
 
         UserData._instance.endlessNewRecord = false;
         UserData._instance.jumpNum = ConfigManager.Instance.jumpConfig.GetJumpInfo(AppData.Instance.jumpCheckpointId).JumpNum;
-        // Both objects start at v1, z = -16.
-        jumpInfoObj.g_JumpBall.transform.position = v1;
-        jumpInfoObj.jumpObj.transform.position = v1;
+        // Both objects start at jumpStartPos, z = -16.
+        jumpInfoObj.g_JumpBall.transform.position = jumpStartPos;
+        jumpInfoObj.jumpObj.transform.position = jumpStartPos;
         HideAI();
         jumpInfoObj.g_JumpBall.SetActive(true);
         jumpInfoObj.jumpObj.SetActive(true);
@@ -301,10 +301,10 @@ public class GameInfo : MonoSingleton<GameInfo>
         p_Camera.SetActive(false);
         // Revive is delayed 0.5 s so the freshly activated objects and background are in place
         // first.
-        StartCoroutine(OutTime1());
+        StartCoroutine(DelayedRevive());
     }
 
-    IEnumerator OutTime1()
+    IEnumerator DelayedRevive()
     {
         yield return new WaitForSeconds(0.5f);
         MonoSingleton<GameInfo>.Instance.isUnlock_Jump = false;

@@ -40,27 +40,27 @@ public class LocalizationText:Text
 
         // "-1" means outside a key, and any other value is the key read so far. For example, "Hi
         // #go#!" becomes "Hi " + GetString("go") + "!".
-        var isFirst = "-1";
+        var key = "-1";
 
         foreach (var a in readStr)
         {
-            if (a == '#' && isFirst == "-1")
+            if (a == '#' && key == "-1")
             {
-                isFirst = string.Empty;
+                key = string.Empty;
             }
-            else if (a == '#' && isFirst != "-1")
+            else if (a == '#' && key != "-1")
             {
-                if (isFirst != string.Empty)
+                if (key != string.Empty)
                 {
                     // A key with no closing '#' is never looked up, and its characters are dropped
                     // from the result.
-                    finalStr += MonoSingleton<LocalizationManager>.Instance.GetString(isFirst);
-                    isFirst = "-1";
+                    finalStr += MonoSingleton<LocalizationManager>.Instance.GetString(key);
+                    key = "-1";
                 } 
             }
-            else if(a != '#' && isFirst != "-1")
+            else if(a != '#' && key != "-1")
             {
-                isFirst += a;
+                key += a;
             }
             else
             {

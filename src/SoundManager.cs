@@ -91,11 +91,11 @@ public class SoundManager : MonoSingleton<SoundManager> {
     private int fileID;
     private int soundID;
     private string soundName = string.Empty;
-    Dictionary<string, int> dic = new Dictionary<string, int>();
+    Dictionary<string, int> clipFileIDs = new Dictionary<string, int>();
     private void Start()
     {
         // Runs before the native pool exists; MusicMerge is expected to be background music, and
-        // an effect id would find no file ID in dic yet and play nothing.
+        // an effect id would find no file ID in clipFileIDs yet and play nothing.
         Play(Enums.SoundId.MusicMerge, false);
         // The pool must be made before any load call; effects are loaded once from
         // "SoundsEffect/<clip name>.wav", keyed by clip name, and duplicate names throw.
@@ -106,7 +106,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
             {
                 soundName = "SoundsEffect/" + soundInfos[i].clip.name + ".wav";
                 fileID = AndroidNativeAudio.load(soundName, false);
-                dic.Add(soundInfos[i].clip.name,fileID);
+                clipFileIDs.Add(soundInfos[i].clip.name,fileID);
             }
         }
 
@@ -143,7 +143,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
 		else if (item.type == Enums.SoundType.SoundEffect && AppData.Instance.isEffectOn)
 		{
 			AudioSource stopped = effectAudios.Find(source => !source.isPlaying);
-            if (dic.TryGetValue(item.clip.name,out fileID))
+            if (clipFileIDs.TryGetValue(item.clip.name,out fileID))
             {
                 // Plays through the native pool by file ID; clips not loaded in Start are skipped.
                 soundID = AndroidNativeAudio.play(fileID, 1, -1, 1,0,1); 

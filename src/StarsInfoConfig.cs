@@ -21,22 +21,22 @@ public class StarsInfoConfig : BaseConfig
             StartsInfo info = new StartsInfo();
             info.id = int.Parse(item[0]);
 
-            string[] starNum1 = item[1].Split(';');
-            for (int i = 0; i < starNum1.Length; i++)
+            string[] checkPointStars = item[1].Split(';');
+            for (int i = 0; i < checkPointStars.Length; i++)
             {
-                info.starNum_CheckPoint.Add(int.Parse(starNum1[i]));
+                info.starNum_CheckPoint.Add(int.Parse(checkPointStars[i]));
             }
         
-            string[] starNum2 = item[2].Split(';');
-            for (int i = 0; i < starNum2.Length; i++)
+            string[] goalStars = item[2].Split(';');
+            for (int i = 0; i < goalStars.Length; i++)
             {
-                info.starNum_Goal.Add(int.Parse(starNum2[i]));
+                info.starNum_Goal.Add(int.Parse(goalStars[i]));
             }
         
-            string[] starNum3 = item[3].Split(';');
-            for (int i = 0; i < starNum3.Length; i++)
+            string[] jumpStars = item[3].Split(';');
+            for (int i = 0; i < jumpStars.Length; i++)
             {
-                info.starNum_Jump.Add(int.Parse(starNum3[i]));
+                info.starNum_Jump.Add(int.Parse(jumpStars[i]));
             }
         
             infos.Add(info);

@@ -116,11 +116,11 @@ public class UIMgr : MonoSingleton<UIMgr> {
         // The passed count is ignored and recomputed: one piece per whole unit of coin, at most
         // 10. Coin 250 gives 10 pieces, coin 3.7 gives 3, and coin below 1 gives none.
         count = coin >= 10 ? 10 : (int)coin;
-        float r = 0;
+        float startAngle = 0;
         // Spreads the pieces evenly round a circle: 10 pieces sit 36 degrees apart. With count 0
         // this is infinite, but the loop then never runs.
-        float deltR = Mathf.PI * 2 / count;
-        int tt = 0;
+        float angleStep = Mathf.PI * 2 / count;
+        int landed = 0;
         // With no pieces the callback runs at once; with no callback nothing happens and nothing
         // is added.
         if (count <= 0 && action != null){
@@ -154,7 +154,7 @@ public class UIMgr : MonoSingleton<UIMgr> {
                 go.transform.localPosition = startPos.localPosition + new Vector3(0, 0, -1000);
                 go.SetActive(true);
                 // Each piece gets its own burst radius, so the ring looks uneven.
-                float r1 = UnityEngine.Random.Range(0.5f, 1.2f);
+                float radius = UnityEngine.Random.Range(0.5f, 1.2f);
                 Sequence sc = DOTween.Sequence();
                 sc.Append(go.transform.DOScale(35f, 0.5f));
                 sc.Append(go.transform.DOScale(20, 0.5f));
@@ -168,10 +168,10 @@ public class UIMgr : MonoSingleton<UIMgr> {
                 }
                 
                 Sequence seq = DOTween.Sequence();
-                // First leg bursts out to angle deltR*i at radius r1 in 0.33s, then the piece
+                // First leg bursts out to angle angleStep*i at its radius in 0.33s, then the piece
                 // flies to the target, speeding up as it goes.
-                seq.Append(go.transform.DOMove(go.transform.position + new Vector3(r1 * (float)Math.Sin(r + deltR * i),
-                    r1 * (float)Math.Cos(r + deltR * i),
+                seq.Append(go.transform.DOMove(go.transform.position + new Vector3(radius * (float)Math.Sin(startAngle + angleStep * i),
+                    radius * (float)Math.Cos(startAngle + angleStep * i),
                     0), 0.33f));
                 seq.Append(go.transform.DOMove(endPos.transform.position,
                     UnityEngine.Random.Range(0.55f, 1.05f)).SetEase(Ease.InSine));
@@ -192,10 +192,10 @@ public class UIMgr : MonoSingleton<UIMgr> {
                         });
                     }
                     Destroy(go);
-                    // tt counts landed pieces, and the callback fires when the last one lands. It
+                    // The callback fires when the last piece lands. It
                     // runs before that piece's share is added below.
-                    tt++;
-                    if (tt == count && action != null)
+                    landed++;
+                    if (landed == count && action != null)
                     {
                         action.Invoke();
                     }
