@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using System.Collections.Generic;
 using Constants;
 
@@ -38,7 +37,6 @@ public class BoxInfoConfig : BaseConfig
     /// </summary>
     public BoxNumInfo GetBoxNumInfo(int id)
     {
-        BoxNumInfo info =  infos.Find((item) => item.id == id );
-        return info;
+        return infos.Find((item) => item.id == id );
     }
 }
