@@ -1,5 +1,4 @@
 using DG.Tweening;
-using SonicBloom.Koreo.Players;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
-using LitJson;
 
 /// <summary>
 /// 首页

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Newtonsoft.Json;
-using DG.Tweening;
 /// <summary>
 /// 匹配界面
 /// </summary>

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using Enums;
 using Net;
 using System.Collections;

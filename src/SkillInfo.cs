@@ -1,4 +1,3 @@
-using JalveTia.Pool;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
