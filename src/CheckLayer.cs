@@ -82,8 +82,7 @@ public class CheckLayer : BaseLayer
         Sequence moveSequence = DOTween.Sequence();
         moveSequence.Append(DOTween.To(value =>
         {
-            double num1 = Math.Floor(value);// 向下取整
-            content.offsetMax = new Vector2(0, (int)num1);
+            content.offsetMax = new Vector2(0, (int)Math.Floor(value));// 向下取整
 
         }, 200, 0, 0.6f));
         moveSequence.AppendCallback(() =>
@@ -104,7 +103,7 @@ public class CheckLayer : BaseLayer
         exp_Slider.fillAmount = (float)UserData._instance.currentExp / (float)UserData._instance.upExp;
         // Reaching ball level 8 while still locked plays the unlock animation once; the unlocked
         // flag is only set when the animation completes, so leaving early replays it next time.
-        if (AppData.Instance.isLockEndless == false && AppData.Instance.MaxBallLv >= 8)
+        if (!AppData.Instance.isLockEndless && AppData.Instance.MaxBallLv >= 8)
         {
             Debug.LogError("解锁1...");
             AdBtn1.gameObject.SetActive(true);
@@ -129,7 +128,7 @@ public class CheckLayer : BaseLayer
             AdBtn1.gameObject.SetActive(true);
         }
         // Same flow as above for the jump mode, with a threshold of ball level 9.
-        if (AppData.Instance.isLockJump == false && AppData.Instance.MaxBallLv >= 9)
+        if (!AppData.Instance.isLockJump && AppData.Instance.MaxBallLv >= 9)
         {
             Debug.LogError("解锁2...");
             AdBtn2.gameObject.SetActive(true);
@@ -172,8 +171,7 @@ public class CheckLayer : BaseLayer
         {
             skinInfoList.Clear();
             skinInfoList = new List<GameObject>();
-            GameObject first = Instantiate(kongSkin, skinParent);
-            skinInfoList.Add(first);
+            skinInfoList.Add(Instantiate(kongSkin, skinParent));
             // Requires at least 30 sprites in ballInfoSprites.
             for (int i = 0; i < 30; i++)
             {
@@ -203,8 +201,7 @@ public class CheckLayer : BaseLayer
                 }
                 skinInfoList.Add(skinO);
             }
-            GameObject last = Instantiate(kongSkin, skinParent);
-            skinInfoList.Add(last);
+            skinInfoList.Add(Instantiate(kongSkin, skinParent));
         }
         else
         {

@@ -158,8 +158,7 @@ public class PointLayer : BaseLayer
             {
                 // The tweened value is floored so offsetMax only takes whole units during the
                 // slide. For example, 1235.7 is applied as 1235.
-                double newValue = System.Math.Floor(value);
-                content.offsetMax = new Vector2(0, (float)newValue);
+                content.offsetMax = new Vector2(0, (float)System.Math.Floor(value));
             }, 190 * (_maxID - 4), 190 * (_maxID - 3), 0.5f));
             // Scrolling is re-enabled only after the tween finishes. If the user could drag
             // earlier, the drag and the tween would both write to content.offsetMax.

@@ -376,7 +376,7 @@ public class ResultLayer : BaseLayer
             Debug.LogError(AppData.Instance.CurrentPoint);
             // Level 50 passed with isThreePoint is treated as a coin level even though 49 is not a
             // multiple of 5.
-            if (AppData.Instance.CurrentPoint == 50 && PlayerControl._instance.isThreePoint == true)
+            if (AppData.Instance.CurrentPoint == 50 && PlayerControl._instance.isThreePoint)
             {
                 // The highest cleared level only ever increases. Replaying an older level does not
                 // lower it.
@@ -438,7 +438,7 @@ public class ResultLayer : BaseLayer
                 normalPoint.text = "体验关";
                 ExpResultT.gameObject.SetActive(true);
             }
-            else if (AppData.Instance.CurrentPoint == 50 && PlayerControl._instance.isThreePoint == true)
+            else if (AppData.Instance.CurrentPoint == 50 && PlayerControl._instance.isThreePoint)
             {
                 currentPoint.text = "第" + 50 + "关";
                 normalPoint.text = "第" + 50 + "关";
@@ -465,7 +465,7 @@ public class ResultLayer : BaseLayer
             {
                 winAnima.Play("winAnima");
                 //钻石或者金币结算
-                if (AppData.Instance.CurrentPoint == 50 && PlayerControl._instance.isThreePoint == true)
+                if (AppData.Instance.CurrentPoint == 50 && PlayerControl._instance.isThreePoint)
                 {
                     GetBtn.enabled = true;
                     DoubleGetBtn.enabled = true;

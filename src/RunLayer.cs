@@ -649,8 +649,7 @@ public class RunLayer : BaseLayer
         float desAngle = 0;
         // With all = 1 the angle is a full turn, so the key's first hop goes straight up by len.
         float angle = 360 * Mathf.Deg2Rad / all;
-        GameObject go = null;
-        go = Instantiate(keyObj, this.transform.parent);
+        GameObject go = Instantiate(keyObj, this.transform.parent);
         go.transform.localPosition = this.transform.localPosition + new Vector3(0, 0, -1000);
         go.SetActive(true);
         float len = UnityEngine.Random.Range(0.5f, 1.2f);

@@ -104,8 +104,7 @@ public class SplashLayer : BaseLayer
     private IEnumerator StartLoading1()
     {
         // Starts the fake progress at a random 10 to 29 percent.
-        int num = UnityEngine.Random.Range(10, 30);
-        displayProgress = num;
+        displayProgress = UnityEngine.Random.Range(10, 30);
         loadSliderText.text = displayProgress + "%";
         loadSlider.value = displayProgress / 100.0f;
         yield return new WaitForSeconds(0.05f);
