@@ -14,8 +14,8 @@ public class MainLayer : BaseLayer {
     [Header("体验关文字提示")]
     public GameObject tip2;
 
-    private int time1;
-    private bool time1Bool;
+    private int fingerDelay;
+    private bool isFingerDelay;
     /// <summary>
     /// CurrentPoint 0 delays the finger hint with a frame countdown. CurrentPoint -1 shows the
     /// collection target.
@@ -24,10 +24,10 @@ public class MainLayer : BaseLayer {
         base.OnShow(obj);
         tip2.SetActive(false);
         //第一关提示出现倒计时
-        time1Bool = false;
+        isFingerDelay = false;
         if (AppData.Instance.CurrentPoint == 0) {
-            time1Bool = true;
-            time1 = 0;
+            isFingerDelay = true;
+            fingerDelay = 0;
             tip2.SetActive(true);
             fingerImgAnim.SetActive(false);
         }
@@ -78,18 +78,18 @@ public class MainLayer : BaseLayer {
     }
 
     void Update() {
-        OutTime1();
+        CountFingerDelay();
     }
 
     /// <summary>
     /// Counts frames, not seconds. 90 frames is about 1.5 s at 60 fps.
     /// </summary>
-    void OutTime1() {
-        if (time1Bool) {
-            time1 += 1;
-            if (time1 >= 90) {
-                time1 = 0;
-                time1Bool = false;
+    void CountFingerDelay() {
+        if (isFingerDelay) {
+            fingerDelay += 1;
+            if (fingerDelay >= 90) {
+                fingerDelay = 0;
+                isFingerDelay = false;
                 fingerImgAnim.SetActive(true);
             }
         }

@@ -57,13 +57,13 @@ public class MatchLayer : BaseLayer
         }
 
         TimeShow.text = "预计倒计时：" + _longTime + "秒";
-        StartCoroutine(Time());
+        StartCoroutine(Countdown());
     }
 
     /// <summary>
     /// Ticks once per second until 0. StopAllCoroutines in ReturnBtn also ends it.
     /// </summary>
-    IEnumerator Time()
+    IEnumerator Countdown()
     {
         while( _longTime > 0)
         {
@@ -76,12 +76,12 @@ public class MatchLayer : BaseLayer
     IEnumerator LoadInfo(int _index)
     {
         // The integer overload excludes the upper bound, so the delay is 2 to 7 seconds.
-        int tt = Random.Range(2, 8);
-        if (tt > _longTime)
+        int delay = Random.Range(2, 8);
+        if (delay > _longTime)
         {
-            _longTime = tt;
+            _longTime = delay;
         }
-        yield return new WaitForSeconds(tt);
+        yield return new WaitForSeconds(delay);
         MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Match);
 
         _touxiang[_index].SetActive(true);

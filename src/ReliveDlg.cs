@@ -21,8 +21,8 @@ public class ReliveDlg : BaseDlg
     //计时是否开始
     private bool isStart;
     //计时器
-    private int _t1;
-    private int _t2 = 5;
+    private int _frames;
+    private int _secondsLeft = 5;
     
     //关卡UI
     [Header("关卡UI")] public GameObject checkpointUI;
@@ -56,15 +56,15 @@ public class ReliveDlg : BaseDlg
         slider.fillAmount = 1;
         // The counters are reset on every show. Update keeps running while isStart stays false, so
         // stale values would shorten the next countdown.
-        _t1 = 0;
-        _t2 = 5;
+        _frames = 0;
+        _secondsLeft = 5;
 
         // Clamped at 0 so the "still short of the goal" text never shows a negative number when
         // the player already has enough boxes.
-        var a = PlayerTrigger._instance.needBoxNum - PlayerTrigger._instance.MyBoxNum;
-        if (a <= 0)
+        var shortfall = PlayerTrigger._instance.needBoxNum - PlayerTrigger._instance.MyBoxNum;
+        if (shortfall <= 0)
         {
-            a = 0;
+            shortfall = 0;
         }
 
         // Point 0 and any point that is not a multiple of 5 count as normal levels. Every fifth
@@ -75,7 +75,7 @@ public class ReliveDlg : BaseDlg
             coinFailed.gameObject.SetActive(false);
             normalFailed.text = "<color=#AF9000>" + PlayerTrigger._instance.MyBoxNum + "</color>" +
                                 "<color=#FFE407>/" + PlayerTrigger._instance.needBoxNum + "</color>" + "\n离目标还差" +
-                                "<color=#FFE407>" + a + "</color>" + "个";
+                                "<color=#FFE407>" + shortfall + "</color>" + "个";
         }
         else
         {
@@ -99,28 +99,28 @@ public class ReliveDlg : BaseDlg
     }
 
     /// <summary>
-    /// Counts frames, not seconds: every 60 frames is one tick and _t2 goes down by one, so the
-    /// full countdown is 300 frames (5 seconds at 60 fps).
+    /// Counts frames, not seconds: every 60 frames is one tick and _secondsLeft goes down by one, so
+    /// the full countdown is 300 frames (5 seconds at 60 fps).
     /// </summary>
     private void Update()
     {
         if (isStart)
         {
-            _t1++;
-            if (_t1 % 60 == 0)
+            _frames++;
+            if (_frames % 60 == 0)
             {
                 MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Daojishi);
                 reliveBtnAnima.Play("reliveBtnAnima");
-                _t2--;
-                // When _t2 reaches 3, two ticks (120 frames) have passed. This is the point where
-                // the skip button appears, as the header describes.
-                if (_t2 == 3)
+                _secondsLeft--;
+                // When _secondsLeft reaches 3, two ticks (120 frames) have passed. This is the point
+                // where the skip button appears, as the header describes.
+                if (_secondsLeft == 3)
                 {
                     CloseBtn.gameObject.SetActive(true);
                 }
                 // On timeout, each mode ends the level in its own way before the dialog closes.
                 // The return stops the bar and image from being updated again on this frame.
-                if (_t2 <= 0)
+                if (_secondsLeft <= 0)
                 {
                     isStart = false;
                     if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
@@ -144,9 +144,9 @@ public class ReliveDlg : BaseDlg
                 }
             }
 
-            // Example: at _t1 = 150 the bar is 1 - 150/300 = 0.5 full. It reaches 0 on the same
-            // frame _t2 reaches 0, because 5 ticks × 60 = 300.
-            slider.fillAmount = 1 - _t1 / 300f;
+            // Example: at _frames = 150 the bar is 1 - 150/300 = 0.5 full. It reaches 0 on the same
+            // frame _secondsLeft reaches 0, because 5 ticks × 60 = 300.
+            slider.fillAmount = 1 - _frames / 300f;
 
             // The image moves around a rectangle in five stages as the bar empties: left along the
             // top edge, down the left side, right along the bottom, up the right side, then left

@@ -488,15 +488,15 @@ public class ResultLayer : BaseLayer
                         int AllBox = PlayerControl._instance.AllBox;
                         // The star thresholds are indexed by level - 1. Index 0 is the 1-star
                         // score, 1 is the 2-star score and 2 is the 3-star score.
-                        int All = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                        int threeStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                       .GetStarNumInfo(AppData.Instance.CurrentPoint - 1).starNum_CheckPoint[2];
-                        int One = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                        int twoStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                       .GetStarNumInfo(AppData.Instance.CurrentPoint - 1).starNum_CheckPoint[1];
-                        int Two = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                        int oneStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                       .GetStarNumInfo(AppData.Instance.CurrentPoint - 1).starNum_CheckPoint[0];
                         // The arguments are in ascending threshold order to match CheckStar(score,
                         // 1-star, 2-star, 3-star).
-                        CheckStar(AllBox, Two, One, All);
+                        CheckStar(AllBox, oneStar, twoStar, threeStar);
                     }
                 }
             }
@@ -549,14 +549,14 @@ public class ResultLayer : BaseLayer
 
 
                 //星星
-                int Diamon = GoalControl._instance._score;
-                int All = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                int score = GoalControl._instance._score;
+                int threeStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                        .GetStarNumInfo(AppData.Instance.GoalCurrentID - 1).starNum_Goal[2];
-                int One = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                int twoStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                       .GetStarNumInfo(AppData.Instance.GoalCurrentID - 1).starNum_Goal[1];
-                int Two = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                int oneStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                       .GetStarNumInfo(AppData.Instance.GoalCurrentID - 1).starNum_Goal[0];
-                CheckStar(Diamon, Two, One, All);
+                CheckStar(score, oneStar, twoStar, threeStar);
                 Debug.LogError("???");
             }
             else
@@ -611,14 +611,14 @@ public class ResultLayer : BaseLayer
                 Debug.LogError(AppData.Instance.jumpCheckpointId);
                 winAnima.Play("winAnima");
                 //星星
-                int Diamon = JumpBallInfo._instance._Allnum;
-                int All = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                int score = JumpBallInfo._instance._Allnum;
+                int threeStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                        .GetStarNumInfo(AppData.Instance.jumpCheckpointId-1).starNum_Jump[2];
-                int One = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                int twoStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                       .GetStarNumInfo(AppData.Instance.jumpCheckpointId-1).starNum_Jump[1];
-                int Two = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
+                int oneStar = MonoSingleton<ConfigManager>.Instance.starsInfoConfig
                                       .GetStarNumInfo(AppData.Instance.jumpCheckpointId-1).starNum_Jump[0];
-                CheckStar(Diamon, Two, One, All);
+                CheckStar(score, oneStar, twoStar, threeStar);
             }
             else
             {
@@ -630,17 +630,17 @@ public class ResultLayer : BaseLayer
     }
     
     //判断应该几星
-    void CheckStar(int all, int s1, int s2, int s3)
+    void CheckStar(int score, int s1, int s2, int s3)
     {
-        if (all >= s3)
+        if (score >= s3)
         {
             _stars = 3;
         }
-        else if (all >= s2)
+        else if (score >= s2)
         {
             _stars = 2;
         }
-        else if (all >= s1)
+        else if (score >= s1)
         {
             _stars = 1;
         }
@@ -804,11 +804,11 @@ public class ResultLayer : BaseLayer
             UserData._instance._newStarNum++;
             AppData.Instance.AllStarNum++;
             // One star is 1/9 of the bar, spread over 10 steps of 0.02 s. Each step adds 1/90.
-            float _eve = (1f / 9) / 10;
+            float fillStep = (1f / 9) / 10;
             for (int j = 0; j < 10; j++)
             {
                 yield return new WaitForSeconds(0.02f);
-                newStarSlider.fillAmount += _eve;
+                newStarSlider.fillAmount += fillStep;
             }
 
             // Snaps to the exact ratio so that float drift from the step additions does not build

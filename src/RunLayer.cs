@@ -72,7 +72,7 @@ public class RunLayer : BaseLayer
     [Header("玩家当前等级显示")]
     public Text LvT;
 
-    private int _t = 0;
+    private int _countdownFrames = 0;
 
     [Header("關卡信息顯示")]
     public GameObject Point;
@@ -93,7 +93,7 @@ public class RunLayer : BaseLayer
     [Header("排行信息")]
     public List<Info_Rank> _Ranks;
 
-    private float _t1 = 0;
+    private float _boxTimer = 0;
     [Header("退出游戏UI")]
     public GameObject ExitUI;
 
@@ -170,7 +170,7 @@ public class RunLayer : BaseLayer
         DownEffect.SetActive(false);
         PauseUI.SetActive(false);
         ExitUI.SetActive(false);
-        _t1 = 0;
+        _boxTimer = 0;
 
         for (int i = 0; i < rankList.Count; i++)
         {
@@ -184,7 +184,7 @@ public class RunLayer : BaseLayer
         // Match time starts at 60 seconds here, while GiveUpBtn resets it to 70.
         _timer = 60;
         warTime.text = _timer + "S";
-        _t = 0;
+        _countdownFrames = 0;
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             
@@ -342,8 +342,8 @@ public class RunLayer : BaseLayer
             {
                 return;
             }
-            _t++;
-            if (_t % 60 == 0)
+            _countdownFrames++;
+            if (_countdownFrames % 60 == 0)
             {
                 // When the countdown reaches zero, play stops, every runner halts and the result
                 // sequence starts; isPlaying going false stops this block on later frames, so it
@@ -371,10 +371,10 @@ public class RunLayer : BaseLayer
 
             // Unlike the countdown, box spawning uses real elapsed time: one new wave every 5
             // seconds.
-            _t1 += Time.deltaTime;
-            if (_t1 >= 5)
+            _boxTimer += Time.deltaTime;
+            if (_boxTimer >= 5)
             {
-                _t1 = 0;
+                _boxTimer = 0;
                 CreateBox();
             }
         }
@@ -390,10 +390,10 @@ public class RunLayer : BaseLayer
             Vector3 pos1 = MonoSingleton<GameInfo>.Instance.PointList[i];
             Vector3 pos2 = new Vector3(pos1.x + UnityEngine.Random.Range(-1.5f, 1.5f), -0.4f, pos1.z + UnityEngine.Random.Range(-1.5f, 1.5f));
             BoxItem box = null;
-            // Range upper bound is exclusive, so x is 0 to 8, one case for each of the nine
+            // Range upper bound is exclusive, so colorIndex is 0 to 8, one case for each of the nine
             // colors.
-            int x = UnityEngine.Random.Range(0, 9);
-            switch (x)
+            int colorIndex = UnityEngine.Random.Range(0, 9);
+            switch (colorIndex)
             {
                 case 0:
                     box = BoxPool._instance.CreateOne(pos2, ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.green, false, false);
@@ -454,19 +454,19 @@ public class RunLayer : BaseLayer
         }
 
         //显示前10名的封箱数
-        int t = 0;
+        int anyBox = 0;
         // Infos needs at least as many entries as there are players.
         for (int i = 0; i < GameInfo.Instance.ALL_Players.Count; i++)
         {
             Infos[i].text = GameInfo.Instance.ALL_Players[i]._name + "   " + GameInfo.Instance.ALL_Players[i]._boxNum.ToString();
             if (GameInfo.Instance.ALL_Players[i]._boxNum > 0)
             {
-                t = 1;
+                anyBox = 1;
             }
         }
         // The first-place highlight shows only when someone has collected a box; if everyone is at
         // 0 nobody is highlighted.
-        if (t == 1)
+        if (anyBox == 1)
         {
             //第一名显示底（如果前10都是0则不显示）
             for (int i = 0; i < GameInfo.Instance.ALL_Players.Count; i++)
@@ -518,7 +518,7 @@ public class RunLayer : BaseLayer
         }
 
         //显示前10名的封箱数
-        int t = 0;
+        int anyBox = 0;
         for (int i = 0; i < GameInfo.Instance.ALL_Players.Count; i++)
         {         
             // Each rank slot sits 45 units below the one before, e.g. third place goes to y = -90,
@@ -530,10 +530,10 @@ public class RunLayer : BaseLayer
                 _Ranks[i].Name_Boxex.color = rankColorList[i];
             if (GameInfo.Instance.ALL_Players[i]._boxNum > 0)
             {
-                t = 1;
+                anyBox = 1;
             }
         }
-        if (t == 1)
+        if (anyBox == 1)
         {
             //第一名显示底（如果前10都是0则不显示）
             for (int i = 0; i < GameInfo.Instance.ALL_Players.Count; i++)
@@ -606,7 +606,7 @@ public class RunLayer : BaseLayer
             // then returns to the merge screen.
             case "GiveUpBtn":
                 ExitUI.SetActive(false);
-                _t1 = 0;
+                _boxTimer = 0;
 
                 for (int i = 0; i < rankList.Count; i++)
                 {
@@ -619,7 +619,7 @@ public class RunLayer : BaseLayer
                 Slider.fillAmount = 0;
                 _timer = 70;
                 warTime.text = _timer + "S";
-                _t = 0;
+                _countdownFrames = 0;
                 Time.timeScale = 1;
                 PlayerControl._instance.isPass = false;
                 PlayerControl._instance.moveZ = false;

@@ -30,9 +30,9 @@ public class ScoreShow : MonoBehaviour
     {
         // Splits getNum into hundreds, tens and units digits so the counter always shows three
         // digits; 45 becomes "045/200". Values of 1000 or more give a multi-digit first part.
-        int ge = PlayerControl._instance.getNum / 100;
+        int bai = PlayerControl._instance.getNum / 100;
         int shi = ((PlayerControl._instance.getNum / 10) % 10);
-        int bai = PlayerControl._instance.getNum % 10;
-        meshPro.SetText(ge.ToString() + shi.ToString() + bai.ToString() + "/200");
+        int ge = PlayerControl._instance.getNum % 10;
+        meshPro.SetText(bai.ToString() + shi.ToString() + ge.ToString() + "/200");
     }
 }

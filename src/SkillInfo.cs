@@ -8,12 +8,12 @@ public class SkillInfo : MonoBehaviour
     public static SkillInfo _instance;
     [Header("技能数量")]
     public Text skillNum;
-    private int time0;
+    private int cdFrames;
     [Header("处于CD状态")]
     private bool cdBool;
     [Header("CD背景")]
     public Image cdImg;
-    private float des;
+    private float cdStep;
     [Header("按钮动画")]
     public Animation anim;
     [Header("当局是否已经点击过大招")]
@@ -42,10 +42,10 @@ public class SkillInfo : MonoBehaviour
         animType = string.Empty;
         // The CD bar loses 1/60 per frame and resets after 60 frames, so the cooldown length
         // depends on frames, not seconds.
-        des = 1.0f / 60;
+        cdStep = 1.0f / 60;
         cdImg.gameObject.SetActive(false);
         cdBool = false;
-        time0 = 0;
+        cdFrames = 0;
 
         clickBool = true;
 
@@ -174,12 +174,12 @@ public class SkillInfo : MonoBehaviour
     {
         if (cdBool)
         {
-            cdImg.fillAmount -= des;
-            time0++;
-            if (time0 >= 60)
+            cdImg.fillAmount -= cdStep;
+            cdFrames++;
+            if (cdFrames >= 60)
             {
                 cdImg.gameObject.SetActive(false);
-                time0 = 0;
+                cdFrames = 0;
                 cdBool = false;
             }
         }

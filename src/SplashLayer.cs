@@ -53,9 +53,9 @@ public class SplashLayer : BaseLayer
             }
         }
 
-        StartCoroutine(WaitForSeconds());
+        StartCoroutine(LoadMainScene());
     }
-    private IEnumerator WaitForSeconds()
+    private IEnumerator LoadMainScene()
     {
         float timer = 0f;
         // Stays at least one second even when resources are already loaded, so the splash never
