@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// In-run HUD for both level runs and timed matches; Awake publishes the single instance through
@@ -73,7 +72,7 @@ public class RunLayer : BaseLayer
     [Header("玩家当前等级显示")]
     public Text LvT;
 
-    private int _t = 0;
+    private int _countdownFrames = 0;
 
     [Header("關卡信息顯示")]
     public GameObject Point;
@@ -94,7 +93,7 @@ public class RunLayer : BaseLayer
     [Header("排行信息")]
     public List<Info_Rank> _Ranks;
 
-    private float _t1 = 0;
+    private float _boxTimer = 0;
     [Header("退出游戏UI")]
     public GameObject ExitUI;
 
@@ -171,7 +170,7 @@ public class RunLayer : BaseLayer
         DownEffect.SetActive(false);
         PauseUI.SetActive(false);
         ExitUI.SetActive(false);
-        _t1 = 0;
+        _boxTimer = 0;
 
         for (int i = 0; i < rankList.Count; i++)
         {
@@ -185,7 +184,7 @@ public class RunLayer : BaseLayer
         // Match time starts at 60 seconds here, while GiveUpBtn resets it to 70.
         _timer = 60;
         warTime.text = _timer + "S";
-        _t = 0;
+        _countdownFrames = 0;
         if (MonoSingleton<GameInfo>.Instance._gameMode == GameMode.Checkpoint)
         {
             
@@ -343,8 +342,8 @@ public class RunLayer : BaseLayer
             {
                 return;
             }
-            _t++;
-            if (_t % 60 == 0)
+            _countdownFrames++;
+            if (_countdownFrames % 60 == 0)
             {
                 // When the countdown reaches zero, play stops, every runner halts and the result
                 // sequence starts; isPlaying going false stops this block on later frames, so it
@@ -372,10 +371,10 @@ public class RunLayer : BaseLayer
 
             // Unlike the countdown, box spawning uses real elapsed time: one new wave every 5
             // seconds.
-            _t1 += Time.deltaTime;
-            if (_t1 >= 5)
+            _boxTimer += Time.deltaTime;
+            if (_boxTimer >= 5)
             {
-                _t1 = 0;
+                _boxTimer = 0;
                 CreateBox();
             }
         }
@@ -391,10 +390,10 @@ public class RunLayer : BaseLayer
             Vector3 pos1 = MonoSingleton<GameInfo>.Instance.PointList[i];
             Vector3 pos2 = new Vector3(pos1.x + UnityEngine.Random.Range(-1.5f, 1.5f), -0.4f, pos1.z + UnityEngine.Random.Range(-1.5f, 1.5f));
             BoxItem box = null;
-            // Range upper bound is exclusive, so x is 0 to 8, one case for each of the nine
+            // Range upper bound is exclusive, so colorIndex is 0 to 8, one case for each of the nine
             // colors.
-            int x = UnityEngine.Random.Range(0, 9);
-            switch (x)
+            int colorIndex = UnityEngine.Random.Range(0, 9);
+            switch (colorIndex)
             {
                 case 0:
                     box = BoxPool._instance.CreateOne(pos2, ObsType.Box, new Vector3(0.2f, 0.2f, 0.2f), ColorType.green, false, false);
@@ -455,19 +454,19 @@ public class RunLayer : BaseLayer
         }
 
         //显示前10名的封箱数
-        int t = 0;
+        int anyBox = 0;
         // Infos needs at least as many entries as there are players.
         for (int i = 0; i < GameInfo.Instance.ALL_Players.Count; i++)
         {
             Infos[i].text = GameInfo.Instance.ALL_Players[i]._name + "   " + GameInfo.Instance.ALL_Players[i]._boxNum.ToString();
             if (GameInfo.Instance.ALL_Players[i]._boxNum > 0)
             {
-                t = 1;
+                anyBox = 1;
             }
         }
         // The first-place highlight shows only when someone has collected a box; if everyone is at
         // 0 nobody is highlighted.
-        if (t == 1)
+        if (anyBox == 1)
         {
             //第一名显示底（如果前10都是0则不显示）
             for (int i = 0; i < GameInfo.Instance.ALL_Players.Count; i++)
@@ -519,7 +518,7 @@ public class RunLayer : BaseLayer
         }
 
         //显示前10名的封箱数
-        int t = 0;
+        int anyBox = 0;
         for (int i = 0; i < GameInfo.Instance.ALL_Players.Count; i++)
         {         
             // Each rank slot sits 45 units below the one before, e.g. third place goes to y = -90,
@@ -531,10 +530,10 @@ public class RunLayer : BaseLayer
                 _Ranks[i].Name_Boxex.color = rankColorList[i];
             if (GameInfo.Instance.ALL_Players[i]._boxNum > 0)
             {
-                t = 1;
+                anyBox = 1;
             }
         }
-        if (t == 1)
+        if (anyBox == 1)
         {
             //第一名显示底（如果前10都是0则不显示）
             for (int i = 0; i < GameInfo.Instance.ALL_Players.Count; i++)
@@ -607,7 +606,7 @@ public class RunLayer : BaseLayer
             // then returns to the merge screen.
             case "GiveUpBtn":
                 ExitUI.SetActive(false);
-                _t1 = 0;
+                _boxTimer = 0;
 
                 for (int i = 0; i < rankList.Count; i++)
                 {
@@ -620,7 +619,7 @@ public class RunLayer : BaseLayer
                 Slider.fillAmount = 0;
                 _timer = 70;
                 warTime.text = _timer + "S";
-                _t = 0;
+                _countdownFrames = 0;
                 Time.timeScale = 1;
                 PlayerControl._instance.isPass = false;
                 PlayerControl._instance.moveZ = false;
@@ -650,8 +649,7 @@ public class RunLayer : BaseLayer
         float desAngle = 0;
         // With all = 1 the angle is a full turn, so the key's first hop goes straight up by len.
         float angle = 360 * Mathf.Deg2Rad / all;
-        GameObject go = null;
-        go = Instantiate(keyObj, this.transform.parent);
+        GameObject go = Instantiate(keyObj, this.transform.parent);
         go.transform.localPosition = this.transform.localPosition + new Vector3(0, 0, -1000);
         go.SetActive(true);
         float len = UnityEngine.Random.Range(0.5f, 1.2f);

@@ -53,9 +53,9 @@ public class SplashLayer : BaseLayer
             }
         }
 
-        StartCoroutine(WaitForSeconds());
+        StartCoroutine(LoadMainScene());
     }
-    private IEnumerator WaitForSeconds()
+    private IEnumerator LoadMainScene()
     {
         float timer = 0f;
         // Stays at least one second even when resources are already loaded, so the splash never
@@ -104,8 +104,7 @@ public class SplashLayer : BaseLayer
     private IEnumerator StartLoading1()
     {
         // Starts the fake progress at a random 10 to 29 percent.
-        int num = UnityEngine.Random.Range(10, 30);
-        displayProgress = num;
+        displayProgress = UnityEngine.Random.Range(10, 30);
         loadSliderText.text = displayProgress + "%";
         loadSlider.value = displayProgress / 100.0f;
         yield return new WaitForSeconds(0.05f);
