@@ -420,12 +420,11 @@ public class AIPlayerControl : MonoBehaviour
 
                     Vector3 moveDir = (end - start).normalized;
 
-                    // 57.29578 converts radians to degrees.
-                    float moveAngle = Mathf.Atan2(moveDir.z, moveDir.x) * 57.29578f;
+                    float moveAngle = Mathf.Atan2(moveDir.z, moveDir.x) * Mathf.Rad2Deg;
 
                     Vector3 posDir = transform.localPosition.normalized;
 
-                    float posAngle = Mathf.Atan2(posDir.z, posDir.x) * 57.29578f;
+                    float posAngle = Mathf.Atan2(posDir.z, posDir.x) * Mathf.Rad2Deg;
 
                     if (moveAngle >= posAngle)
                     {
